@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class AllyParty : Party
+{
+    /// <summary>
+    /// The player unit is always at index 0, added first in Awake.
+    /// </summary>
+    public Unit PlayerUnit => units[0];
+
+    [SerializeField] private UnitData playerUnitPrefab;
+    public int UnitsAliveCount => GetAliveUnitsCount();
+
+    public override List<Unit> Units => GetActivedUnits();
+    public override List<Unit> AllUnits => units;
+
+    private void Awake()
+    {
+        units.Add(new PlayerUnit());
+        this.PlayerUnit.ChangeUnitSettings(playerUnitPrefab);
+    }
+
+    public void AddUnitToParty(BotUnit unit)
+    {
+        if (unit != null)
+        {
+            BotUnit a = unit;
+            // At most four units are active; extra units still join but stay inactive.
+            if (Units.Count < 4)
+            {
+                a.InPlayerParty = true;
+            }
+            units.Add(a);
+        }
+    }
+
+    /// <summary>
+    /// A new ally that fits in the active four during a battle gets its battle unit at once.
+    /// </summary>
+    public void AddUnitToParty(UnitData unit)
+    {
+        BotUnit a = new BotUnit(unit, this);
+        units.Add(a);
+        GameEventsManager.Instance.playerEvents.UnitAddToParty(a);
+        if (Units.Count < 4)
+        {
+            a.InPlayerParty = true;
+            if (BattleHandler.Instance.IsBattle)
+            {
+				BattleHandler.Instance.CreateBattleUnit(a, true);
+			}
+        }
+    }
+
+
+	/// <summary>
+	/// Starts at 1 so the player unit is never removed. Removing while counting up skips the
+	/// element that slides into index i.
+	/// </summary>
+	public void LeaveAllyFromParty(UnitData data)
+	{
+		for (int i = 1; i < units.Count; i++)
+		{
+			if (units[i].UnitName == data.UnitName)
+			{
+				RemoveUnit(i);
+			}
+		}
+	}
+	/// <summary>
+	/// Toggles the ally in or out of the active party; activating is refused when four are already
+	/// active, and the player unit is never affected.
+	/// </summary>
+	public void ActivateAllyUnit(Unit unit)
+	{
+        BotUnit a = unit as BotUnit;
+		if (a != null)
+		{
+			if (a.InPlayerParty)
+			{
+                a.InPlayerParty = false;
+			}
+			else if(!a.InPlayerParty && Units.Count < 4)
+			{
+				a.InPlayerParty = true;
+			}
+		}
+	}
+
+	public override void UnitLost(int Id)
+    {
+    }
+
+    private int GetAliveUnitsCount()
+    {
+        int count = 0;
+        foreach (Unit unit in units)
+        {
+            if (!unit.IsDead)
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    private List<Unit> GetActivedUnits()
+    {
+        List<Unit> result = new List<Unit>();
+        foreach (Unit unit in units)
+        {
+			if (unit is PlayerUnit)
+			{
+                result.Add(unit);
+                continue;
+			}
+			BotUnit bUnit = unit as BotUnit;
+			// Dead bots are left out of the active list even when still flagged as in the party.
+			if ((!unit.IsDead &&  bUnit.InPlayerParty) || unit is PlayerUnit)
+            {
+                result.Add(unit);
+            }
+        }
+        return result;
+    }
+}

@@ -1,0 +1,65 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MultiplyedQuestStep : QuestStep
+{
+    [SerializeField] private GameObject[] QuestSteps;
+    private Dictionary<GameObject, bool> QuestFinishState;
+
+
+    private void Start()
+    {
+        // Every listed sub-step starts unfinished, and a null entry is tracked but not spawned.
+        QuestFinishState = new Dictionary<GameObject, bool>(QuestSteps.Length);
+        foreach(var QuestStep in QuestSteps)
+        {
+            QuestFinishState[QuestStep] = false;
+            var PrefabQuestStep = QuestStep;
+            if (PrefabQuestStep != null)
+            {
+                var q = Instantiate(PrefabQuestStep, transform);
+                q.GetComponent<QuestStep>();
+
+            }
+        }
+    }
+    /// <summary>
+    /// Marks one sub-step done; the whole step finishes only once every listed entry is true.
+    /// </summary>
+    public void FinishStep(GameObject step)
+    {
+
+        // The key must be an entry of QuestSteps, since the later check looks up every entry.
+        QuestFinishState[step] = true;
+        foreach (var currentState in QuestSteps)
+        {
+
+            if (QuestFinishState[currentState] == false)
+            {
+                return;
+            }
+        }
+        FinishQuestStep();
+        return ;
+        
+    }
+    private void UpdateState()
+    {
+        string state = QuestFinishState.ToString();
+
+        Debug.Log(state);
+
+        ChangeState(state);
+    }
+    protected override void SetQuestStepState(string state)
+    {
+        UpdateState();
+    }
+    /// <summary>
+    /// Always returns empty regardless of state.
+    /// </summary>
+    public override string GetStatus(string state)
+    {
+        return string.Empty;
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.Localization;
+
+[System.Serializable]
+public class UnitEffects
+{
+
+}
