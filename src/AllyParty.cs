@@ -61,7 +61,7 @@ public class AllyParty : Party
 	/// </summary>
 	public void LeaveAllyFromParty(UnitData data)
 	{
-		for (int i = 1; i < units.Count; i++)
+		for (int i = units.Count - 1; i >= 1; i--)
 		{
 			if (units[i].UnitName == data.UnitName)
 			{

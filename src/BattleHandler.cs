@@ -209,8 +209,7 @@ public class BattleHandler : Singleton<BattleHandler>
             allyParty.Units[i].ResetUnitBattleProperties();
         }
 
-        // Units, events and input locks are released only after the transition hides the screen;
-        // state returns to START, not NONE.
+        // Units, events and input locks are released only after the transition hides the screen.
         UI.TransitionImageSetEndEvent(() =>
         {
             UI.EndBattleUI();
@@ -219,7 +218,7 @@ public class BattleHandler : Singleton<BattleHandler>
 
             Singleton<PlayerController>.Instance.RemoveBlock("Battle");
             Singleton<ExporationUI>.Instance.RemoveBlock("Battle");
-            state = BattleState.START;
+            state = BattleState.NONE;
         }
         );
 

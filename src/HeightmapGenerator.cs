@@ -78,7 +78,7 @@ public class HeightmapGenerator : MonoBehaviour
         Vector2 worldPosition = OverlayTilemap.CellToWorld(bounds.min);
         // This spans from the min corner to one cell past bounds.max. With unit cells at origin
         // (0,0) and size (10,8), the vector is (11,9).
-        Vector2 mapSize = OverlayTilemap.CellToWorld(bounds.max + Vector3Int.one) - worldPosition;
+        Vector2 mapSize = (Vector2)OverlayTilemap.CellToWorld(bounds.max + Vector3Int.one) - worldPosition;
 
         waterMaterial.SetVector("_HeightMapOrigin", worldPosition);
         waterMaterial.SetVector("_HeightMapSize", mapSize);

@@ -1,4 +1,3 @@
-using DarkCrystal;
 using System.Collections.Generic;
 using TMPro;
 using Unity.VisualScripting;
@@ -73,9 +72,7 @@ public class MarkerController : Singleton<MarkerController>
 		mapWorldMin = MapLoader.Instance.SelectedMap.worldMin;
 		mapWorldMax = MapLoader.Instance.SelectedMap.worldMax;
 
-		// This is the sum of absolute bounds. For example, min (-50,-30) and max (50,30) give
-		// (100,60). It equals the span when the bounds straddle the origin.
-		mapSize = new Vector2(Mathf.Abs(mapWorldMin.x) + Mathf.Abs(mapWorldMax.x), Mathf.Abs(mapWorldMin.y) + Mathf.Abs(mapWorldMax.y));
+		mapSize = mapWorldMax - mapWorldMin;
 
 		// With no current map, the minimap keeps its previous bounds.
 		if(MapLoader.Instance.CurrentMap != null)

@@ -16,7 +16,7 @@ public class RemoveEffect : UnitEffect
     private void DestroyEffects(Unit UnitInEffect)
     {
         List<UnitEffect> EffectsList = UnitInEffect.UnitActivedEffects;
-        for (int i = 0; i < EffectsList.Count; i++)
+        for (int i = EffectsList.Count - 1; i >= 0; i--)
         {
             // Effects above this level survive; names must match exactly.
             if (EffectsList[i].EffectLVL <= EffectLVL && EffectsList[i].EffectName == RemoveEffectName)

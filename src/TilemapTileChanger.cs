@@ -1,4 +1,4 @@
-using DarkCrystal;
+using static DarkCrystal;
 using System;
 using UnityEngine;
 using UnityEngine.Events;

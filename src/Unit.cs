@@ -395,18 +395,16 @@ public class Unit
         {
             // Armor ignore reduces flat defence, never below zero. Example: defence 5, ignore 8,
             // damage 20 gives 20 before the percent step.
-            int temp = physicalDefence - ArmorIgnore;
+            int temp = PhysicalDefence - ArmorIgnore;
             if (temp < 0) temp = 0;
-            // physicalDefencePercent / 100 is integer division, so any value from 0 to 99 leaves
-            // the divisor at 1 and the damage unchanged.
-            finalDamage = (damage - temp) / (1 - physicalDefencePercent / 100);
+            finalDamage = (int)((damage - temp) * (1 - PhysicalDefencePercent / 100f));
         }
 
         else if (weaponType == WeaponType.Magic)
         {
             int temp = MagicalDefence - ArmorIgnore;
             if (temp < 0) temp = 0;
-            finalDamage = (damage  - temp) / (1 - magicalDefencePercent / 100);
+            finalDamage = (int)((damage  - temp) * (1 - MagicalDefencePercent / 100f));
         }
         if (finalDamage < 0)
             finalDamage = 0;
@@ -473,9 +471,7 @@ public class Unit
     }
     public void RemoveEffect(string EffectName)
     {
-        // Removing shifts later items down and i still increments, so an entry right after a
-        // removed one is not checked.
-        for(int i = 0; i< UnitActivedEffects.Count;i++) 
+        for(int i = UnitActivedEffects.Count - 1; i >= 0; i--) 
         {
             if(UnitActivedEffects[i].EffectName == EffectName)
             {
@@ -489,7 +485,7 @@ public class Unit
     }
     public void ActivateEffects()
     {
-        for (int i = 0; i < UnitActivedEffects.Count; i++)
+        for (int i = UnitActivedEffects.Count - 1; i >= 0; i--)
         {
             ActivateEffect(UnitActivedEffects[i]);
         }
@@ -720,7 +716,7 @@ public class Unit
     /// </summary>
     public void ResetUnitBattleProperties()
     {
-        for (int i = 0; i < UnitActivedEffects.Count; i++)
+        for (int i = UnitActivedEffects.Count - 1; i >= 0; i--)
         {
             UnitActivedEffects[i].OnEffectEnd(this);
         }
