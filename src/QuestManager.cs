@@ -179,7 +179,7 @@ public class QuestManager : Singleton<QuestManager>
         {
             if (quest.info.id==id)
             {
-                quest.SetTracked(false);
+                quest.SetTracked(true);
             }
             else
             {

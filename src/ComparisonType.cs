@@ -1,0 +1,8 @@
+public enum ComparisonType
+{
+    Equal,
+    LessThan,
+    LessOrEqual,
+    GreaterThan,
+    GreaterOrEqual
+}

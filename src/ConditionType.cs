@@ -1,0 +1,7 @@
+public enum ConditionType
+{
+    HasItem,
+    QuestCompleted,
+    CustomFlag,
+    StatComparison
+}

@@ -1,0 +1,7 @@
+public enum CutsceneNPCLookDirection
+{
+    Down,
+    Up,
+    Left,
+    Right
+}

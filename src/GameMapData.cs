@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The saved form of MapLoader.MapsData: one entry per map.
+/// </summary>
+[Serializable]
+public class GameMapData
+{
+    public List<SaveMapData> maps = new List<SaveMapData>();
+
+    public GameMapData(List<SaveMapData> maps)
+    {
+        this.maps = maps != null ? new List<SaveMapData>(maps) : new List<SaveMapData>();
+    }
+}

@@ -1,0 +1,6 @@
+public enum NPCState
+{
+    Idle,
+    Walking,
+    Talking
+}

@@ -1,0 +1,9 @@
+public enum QuestState
+{
+    REQUIREMENT_NOT_MET,
+    CAN_START,
+    IN_PROGRESS,
+    CAN_FINISH,
+    FINISHED,
+    FAILED
+}

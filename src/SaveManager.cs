@@ -1,0 +1,115 @@
+using System;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Saves the live game to disk and loads it back: at start and after every scene load.
+/// </summary>
+public class SaveManager : Singleton<SaveManager>
+{
+    private GameData gameData;
+    private bool loaded;
+
+    private void Start()
+    {
+        // Skipped when Load was already called before this Start.
+        if (!loaded)
+        {
+            Load();
+        }
+
+        // Subscribed here, after the OnEnable of the objects created with this one, so that
+        // MapLoader has found the new scene's map before GameData.LoadData asks for it.
+        SceneManager.sceneLoaded += OnSceneLoaded;
+    }
+
+    private void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
+    private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        Load();
+    }
+
+    /// <summary>
+    /// The loaded (or last saved) data; null while there is no save, also after it was deleted.
+    /// </summary>
+    public GameData GetGameData()
+    {
+        if (gameData != null && !SaveSystem.HasSave())
+        {
+            gameData = null;
+        }
+        return gameData;
+    }
+
+    /// <summary>
+    /// Builds GameData from the live game (the previous save carries the other scenes), writes it
+    /// and remembers the active scene under "LoadedScene".
+    /// </summary>
+    public void Save()
+    {
+        // Markers of the current map go into its map data before the maps are copied.
+        MapData currentMap = MapLoader.Instance != null ? MapLoader.Instance.CurrentMap : null;
+        if (MarkerController.Instance != null && currentMap != null)
+        {
+            MarkerController.Instance.SaveMarkerData(currentMap);
+        }
+
+        StateObject[] stateObjects = FindObjectsOfType<StateObject>();
+
+        GameData data = new GameData(Inventory.Instance, Player.Instance, stateObjects, SaveSystem.Load());
+        SaveSystem.Save(data);
+        gameData = data;
+
+        PlayerPrefs.SetInt("LoadedScene", SceneManager.GetActiveScene().buildIndex);
+    }
+
+    /// <summary>
+    /// Reads the save and applies it to the live game, then gives every state object whose id is
+    /// saved for the active scene its state back.
+    /// </summary>
+    public void Load()
+    {
+        loaded = true;
+        gameData = SaveSystem.Load();
+        if (gameData == null)
+        {
+            return;
+        }
+
+        try
+        {
+            gameData.LoadData();
+        }
+        catch (Exception e)
+        {
+            Debug.LogError("Save load error " + e);
+        }
+
+        StateObjectsData states = gameData.StateObjectsData;
+        if (states == null || states.GetStateByID == null)
+        {
+            return;
+        }
+
+        foreach (StateObject stateObject in FindObjectsOfType<StateObject>())
+        {
+            if (!states.GetStateByID.ContainsKey(stateObject.ID))
+            {
+                continue;
+            }
+
+            try
+            {
+                stateObject.OnLoadState();
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("State load error on " + stateObject.name + " (id " + stateObject.ID + "): " + e);
+            }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+/// <summary>
+/// Writes, reads and deletes the save: the GameData JSON in one file under persistentDataPath.
+/// </summary>
+public static class SaveSystem
+{
+    private const string FileName = "GameData.json";
+
+    public static string SavePath => Path.Combine(Application.persistentDataPath, FileName);
+
+    public static bool HasSave()
+    {
+        return File.Exists(SavePath);
+    }
+
+    public static void Save(GameData data)
+    {
+        if (data == null)
+        {
+            return;
+        }
+
+        string json = JsonUtility.ToJson(data);
+        File.WriteAllText(SavePath, json);
+    }
+
+    /// <summary>
+    /// Returns null when there is no save or it cannot be read.
+    /// </summary>
+    public static GameData Load()
+    {
+        if (!HasSave())
+        {
+            return null;
+        }
+
+        try
+        {
+            string json = File.ReadAllText(SavePath);
+            return JsonUtility.FromJson<GameData>(json);
+        }
+        catch (Exception e)
+        {
+            Debug.LogError("Save file could not be read: " + e);
+            return null;
+        }
+    }
+
+    public static void DeleteData()
+    {
+        if (HasSave())
+        {
+            File.Delete(SavePath);
+        }
+    }
+}

@@ -1,0 +1,92 @@
+// Stand-in for Cinemachine's virtual cameras, brain and blends (no camera motion), not the real package.
+using System;
+using UnityEngine;
+
+namespace Cinemachine
+{
+    public abstract class CinemachineVirtualCameraBase : MonoBehaviour
+    {
+        public int m_Priority = 10;
+
+        public int Priority { get => m_Priority; set => m_Priority = value; }
+        public abstract Transform Follow { get; set; }
+        public abstract Transform LookAt { get; set; }
+    }
+
+    public class CinemachineVirtualCamera : CinemachineVirtualCameraBase
+    {
+        public Transform m_Follow;
+        public Transform m_LookAt;
+
+        public override Transform Follow { get => m_Follow; set => m_Follow = value; }
+        public override Transform LookAt { get => m_LookAt; set => m_LookAt = value; }
+    }
+
+    [Serializable]
+    public struct CinemachineBlendDefinition
+    {
+        public enum Style { Cut, EaseInOut, EaseIn, EaseOut, HardIn, HardOut, Linear, Custom }
+
+        public Style m_Style;
+        public float m_Time;
+
+        public CinemachineBlendDefinition(Style style, float time)
+        {
+            m_Style = style;
+            m_Time = time;
+        }
+
+        public float BlendTime => m_Style == Style.Cut ? 0f : m_Time;
+    }
+
+    public class CinemachineBlend
+    {
+        public CinemachineBlend(CinemachineVirtualCameraBase a, CinemachineVirtualCameraBase b, float duration)
+        {
+            CamA = a;
+            CamB = b;
+            Duration = duration;
+        }
+
+        public CinemachineVirtualCameraBase CamA { get; }
+        public CinemachineVirtualCameraBase CamB { get; }
+        public float Duration { get; }
+        public float TimeInBlend { get; set; }
+        public bool IsComplete => TimeInBlend >= Duration - 1e-5f;
+        public float BlendWeight => Duration > 0f ? Mathf.Clamp01(TimeInBlend / Duration) : 1f;
+    }
+
+    // Each frame: the live virtual camera with the highest priority becomes active; a change of
+    // camera starts a blend (m_DefaultBlend) that ActiveBlend shows until its time has passed.
+    public class CinemachineBrain : MonoBehaviour
+    {
+        public CinemachineBlendDefinition m_DefaultBlend = new CinemachineBlendDefinition(CinemachineBlendDefinition.Style.EaseInOut, 2f);
+
+        private CinemachineVirtualCameraBase m_Active;
+
+        public CinemachineBlend ActiveBlend { get; private set; }
+        public CinemachineVirtualCameraBase ActiveVirtualCamera => m_Active != null ? m_Active : null;
+        public bool IsBlending => ActiveBlend != null;
+
+        private void Update()
+        {
+            if (ActiveBlend != null)
+            {
+                ActiveBlend.TimeInBlend += Time.deltaTime;
+                if (ActiveBlend.IsComplete) ActiveBlend = null;
+            }
+
+            CinemachineVirtualCameraBase best = m_Active != null && m_Active.enabled && m_Active.gameObject.activeInHierarchy ? m_Active : null;
+            foreach (CinemachineVirtualCameraBase cam in FindObjectsOfType<CinemachineVirtualCameraBase>())
+            {
+                if (!cam.enabled || !cam.gameObject.activeInHierarchy) continue;
+                if (best == null || cam.Priority > best.Priority) best = cam;
+            }
+            if (best == m_Active) return;
+
+            float time = m_DefaultBlend.BlendTime;
+            ActiveBlend = m_Active != null && best != null && time > 0f ? new CinemachineBlend(m_Active, best, time) : null;
+            m_Active = best;
+        }
+    }
+}

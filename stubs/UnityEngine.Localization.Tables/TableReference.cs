@@ -1,0 +1,44 @@
+// Stand-in for Unity Localization's UnityEngine.Localization.Tables references, not the real package.
+using System;
+
+namespace UnityEngine.Localization.Tables
+{
+    [Serializable]
+    public struct TableReference : IEquatable<TableReference>
+    {
+        [SerializeField] private string m_TableCollectionName;
+
+        public string TableCollectionName => m_TableCollectionName;
+        public bool IsEmpty => string.IsNullOrEmpty(m_TableCollectionName);
+
+        public static implicit operator TableReference(string tableCollectionName) =>
+            new TableReference { m_TableCollectionName = tableCollectionName };
+
+        public bool Equals(TableReference other) => m_TableCollectionName == other.m_TableCollectionName;
+        public override bool Equals(object obj) => obj is TableReference t && Equals(t);
+        public override int GetHashCode() => m_TableCollectionName?.GetHashCode() ?? 0;
+        public override string ToString() => $"TableReference({m_TableCollectionName})";
+    }
+
+    [Serializable]
+    public struct TableEntryReference : IEquatable<TableEntryReference>
+    {
+        [SerializeField] private long m_KeyId;
+        [SerializeField] private string m_Key;
+
+        public long KeyId => m_KeyId;
+        public string Key => m_Key;
+        public bool IsEmpty => string.IsNullOrEmpty(m_Key) && m_KeyId == 0;
+
+        public static implicit operator TableEntryReference(string key) => new TableEntryReference { m_Key = key };
+        public static implicit operator TableEntryReference(long keyId) => new TableEntryReference { m_KeyId = keyId };
+
+        // The text used to find the entry: the key, or the key id as text.
+        public string KeyText => !string.IsNullOrEmpty(m_Key) ? m_Key : m_KeyId != 0 ? m_KeyId.ToString() : "";
+
+        public bool Equals(TableEntryReference other) => m_KeyId == other.m_KeyId && m_Key == other.m_Key;
+        public override bool Equals(object obj) => obj is TableEntryReference t && Equals(t);
+        public override int GetHashCode() => HashCode.Combine(m_KeyId, m_Key);
+        public override string ToString() => $"TableEntryReference({KeyText})";
+    }
+}

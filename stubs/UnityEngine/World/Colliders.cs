@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine 2D colliders (no physics), not the real engine.
+namespace UnityEngine
+{
+    public class Collider2D : Behaviour
+    {
+        [SerializeField] private bool m_IsTrigger;
+
+        public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
+    }
+
+    public sealed class BoxCollider2D : Collider2D
+    {
+    }
+
+    public sealed class PolygonCollider2D : Collider2D
+    {
+    }
+}
