@@ -68,14 +68,21 @@ public class SaveManager : Singleton<SaveManager>
     }
 
     /// <summary>
-    /// Reads the save and applies it to the live game, then gives every state object whose id is
-    /// saved for the active scene its state back.
+    /// Reads the save and applies it to the live game (GameData.LoadData), then gives every state
+    /// object whose id is saved for the active scene its state back.
     /// </summary>
     public void Load()
     {
         loaded = true;
         gameData = SaveSystem.Load();
         if (gameData == null)
+        {
+            return;
+        }
+
+        // Boot and menu scenes have no SceneMapData; GameData.LoadData needs the scene's map
+        // (MapLoader.LoadData), so the save is only read there, not applied.
+        if (FindObjectOfType<SceneMapData>() == null)
         {
             return;
         }

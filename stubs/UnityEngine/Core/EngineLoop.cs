@@ -72,6 +72,17 @@ namespace UnityEngine
             }
         }
 
+        // Sets a serialized field by name, as a scene or prefab file would; returns the target.
+        public static T SetField<T>(T target, string name, object value)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                var field = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (field != null) { field.SetValue(target, value); return target; }
+            }
+            throw new ArgumentException("No field " + name + " on " + target.GetType().Name);
+        }
+
         // Everything made inside is an asset (a prefab): not live, no messages, not found by Find*.
         public static T Asset<T>(Func<T> build)
         {

@@ -223,17 +223,22 @@ namespace UnityEngine
             if (c is Behaviour b && !c.go.isAsset)
             {
                 if (b is MonoBehaviour mb) Coroutines.StopAll(mb);
-                if (b.enabledState) { b.enabledState = false; Call(b, "OnDisable"); }
-                if (b.awoken) Call(b, "OnDestroy");
+                // A reset wipes the world without messages, so nothing of the old world runs again.
+                if (b.enabledState) { b.enabledState = false; if (!wiping) Call(b, "OnDisable"); }
+                if (b.awoken && !wiping) Call(b, "OnDestroy");
                 Behaviours.Remove(b);
             }
             c.destroyed = true;
         }
 
+        private static bool wiping;
+
         internal static void Reset()
         {
+            wiping = true;
             foreach (GameObject go in Live.ToArray())
                 if (!go.destroyed && go.transform.parentT is null) DestroyNow(go);
+            wiping = false;
             Live.Clear();
             Behaviours.Clear();
             building.Clear();
