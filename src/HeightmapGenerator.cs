@@ -23,7 +23,7 @@ public class HeightmapGenerator : MonoBehaviour
             // only when none is stored.
             if (sceneMapData.mapData.HeightMapTexture == null)
             {
-                GenerateHeightmapWithOffset(heightTilemap, overlayTilemap);
+                waterMaterial.SetTexture("_HeightMap", GenerateHeightmapWithOffset(heightTilemap, overlayTilemap));
             }
             else
             {

@@ -17,8 +17,9 @@ public class MultiplyedQuestStep : QuestStep
             var PrefabQuestStep = QuestStep;
             if (PrefabQuestStep != null)
             {
-                var q = Instantiate(PrefabQuestStep, transform);
-                q.GetComponent<QuestStep>();
+                var q = Instantiate(PrefabQuestStep, transform).GetComponent<QuestStep>();
+                q.InitializeQuestStep(questID, stepIndex, null);
+                q.onFinishEvent.AddListener(() => FinishStep(PrefabQuestStep));
 
             }
         }

@@ -10,8 +10,8 @@ public abstract class QuestStep : MonoBehaviour
 {
     private bool isFinished;
 
-    private string questID;
-    private int stepIndex;
+    protected string questID;
+    protected int stepIndex;
 
     public bool isMultiplyedQuest;
     [HideInInspector] public bool isFailQuestStep;
@@ -53,7 +53,9 @@ public abstract class QuestStep : MonoBehaviour
 
         // Set before AdvanceQuest so a re-entrant call returns early instead of advancing twice.
         isFinished = true;
-        GameEventsManager.Instance.questEvents.AdvanceQuest(questID);
+        // A part of a MultiplyedQuestStep reports to its parent (onFinishEvent), not to the quest.
+        if (isMultiplyedQuest) IsMultiplyFinishEventInvoke();
+        else GameEventsManager.Instance.questEvents.AdvanceQuest(questID);
 
         // A multiplied step stays alive and relies on IsMultiplyFinishEventInvoke to raise
         // onFinishEvent.

@@ -18,6 +18,14 @@ namespace UnityEngine
         // Host API: a trigger or bool of this name, or Play(name), starts the clip.
         public void AddClip(string name, AnimationClip clip) => clips[name] = clip;
 
+        // Host API: the controller's default state, played each time the animator is enabled.
+        public string defaultState;
+
+        private void OnEnable()
+        {
+            if (defaultState != null) Begin(defaultState, 0f);
+        }
+
         public void SetTrigger(string name)
         {
             if (clips.ContainsKey(name)) Begin(name, 0f);

@@ -1,0 +1,22 @@
+using UnityEngine;
+using Xunit;
+
+public class TimeCounterTests : GameTest
+{
+    [Fact]
+    public void PlayTimeCountsWhileTheLoopRunsAndComesBackFromTheSave()
+    {
+        BuildCore();
+        new SaveWorld();
+        EngineLoop.RunSeconds(3);
+        Assert.Equal(3, TimeCounter.Instance.Seconds);
+        SaveManager.Instance.Save();
+
+        EngineLoop.Reset();
+        BuildCore();
+        new SaveWorld();
+        Assert.Equal(3, TimeCounter.Instance.Seconds);
+        EngineLoop.RunSeconds(1);
+        Assert.Equal(4, TimeCounter.Instance.Seconds);
+    }
+}
