@@ -56,8 +56,7 @@ public class AllyParty : Party
 
 
 	/// <summary>
-	/// Starts at 1 so the player unit is never removed. Removing while counting up skips the
-	/// element that slides into index i.
+	/// Stops at 1 so the player unit is never removed; walked from the end so removing skips none.
 	/// </summary>
 	public void LeaveAllyFromParty(UnitData data)
 	{

@@ -21,7 +21,7 @@ public class СleansingEffect : UnitEffect
     private void DestroyEffects(UnitEffect effect,Unit UnitInEffect)
     {
         List<UnitEffect> EffectsList = UnitInEffect.UnitActivedEffects;
-        for (int i = 0; i < EffectsList.Count; i++)
+        for (int i = EffectsList.Count - 1; i >= 0; i--)
         {
             // Only effects marked not positive are removed, whatever their stats.
             if (EffectsList[i].EffectLVL <= EffectLVL && !EffectsList[i].PositiveEffect)

@@ -32,7 +32,7 @@ public class EffectTests : GameTest
         Assert.Equal(17, Slime.CurrentHP);
         Assert.Equal(new[] { 1, 1, 1 }, Slime.UnitActivedEffects.Select(e => e.Duratation));
 
-        // Poison runs out first; Guard still gets its turn (the list is walked from the end).
+        // Both run out now: one ending must not cost the next its turn.
         Skip();
         Assert.Equal(14, Slime.CurrentHP);
         Assert.Equal((2, 1), (Slime.PhysicalDefence, Slime.MagicalDefence));
@@ -101,9 +101,10 @@ public class EffectTests : GameTest
 
         // Cleansing takes off every negative effect of its level or lower, then each one added later.
         Slime.Put(Fx<СleansingEffectSO>("Cleanse", "Duratation:5,PositiveEffect:true,EffectLVL:1"));
-        Slime.Put(Fx("Blind", "Duratation:5"));
         Assert.Equal(new[] { "Shield", "Cleanse" }, Slime.UnitActivedEffects.Select(e => e.EffectName));
         Assert.Equal(1, Slime.Reaction);
+        Slime.Put(Fx("Blind", "Duratation:5"));
+        Assert.Equal(2, Slime.UnitActivedEffects.Count);
     }
 
     [Fact]
