@@ -3,6 +3,7 @@ using Cinemachine;
 using NorderenLocalization;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Tilemaps;
 using UnityEngine.UI;
 using Xunit;
 
@@ -27,6 +28,7 @@ public class CutsceneTests : GameTest
 
     private void Build()
     {
+        SceneObjectRegistry.Clear();
         BuildCore();
         EngineLoop.Deferred(() =>
         {
@@ -112,7 +114,9 @@ public class CutsceneTests : GameTest
         Assert.Equal(2f, npc.position.y);
         Assert.Equal(2f, npc.position.x, 1);
         Assert.True(door.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f);
-        Assert.Same(camB, GameCamera.Instance.MainGameCamera.GetComponent<CinemachineBrain>().ActiveVirtualCamera);
+        CinemachineBrain brain = GameCamera.Instance.MainGameCamera.GetComponent<CinemachineBrain>();
+        Assert.Same(camB, brain.ActiveVirtualCamera);
+        Assert.Equal(2f, brain.m_DefaultBlend.BlendTime);
 
         EngineLoop.RunFrames(2);
         Assert.True(box.activeSelf);
@@ -145,6 +149,7 @@ public class CutsceneTests : GameTest
         Build();
         Play(new StepWaitSecondsData { seconds = 1f }, new StepTeleportObjectData { objectId = "npc", targetId = "a" });
         Play(new StepTeleportObjectData { objectId = "npc", targetId = "b" });
+        Assert.Equal(Vector3.zero, npc.position);
         EngineLoop.RunSeconds(2f);
         Assert.Equal(new Vector3(2f, 0f, 0f), npc.position);
 
@@ -166,5 +171,32 @@ public class CutsceneTests : GameTest
         EngineLoop.RunFrames(2);
         Assert.Equal(new Vector3(-3f, 1f, 0f), npc.position);
         Assert.Null(camB.Follow);
+    }
+
+    [Fact]
+    public void NpcWalksAroundBlockedCellsAndSkipsUnreachableTargets()
+    {
+        Build();
+        Tile tile = Asset<Tile>();
+        EngineLoop.Deferred(() =>
+        {
+            Tilemap ground = Add<Tilemap>("Ground"), walls = Add<Tilemap>("Walls");
+            for (int i = 0; i < 15; i++)
+                ground.SetTile(new Vector3Int(i % 5, i / 5, 0), tile);
+            walls.SetTile(new Vector3Int(2, 0, 0), tile);
+            walls.SetTile(new Vector3Int(2, 1, 0), tile);
+            SceneMapData map = Add<SceneMapData>("Map");
+            map.groundTilemaps = new[] { Set(ground.gameObject.AddComponent<TilemapData>(), "tileDatas", new List<TileDatas>()) };
+            map.objectsTilemaps = new[] { walls };
+            map.gridManager = Add<GridManager>("Grid");
+            Obj("goal", 4.5f, 0.5f);
+            Obj("wall", 2.5f, 0.5f);
+        });
+        npc.position = new Vector3(0.5f, 0.5f, 0f);
+        Play(new StepMoveNPCData { npcId = "npc", targetIds = new[] { "goal", "wall" }, npcSpeed = 5f }, new StepLockPlayerData { Lock = true });
+        float top = 0f;
+        Assert.True(EngineLoop.RunUntil(() => { top = Mathf.Max(top, npc.position.y); return player.State == PlayerStates.BUSY; }));
+        Assert.True(Vector3.Distance(new Vector3(4.5f, 0.5f, 0f), npc.position) < 1e-3f);
+        Assert.Equal(2.5f, top, 3);
     }
 }

@@ -111,14 +111,15 @@ public class TutorialTests : GameTest
         ui.OpenMenu();
         Assert.True(menu.activeSelf);
 
-        Events.playerEvents.PlayerSpellActivate();
         battle.BattleStart();
         Assert.False(menu.activeSelf);
-        Assert.Equal(-1, Step(spells));
         Events.inventoryEvents.BeginItemUseInBattle();
         Events.inventoryEvents.ItemUseInBattle();
         Assert.False(items.GetActiveStatus());
+        battle.BattleStart();
+        Assert.False(InTutorial);
 
+        Events.playerEvents.PlayerSpellActivate();
         Events.playerEvents.UnitAddToParty(null);
         battle.BattleStart();
         Assert.Equal(-1, Step(spells));
@@ -150,11 +151,21 @@ public class TutorialTests : GameTest
     {
         BuildWorld();
         ItemTakeTutorial take = Tut<ItemTakeTutorial>(typeof(ItemTakeTutorialStep), typeof(GameMenuOpenTutorialStep), typeof(ItemUseTutorialStep));
-        SpellActivateTutorial learn = Tut<SpellActivateTutorial>(typeof(SpellItemUseTutorialStep), typeof(BattleStartTutorialStep));
+        Tut<SpellActivateTutorial>(typeof(SpellItemUseTutorialStep), typeof(BattleStartTutorialStep));
         Set(Set(Sub<ItemTakeTutorialStep>(), "NeedIdToTake", 5), "needCount", 3);
         Set(Sub<ItemUseTutorialStep>(), "itemId", 5);
         UseItemData potion = Item<UseItemData>(5);
         SpellActivateItemData scroll = Item<SpellActivateItemData>(6);
+
+        Inventory.Instance.AddItem(scroll, 1);
+        Assert.Equal(-1, Step(take));
+        Assert.Equal(PlayerStates.BUSY, player.State);
+        Events.playerEvents.PlayerSpellActivate();
+        Events.battleEvents.BattleStart();
+        Assert.False(InTutorial);
+        Assert.Equal(PlayerStates.NONE, player.State);
+        Inventory.Instance.AddItem(scroll, 1);
+        Assert.False(InTutorial);
 
         Inventory.Instance.AddItem(Item<UseItemData>(4), 1);
         Assert.Equal(0, Step(take));
@@ -162,22 +173,12 @@ public class TutorialTests : GameTest
         Inventory.Instance.AddItem(potion, 2);
         Assert.Equal(1, Step(take));
         ui.OpenMenu();
-        ui.CloseMenu();
         Assert.Equal(2, Step(take));
         Events.inventoryEvents.ItemUse(Item<UseItemData>(4));
         Assert.Equal(2, Step(take));
         Events.inventoryEvents.ItemUse(potion);
         Assert.False(InTutorial);
         Inventory.Instance.AddItem(potion, 1);
-        Assert.False(InTutorial);
-
-        Inventory.Instance.AddItem(scroll, 1);
-        Assert.Equal(PlayerStates.BUSY, player.State);
-        Events.playerEvents.PlayerSpellActivate();
-        Events.battleEvents.BattleStart();
-        Assert.False(InTutorial);
-        Assert.Equal(PlayerStates.NONE, player.State);
-        Inventory.Instance.AddItem(scroll, 1);
         Assert.False(InTutorial);
     }
 
