@@ -91,6 +91,23 @@ namespace UnityEngine
             (t.IsDefined(typeof(SerializableAttribute), false) || t.Assembly == Engine) &&
             !(t.Namespace ?? "").StartsWith("System") && !typeof(Delegate).IsAssignableFrom(t);
 
+        // As Unity's serializer: a game field left null gets an empty string, array or list, or a new
+        // serializable class (UnityEvent, LocalizedString...); object references stay null.
+        internal static void FillDefaults(object o, int depth)
+        {
+            for (Type t = o.GetType(); t != null && t.Assembly != Engine; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if (!IsSerialized(f) || f.IsDefined(typeof(SerializeReference)) || f.GetValue(o) != null) continue;
+                    if (ft == typeof(string)) f.SetValue(o, "");
+                    else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(ft));
+                    else if (depth < 7 && ft.IsClass && !ft.IsAbstract && !typeof(Object).IsAssignableFrom(ft) && IsSerializableType(ft))
+                        f.SetValue(o, Lifecycle.Create(ft, depth + 1));
+                }
+        }
+
         private static void CopyFields(object src, object dst, Dictionary<object, object> map)
         {
             for (Type t = src.GetType(); t != null && !CoreBases.Contains(t); t = t.BaseType)

@@ -18,12 +18,13 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         // Parameterless constructor (field initializers run) when there is one, else an uninitialized instance.
-        internal static object Create(Type type)
+        internal static object Create(Type type, int depth = 0)
         {
             object o = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
                 ? Activator.CreateInstance(type, true)
                 : RuntimeHelpers.GetUninitializedObject(type);
             if (o is Behaviour b) b.enabledFlag = true;
+            Cloner.FillDefaults(o, depth);
             return o;
         }
 
