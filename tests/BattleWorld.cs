@@ -46,7 +46,7 @@ public class BattleWorld
 
     /// <summary>
     /// What a scene file holds for fields left unset here: engine objects and GameObjects become
-    /// children, arrays empty, plain serializable classes (UnityEvent, List...) new.
+    /// children (the stand-in already gives the other serialized fields Unity's defaults).
     /// </summary>
     public static T Fill<T>(T c) where T : Component
     {
@@ -61,9 +61,6 @@ public class BattleWorld
                     Transform child = Child<Transform>(c, f.Name);
                     v = ft == typeof(GameObject) ? child.gameObject : ft == typeof(Transform) ? child : child.gameObject.AddComponent(ft);
                 }
-                else if (ft.IsArray) v = Array.CreateInstance(ft.GetElementType(), 0);
-                else if ((ft.Attributes & TypeAttributes.Serializable) != 0 && !typeof(UnityEngine.Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
-                    v = Activator.CreateInstance(ft);
                 if (v != null) f.SetValue(c, v);
             }
         return c;

@@ -186,7 +186,7 @@ public class CutsceneTests : GameTest
             walls.SetTile(new Vector3Int(2, 0, 0), tile);
             walls.SetTile(new Vector3Int(2, 1, 0), tile);
             SceneMapData map = Add<SceneMapData>("Map");
-            map.groundTilemaps = new[] { Set(ground.gameObject.AddComponent<TilemapData>(), "tileDatas", new List<TileDatas>()) };
+            map.groundTilemaps = new[] { ground.gameObject.AddComponent<TilemapData>() };
             map.objectsTilemaps = new[] { walls };
             map.gridManager = Add<GridManager>("Grid");
             Obj("goal", 4.5f, 0.5f);

@@ -34,7 +34,6 @@ public class MinigameTests : GameTest
         });
         GameObject ring = EngineLoop.Asset(() => UI<ThornRing>("Ring").gameObject);
         TutorialInfo info = Asset<TutorialInfo>();
-        info.TutorialName = new LocalizedString();
         info.Pages = new[] { new TutorialInfo.InfoPage { PageDescription = new LocalizedString() } };
         ThornCoreMinigameActivator activator = null;
         EngineLoop.Deferred(() =>

@@ -21,7 +21,7 @@ public class PathfindingTests : GameTest
             foreach (var (x, y) in new[] { (2, 0), (2, 1), (3, 3), (4, 2) })
                 objects.SetTile(new Vector3Int(x, y, 0), tile);
             var data = Add<SceneMapData>("Map");
-            data.groundTilemaps = new[] { Set(ground.gameObject.AddComponent<TilemapData>(), "tileDatas", new List<TileDatas>()) };
+            data.groundTilemaps = new[] { ground.gameObject.AddComponent<TilemapData>() };
             data.objectsTilemaps = new[] { objects };
             data.gridManager = Add<GridManager>("Grid");
             npc = Add<NPCPathfinderMover>("Npc");

@@ -10,8 +10,6 @@ public class QuestTests : StoryWorld
     private static GameObject Step<T>(string text, Action<T> setup = null) where T : QuestStep => EngineLoop.Asset(() =>
     {
         T step = new GameObject(typeof(T).Name).AddComponent<T>();
-        step.onFinishEvent = new UnityEvent();
-        step.onFailEvent = new UnityEvent();
         Set(step, "stepDescription", new ULS("Quests", text));
         setup?.Invoke(step);
         return step.gameObject;

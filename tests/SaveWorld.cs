@@ -112,7 +112,7 @@ public class SaveWorld
             from.SetTile(Vector3Int.zero, tile);
             To = new GameObject("To").AddComponent<Tilemap>();
             var copier = new DarkCrystal.TilemapSwitcher { TilemapCopier = new TilemapCopier { templateMap = from, targetMap = To } };
-            F(from.gameObject.AddComponent<TilemapTileChanger>(), "id", 5, "OnActivateEvent", new UnityEvent(), "OnActivateTilemap", new[] { copier });
+            F(from.gameObject.AddComponent<TilemapTileChanger>(), "id", 5, "OnActivateTilemap", new[] { copier });
             var chest = new GameObject("Chest").AddComponent<InteractibleObject>();
             F(chest.gameObject.AddComponent<InteractibleObjectSaveState>(), "id", 6, "interractObject", chest);
         });
@@ -194,6 +194,6 @@ public class SaveWorld
         foreach (FieldInfo f in typeof(UnitUpgrade).GetFields())
             if (f.FieldType == typeof(UnitUpgrade.UnitUpgradeStat))
                 f.SetValue(d.unitUpgrade, JsonUtility.FromJson<UnitUpgrade.UnitUpgradeStat>("{}"));
-        return F(d, "unitNameString", new LocalizedString(), "unitStats", stats);
+        return F(d, "unitStats", stats);
     }
 }

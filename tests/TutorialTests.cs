@@ -53,7 +53,7 @@ public class TutorialTests : GameTest
                 TutorialStepWithSubSteps step = go.AddComponent<TutorialStepWithSubSteps>();
                 UnityEvent start = new UnityEvent();
                 start.AddListener(step.ActivateSubSteps);
-                Set(Set(Set(step, "tutorial", tutorial), "onStepStart", start), "onStepComplete", new UnityEvent());
+                Set(Set(step, "tutorial", tutorial), "onStepStart", start);
                 List<TutorialStep> own = new List<TutorialStep>();
                 foreach (Type type in steps[i] as Type[] ?? new[] { (Type)steps[i] })
                 {
