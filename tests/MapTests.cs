@@ -14,7 +14,7 @@ public class MapTests : GameTest
 {
     private readonly Sprite icon = Sprite.Create(null, default, default);
     private RectTransform mapRect, cells;
-    private RawImage mapImage, minimap;
+    private RawImage mapImage, minimap, fog;
     private GameObject panel, info;
     private TextMeshProUGUI description;
     private Button track;
@@ -69,6 +69,8 @@ public class MapTests : GameTest
             panel.SetActive(false);
             MapUI mapUI = panel.AddComponent<MapUI>();
             mapImage = Ui<RawImage>(panel.transform);
+            fog = Ui<RawImage>(panel.transform);
+            Set(root.GetComponent<FogOfWarController>(), "fogImage", fog);
             mapImage.gameObject.AddComponent<MapSelectControl>();
             mapRect = Node(mapImage.transform);
             cells = Node(panel.transform);
@@ -131,6 +133,9 @@ public class MapTests : GameTest
         MapCellUI[] listed = cells.GetComponentsInChildren<MapCellUI>();
         Assert.Equal(new[] { "Home", "Port" }, listed.Select(c => c.NameText.StringReference.TableEntryReference.Key));
         Assert.Same(home.mapTexture, mapImage.texture);
+        // The fog is uncovered around the player (at the map's corner) and drawn over the map.
+        Assert.Equal(0f, ((Texture2D)fog.texture).GetPixel(0, 0).a);
+        Assert.Equal(1f, ((Texture2D)fog.texture).GetPixel(1, 1).a);
 
         listed[1].button.onClick.Invoke();
         Assert.Same(port.mapTexture, mapImage.texture);
