@@ -4,7 +4,7 @@ using UnityEngine;
 public class MultiplyedQuestStep : QuestStep
 {
     [SerializeField] private GameObject[] QuestSteps;
-    private Dictionary<GameObject, bool> QuestFinishState;
+    private Dictionary<GameObject, bool> QuestFinishState = new Dictionary<GameObject, bool>();
 
 
     private void Start()
