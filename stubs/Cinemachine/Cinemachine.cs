@@ -9,8 +9,6 @@ namespace Cinemachine
         public int m_Priority = 10;
 
         public int Priority { get => m_Priority; set => m_Priority = value; }
-        public abstract Transform Follow { get; set; }
-        public abstract Transform LookAt { get; set; }
     }
 
     public class CinemachineVirtualCamera : CinemachineVirtualCameraBase
@@ -18,14 +16,14 @@ namespace Cinemachine
         public Transform m_Follow;
         public Transform m_LookAt;
 
-        public override Transform Follow { get => m_Follow; set => m_Follow = value; }
-        public override Transform LookAt { get => m_LookAt; set => m_LookAt = value; }
+        public Transform Follow { get => m_Follow; set => m_Follow = value; }
+        public Transform LookAt { get => m_LookAt; set => m_LookAt = value; }
     }
 
     [Serializable]
     public struct CinemachineBlendDefinition
     {
-        public enum Style { Cut, EaseInOut, EaseIn, EaseOut, HardIn, HardOut, Linear, Custom }
+        public enum Style { Cut, EaseInOut }
 
         public Style m_Style;
         public float m_Time;
@@ -41,19 +39,11 @@ namespace Cinemachine
 
     public class CinemachineBlend
     {
-        public CinemachineBlend(CinemachineVirtualCameraBase a, CinemachineVirtualCameraBase b, float duration)
-        {
-            CamA = a;
-            CamB = b;
-            Duration = duration;
-        }
+        public CinemachineBlend(float duration) => Duration = duration;
 
-        public CinemachineVirtualCameraBase CamA { get; }
-        public CinemachineVirtualCameraBase CamB { get; }
         public float Duration { get; }
         public float TimeInBlend { get; set; }
         public bool IsComplete => TimeInBlend >= Duration - 1e-5f;
-        public float BlendWeight => Duration > 0f ? Mathf.Clamp01(TimeInBlend / Duration) : 1f;
     }
 
     // Each frame: the live virtual camera with the highest priority becomes active; a change of
@@ -66,7 +56,6 @@ namespace Cinemachine
 
         public CinemachineBlend ActiveBlend { get; private set; }
         public CinemachineVirtualCameraBase ActiveVirtualCamera => m_Active != null ? m_Active : null;
-        public bool IsBlending => ActiveBlend != null;
 
         private void Update()
         {
@@ -85,7 +74,7 @@ namespace Cinemachine
             if (best == m_Active) return;
 
             float time = m_DefaultBlend.BlendTime;
-            ActiveBlend = m_Active != null && best != null && time > 0f ? new CinemachineBlend(m_Active, best, time) : null;
+            ActiveBlend = m_Active != null && best != null && time > 0f ? new CinemachineBlend(time) : null;
             m_Active = best;
         }
     }

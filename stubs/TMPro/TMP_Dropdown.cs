@@ -1,4 +1,4 @@
-// Stand-in for TextMeshPro's TMPro.TMP_Dropdown (options and value, no popup), not the real package.
+// Stand-in for TextMeshPro's TMPro.TMP_Dropdown (options and value, no popup or caption), not the real package.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -13,26 +13,19 @@ namespace TMPro
         public class OptionData
         {
             [SerializeField] private string m_Text;
-            [SerializeField] private Sprite m_Image;
 
-            public OptionData() { }
             public OptionData(string text) { m_Text = text; }
-            public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
 
-            public string text { get => m_Text; set => m_Text = value; }
-            public Sprite image { get => m_Image; set => m_Image = value; }
+            public string text => m_Text;
         }
 
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
 
-        [SerializeField] private TMP_Text m_CaptionText;
         [SerializeField] private List<OptionData> m_Options = new List<OptionData>();
         [SerializeField] private int m_Value;
-        private DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        public TMP_Text captionText { get => m_CaptionText; set => m_CaptionText = value; }
-        public List<OptionData> options { get => m_Options; set { m_Options = value; RefreshShownValue(); } }
-        public DropdownEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
+        public List<OptionData> options { get => m_Options; set => m_Options = value; }
+        public DropdownEvent onValueChanged { get; } = new DropdownEvent();
 
         // As in TMP: ignored when unchanged or with no options; clamped; onValueChanged runs.
         public int value
@@ -42,41 +35,22 @@ namespace TMPro
             {
                 if (value == m_Value || m_Options.Count == 0) return;
                 m_Value = Mathf.Clamp(value, 0, m_Options.Count - 1);
-                RefreshShownValue();
-                m_OnValueChanged.Invoke(m_Value);
+                onValueChanged.Invoke(m_Value);
             }
-        }
-
-        public void SetValueWithoutNotify(int input)
-        {
-            m_Value = m_Options.Count == 0 ? 0 : Mathf.Clamp(input, 0, m_Options.Count - 1);
-            RefreshShownValue();
         }
 
         public void AddOptions(List<string> options)
         {
             foreach (string s in options) m_Options.Add(new OptionData(s));
-            RefreshShownValue();
-        }
-
-        public void AddOptions(List<OptionData> options)
-        {
-            m_Options.AddRange(options);
-            RefreshShownValue();
         }
 
         public void ClearOptions()
         {
             m_Options.Clear();
             m_Value = 0;
-            RefreshShownValue();
         }
 
-        // Writes the chosen option's text to captionText, if one is set.
-        public void RefreshShownValue()
-        {
-            if (m_CaptionText == null) return;
-            m_CaptionText.text = m_Value >= 0 && m_Value < m_Options.Count ? m_Options[m_Value].text ?? "" : "";
-        }
+        // There is no caption to refresh.
+        public void RefreshShownValue() { }
     }
 }

@@ -10,8 +10,8 @@ namespace UnityEngine.AI
         public float speed { get => m_Speed; set => m_Speed = value; }
         public bool updateRotation { get => m_UpdateRotation; set => m_UpdateRotation = value; }
         public bool updateUpAxis { get => m_UpdateUpAxis; set => m_UpdateUpAxis = value; }
-        public bool isStopped { get; set; }
-        public bool hasPath { get; private set; }
+        private bool hasPath;
+
         public Vector3 destination { get; private set; }
 
         public bool SetDestination(Vector3 target)
@@ -21,13 +21,11 @@ namespace UnityEngine.AI
             return true;
         }
 
-        public void ResetPath() => hasPath = false;
-
         // Each frame: a straight step toward the destination at speed (scaled time).
         // With updateUpAxis off (2D) the agent stays in its own z plane.
         private void Update()
         {
-            if (!hasPath || isStopped) return;
+            if (!hasPath) return;
             Vector3 pos = transform.position;
             Vector3 target = updateUpAxis ? destination : new Vector3(destination.x, destination.y, pos.z);
             pos = Vector3.MoveTowards(pos, target, speed * Time.deltaTime);

@@ -9,38 +9,31 @@ namespace UnityEngine.EventSystems
 
     public abstract class AbstractEventData
     {
-        public bool used { get; private set; }
-        public void Use() => used = true;
-        public void Reset() => used = false;
     }
 
     public class BaseEventData : AbstractEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-
-        public GameObject selectedObject { get; set; }
     }
 
-    // Filled by whoever delivers the pointer event (the host); all settable.
+    // Filled by whoever delivers the pointer event (the host); there is no camera.
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
         public Vector2 scrollDelta { get; set; }
-        public Camera pressEventCamera { get; set; }
+        public Camera pressEventCamera => null;
     }
 
-    public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IScrollHandler : IEventSystemHandler { void OnScroll(PointerEventData eventData); }
-    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
-    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
+    public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+    public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IDragHandler { void OnDrag(PointerEventData eventData); }
+    public interface IScrollHandler { void OnScroll(PointerEventData eventData); }
+    public interface ISelectHandler { void OnSelect(BaseEventData eventData); }
+    public interface IDeselectHandler { void OnDeselect(BaseEventData eventData); }
 
     // The selection is kept even when no EventSystem object exists, so Selectable.Select works in a bare world.
     public class EventSystem : UIBehaviour
@@ -57,9 +50,7 @@ namespace UnityEngine.EventSystems
             set => s_Current = value;
         }
 
-        public GameObject currentSelectedGameObject => CurrentSelected;
-
-        internal static GameObject CurrentSelected => s_Selected != null ? s_Selected : null;
+        private static GameObject CurrentSelected => s_Selected != null ? s_Selected : null;
 
         private void OnEnable()
         {
@@ -72,8 +63,6 @@ namespace UnityEngine.EventSystems
         }
 
         public void SetSelectedGameObject(GameObject selected) => Select(selected, new BaseEventData(this));
-
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) => Select(selected, pointer);
 
         // Deselects the old object (IDeselectHandler), then selects the new one (ISelectHandler).
         internal static void Select(GameObject selected, BaseEventData data)

@@ -1,6 +1,5 @@
 // Stand-in for Unity Localization's LocalizeStringEvent, not the real package.
 using TMPro;
-using UnityEngine.Events;
 
 namespace UnityEngine.Localization.Components
 {
@@ -9,14 +8,11 @@ namespace UnityEngine.Localization.Components
     }
 
     // While enabled it follows its StringReference, as in Unity: each refresh writes the text to the
-    // TMP_Text on the same object and to OnUpdateString.
+    // TMP_Text on the same object (the target Unity's OnUpdateString event is wired to).
     public class LocalizeStringEvent : LocalizedMonoBehaviour
     {
         [SerializeField] private LocalizedString m_StringReference = new LocalizedString();
-        private UnityEvent<string> m_UpdateString = new UnityEvent<string>();
         private bool m_Registered;
-
-        public UnityEvent<string> OnUpdateString { get => m_UpdateString; set => m_UpdateString = value; }
 
         public LocalizedString StringReference
         {
@@ -52,7 +48,6 @@ namespace UnityEngine.Localization.Components
         {
             TMP_Text target = GetComponent<TMP_Text>();
             if (target != null) target.text = value;
-            m_UpdateString.Invoke(value);
         }
     }
 }

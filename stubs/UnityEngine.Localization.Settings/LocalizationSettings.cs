@@ -8,31 +8,19 @@ namespace UnityEngine.Localization.Settings
     {
         List<Locale> Locales { get; }
         void AddLocale(Locale locale);
-        bool RemoveLocale(Locale locale);
     }
 
-    public class LocalesProvider : ILocalesProvider
+    internal class LocalesProvider : ILocalesProvider
     {
         public List<Locale> Locales { get; } = new List<Locale>();
         public void AddLocale(Locale locale) => Locales.Add(locale);
-        public bool RemoveLocale(Locale locale) => Locales.Remove(locale);
     }
 
     public class LocalizationSettings : ScriptableObject
     {
-        private static LocalizationSettings s_Instance;
         private static readonly LocalesProvider s_Locales = new LocalesProvider();
         private static Locale s_Selected;
         private static readonly Dictionary<string, Dictionary<string, string>> s_Tables = new Dictionary<string, Dictionary<string, string>>();
-
-        public static LocalizationSettings Instance
-        {
-            get
-            {
-                if (s_Instance == null) s_Instance = CreateInstance<LocalizationSettings>();
-                return s_Instance;
-            }
-        }
 
         // The host adds locales with AvailableLocales.AddLocale(Locale.CreateLocale("en")).
         public static ILocalesProvider AvailableLocales => s_Locales;
@@ -44,8 +32,8 @@ namespace UnityEngine.Localization.Settings
             set => s_Selected = value;
         }
 
-        public static AsyncOperationHandle<LocalizationSettings> InitializationOperation =>
-            new AsyncOperationHandle<LocalizationSettings>(Instance);
+        // Already done: yielding it resumes at once.
+        public static AsyncOperationHandle<LocalizationSettings> InitializationOperation => default;
 
         // Host use: adds (or extends) a string table, entry key -> text.
         public static void AddStringTable(string tableName, Dictionary<string, string> entries)

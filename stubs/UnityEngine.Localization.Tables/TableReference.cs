@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine.Localization.Tables
 {
     [Serializable]
-    public struct TableReference : IEquatable<TableReference>
+    public struct TableReference
     {
         [SerializeField] private string m_TableCollectionName;
 
@@ -14,14 +14,11 @@ namespace UnityEngine.Localization.Tables
         public static implicit operator TableReference(string tableCollectionName) =>
             new TableReference { m_TableCollectionName = tableCollectionName };
 
-        public bool Equals(TableReference other) => m_TableCollectionName == other.m_TableCollectionName;
-        public override bool Equals(object obj) => obj is TableReference t && Equals(t);
-        public override int GetHashCode() => m_TableCollectionName?.GetHashCode() ?? 0;
         public override string ToString() => $"TableReference({m_TableCollectionName})";
     }
 
     [Serializable]
-    public struct TableEntryReference : IEquatable<TableEntryReference>
+    public struct TableEntryReference
     {
         [SerializeField] private long m_KeyId;
         [SerializeField] private string m_Key;
@@ -36,9 +33,6 @@ namespace UnityEngine.Localization.Tables
         // The text used to find the entry: the key, or the key id as text.
         public string KeyText => !string.IsNullOrEmpty(m_Key) ? m_Key : m_KeyId != 0 ? m_KeyId.ToString() : "";
 
-        public bool Equals(TableEntryReference other) => m_KeyId == other.m_KeyId && m_Key == other.m_Key;
-        public override bool Equals(object obj) => obj is TableEntryReference t && Equals(t);
-        public override int GetHashCode() => HashCode.Combine(m_KeyId, m_Key);
         public override string ToString() => $"TableEntryReference({KeyText})";
     }
 }

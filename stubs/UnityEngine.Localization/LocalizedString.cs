@@ -63,8 +63,6 @@ namespace UnityEngine.Localization
             remove => m_ChangeHandler -= value;
         }
 
-        public bool HasChangeHandler => m_ChangeHandler != null;
-
         // Sends the current text to the StringChanged subscribers; false when there are none.
         public bool RefreshString()
         {

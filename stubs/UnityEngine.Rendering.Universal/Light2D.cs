@@ -41,7 +41,6 @@ namespace UnityEngine.Rendering.Universal
 
     public sealed class Vignette : VolumeComponent
     {
-        public ClampedFloatParameter intensity = new ClampedFloatParameter(0f, 0f, 1f);
         public ClampedFloatParameter smoothness = new ClampedFloatParameter(0.2f, 0.01f, 1f);
     }
 }

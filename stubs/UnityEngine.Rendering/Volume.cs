@@ -25,10 +25,8 @@ namespace UnityEngine.Rendering
             return false;
         }
 
-        public bool Has<T>() where T : VolumeComponent => TryGet<T>(out _);
-
         // Host use: adds a new component of type T (as the profile editor would).
-        public T Add<T>(bool overrides = false) where T : VolumeComponent
+        public T Add<T>() where T : VolumeComponent
         {
             T c = ScriptableObject.CreateInstance<T>();
             components.Add(c);
@@ -38,14 +36,10 @@ namespace UnityEngine.Rendering
 
     public class VolumeComponent : ScriptableObject
     {
-        public bool active = true;
     }
 
     public abstract class VolumeParameter
     {
-        [SerializeField] protected bool m_OverrideState;
-
-        public bool overrideState { get => m_OverrideState; set => m_OverrideState = value; }
     }
 
     [Serializable]
@@ -53,25 +47,17 @@ namespace UnityEngine.Rendering
     {
         [SerializeField] protected T m_Value;
 
-        public VolumeParameter(T value = default, bool overrideState = false)
-        {
-            m_Value = value;
-            m_OverrideState = overrideState;
-        }
+        public VolumeParameter(T value) => m_Value = value;
 
         public virtual T value { get => m_Value; set => m_Value = value; }
 
-        public void Override(T x)
-        {
-            overrideState = true;
-            value = x;
-        }
+        public void Override(T x) => value = x;
     }
 
     [Serializable]
     public class FloatParameter : VolumeParameter<float>
     {
-        public FloatParameter(float value, bool overrideState = false) : base(value, overrideState) { }
+        public FloatParameter(float value) : base(value) { }
     }
 
     [Serializable]
@@ -80,7 +66,7 @@ namespace UnityEngine.Rendering
         public float min;
         public float max;
 
-        public ClampedFloatParameter(float value, float min, float max, bool overrideState = false) : base(value, overrideState)
+        public ClampedFloatParameter(float value, float min, float max) : base(value)
         {
             this.min = min;
             this.max = max;

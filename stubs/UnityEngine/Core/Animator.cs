@@ -7,9 +7,7 @@ namespace UnityEngine
     {
         [SerializeField] private Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
         private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        private readonly HashSet<string> triggers = new HashSet<string>();
         private string state;
         private AnimationClip clip;
         private float stateTime;
@@ -29,23 +27,20 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             if (clips.ContainsKey(name)) Begin(name, 0f);
-            else triggers.Add(name);
         }
 
-        public void ResetTrigger(string name) => triggers.Remove(name);
+        // A trigger only starts a clip at once; none is kept pending, so there is nothing to reset.
+        public void ResetTrigger(string name) { }
 
         public void SetBool(string name, bool value)
         {
-            bool was = GetBool(name);
+            bools.TryGetValue(name, out bool was);
             bools[name] = value;
             if (value && !was && clips.ContainsKey(name)) Begin(name, 0f);
         }
 
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void SetFloat(string name, float value) => floats[name] = value;
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
-        public void SetInteger(string name, int value) => ints[name] = value;
-        public int GetInteger(string name) => ints.TryGetValue(name, out int v) ? v : 0;
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {

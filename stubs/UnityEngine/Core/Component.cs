@@ -1,6 +1,4 @@
 // Stand-in for Unity's UnityEngine.Component and Behaviour (engine core), not the real engine.
-using System;
-
 namespace UnityEngine
 {
     public class Component : Object
@@ -13,14 +11,11 @@ namespace UnityEngine
         internal override string GetName() => go is null ? base.GetName() : go.name;
         internal override void SetName(string value) { if (go is null) base.SetName(value); else go.name = value; }
 
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public bool TryGetComponent<T>(out T component) => go.TryGetComponent(out component);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component

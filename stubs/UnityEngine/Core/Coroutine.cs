@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -41,8 +40,8 @@ namespace UnityEngine
         public override bool keepWaiting => !predicate();
     }
 
-    // Runs coroutines once a frame, after Update. Nested IEnumerators (also CustomYieldInstruction)
-    // run on the same stack; a Coroutine or an object with a bool IsDone is waited for.
+    // Runs coroutines once a frame, after Update. Nested IEnumerators (also CustomYieldInstruction and
+    // AsyncOperationHandle) run on the same stack; a Coroutine is waited for; anything else waits a frame.
     internal static class Coroutines
     {
         private static readonly List<Coroutine> running = new List<Coroutine>();
@@ -77,15 +76,8 @@ namespace UnityEngine
             {
                 case WaitForSeconds _: return Time.timeD >= co.resumeAt - 1e-6;
                 case Coroutine other: return other.done;
-                case null: return true;
-                default: return IsDone(co.wait) ?? true;
+                default: return true;
             }
-        }
-
-        private static bool? IsDone(object o)
-        {
-            PropertyInfo p = o.GetType().GetProperty("IsDone", BindingFlags.Public | BindingFlags.Instance);
-            return p != null && p.PropertyType == typeof(bool) ? (bool)p.GetValue(o) : (bool?)null;
         }
 
         private static void Step(Coroutine co)
@@ -108,10 +100,9 @@ namespace UnityEngine
                 }
                 object y = top.Current;
                 if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                bool? finished = y is Coroutine other ? other.done : y is null || y is YieldInstruction ? (bool?)null : IsDone(y);
-                if (finished == true) continue;
+                if (y is Coroutine other && other.done) continue;
                 co.wait = y;
-                co.notBeforeFrame = finished == false ? 0 : Time.frameCount + 1;
+                co.notBeforeFrame = y is Coroutine ? 0 : Time.frameCount + 1;
                 if (y is WaitForSeconds w) co.resumeAt = Time.timeD + w.seconds;
                 return;
             }

@@ -6,7 +6,6 @@ namespace UnityEngine
         internal static double timeD;
 
         public static float deltaTime { get; private set; } = 0.02f;
-        public static float unscaledDeltaTime => EngineLoop.DeltaTime;
         public static float time => (float)timeD;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }

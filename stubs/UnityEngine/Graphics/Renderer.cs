@@ -5,16 +5,11 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        [SerializeField] private bool m_Enabled = true;
         [SerializeField] private Material m_Material;
         [SerializeField] private int m_SortingLayerID;
-        [SerializeField] private int m_SortingOrder;
 
-        public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public Material material { get => m_Material; set => m_Material = value; }
-        public Material sharedMaterial { get => m_Material; set => m_Material = value; }
         public int sortingLayerID { get => m_SortingLayerID; set => m_SortingLayerID = value; }
-        public int sortingOrder { get => m_SortingOrder; set => m_SortingOrder = value; }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -22,12 +17,10 @@ namespace UnityEngine
         [SerializeField] private Sprite m_Sprite;
         [SerializeField] private Color m_Color = Color.white;
         [SerializeField] private bool m_FlipX;
-        [SerializeField] private bool m_FlipY;
 
         public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
         public Color color { get => m_Color; set => m_Color = value; }
         public bool flipX { get => m_FlipX; set => m_FlipX = value; }
-        public bool flipY { get => m_FlipY; set => m_FlipY = value; }
     }
 
     // Keeps the properties set on it; there is no shader.
@@ -35,14 +28,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, Texture> _textures = new Dictionary<string, Texture>();
         private readonly Dictionary<string, Vector4> _vectors = new Dictionary<string, Vector4>();
-
-        public Material() { }
-        public Material(Material source)
-        {
-            name = source.name;
-            _textures = new Dictionary<string, Texture>(source._textures);
-            _vectors = new Dictionary<string, Vector4>(source._vectors);
-        }
 
         public void SetTexture(string name, Texture value) => _textures[name] = value;
         public Texture GetTexture(string name) => _textures.TryGetValue(name, out var t) ? t : null;

@@ -3,14 +3,14 @@ using System;
 
 namespace UnityEngine
 {
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGBAHalf = 17, RGBAFloat = 20 }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
+    public enum TextureFormat { RGBA32 = 4, RGBAHalf = 17 }
+    public enum FilterMode { Point, Bilinear }
+    public enum TextureWrapMode { Repeat, Clamp }
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; private protected set; }
+        public int height { get; private protected set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
     }
@@ -18,7 +18,6 @@ namespace UnityEngine
     // Holds a real pixel array, row by row from the bottom row up (Unity's order).
     public sealed class Texture2D : Texture
     {
-        private readonly int _width, _height;
         private Color[] _pixels;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
@@ -26,38 +25,36 @@ namespace UnityEngine
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             if (width < 0 || height < 0) throw new ArgumentException("Texture2D size must not be negative.");
-            _width = width;
-            _height = height;
+            this.width = width;
+            this.height = height;
             format = textureFormat;
             _pixels = new Color[width * height];
         }
 
-        public override int width { get => _width; set => throw new NotSupportedException("Texture2D width is fixed."); }
-        public override int height { get => _height; set => throw new NotSupportedException("Texture2D height is fixed."); }
         public TextureFormat format { get; }
 
         // Reads outside the texture clamp or repeat by wrapMode.
         public Color GetPixel(int x, int y)
         {
-            if (_width == 0 || _height == 0) return Color.clear;
+            if (width == 0 || height == 0) return Color.clear;
             if (wrapMode == TextureWrapMode.Clamp)
             {
-                x = Mathf.Clamp(x, 0, _width - 1);
-                y = Mathf.Clamp(y, 0, _height - 1);
+                x = Mathf.Clamp(x, 0, width - 1);
+                y = Mathf.Clamp(y, 0, height - 1);
             }
             else
             {
-                x = ((x % _width) + _width) % _width;
-                y = ((y % _height) + _height) % _height;
+                x = ((x % width) + width) % width;
+                y = ((y % height) + height) % height;
             }
-            return _pixels[y * _width + x];
+            return _pixels[y * width + x];
         }
 
         // Writes outside the texture are ignored.
         public void SetPixel(int x, int y, Color color)
         {
-            if (x < 0 || y < 0 || x >= _width || y >= _height) return;
-            _pixels[y * _width + x] = color;
+            if (x < 0 || y < 0 || x >= width || y >= height) return;
+            _pixels[y * width + x] = color;
         }
 
         public Color[] GetPixels() => (Color[])_pixels.Clone();
@@ -70,7 +67,6 @@ namespace UnityEngine
         }
 
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
     }
 
     public sealed class Sprite : Object
@@ -78,14 +74,9 @@ namespace UnityEngine
         private Sprite() { }
 
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-        public float pixelsPerUnit { get; private set; }
 
-        // Host use: a sprite over (part of) a texture; texture may be null for a plain marker sprite.
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : null };
-        }
+        // Host use: a sprite over a texture (only the texture is kept); texture may be null for a plain marker sprite.
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
+            new Sprite { texture = texture, name = texture != null ? texture.name : null };
     }
 }

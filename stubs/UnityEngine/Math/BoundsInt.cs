@@ -12,20 +12,14 @@ namespace UnityEngine
         private Vector3Int m_Size;
 
         public BoundsInt(Vector3Int position, Vector3Int size) { m_Position = position; m_Size = size; }
-        public BoundsInt(int x, int y, int z, int sizeX, int sizeY, int sizeZ) : this(new Vector3Int(x, y, z), new Vector3Int(sizeX, sizeY, sizeZ)) { }
 
-        public Vector3Int position { get => m_Position; set => m_Position = value; }
-        public Vector3Int size { get => m_Size; set => m_Size = value; }
+        public Vector3Int size => m_Size;
         public Vector3Int min => m_Position;
         public Vector3Int max => m_Position + m_Size;
         public int xMin => min.x;
         public int yMin => min.y;
-        public int zMin => min.z;
         public int xMax => max.x;
         public int yMax => max.y;
-        public int zMax => max.z;
-
-        public bool Contains(Vector3Int p) => p.x >= xMin && p.y >= yMin && p.z >= zMin && p.x < xMax && p.y < yMax && p.z < zMax;
 
         public PositionEnumerator allPositionsWithin => new PositionEnumerator(min, max);
 

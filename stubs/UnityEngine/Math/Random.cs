@@ -8,8 +8,6 @@ namespace UnityEngine
         // The host can seed it for repeatable runs.
         public static void InitState(int seed) => s_Rng = new System.Random(seed);
 
-        public static float value => (float)s_Rng.NextDouble();
-
         // Both ends inclusive (up to float rounding).
         public static float Range(float minInclusive, float maxInclusive) =>
             minInclusive + (float)s_Rng.NextDouble() * (maxInclusive - minInclusive);

@@ -13,8 +13,6 @@ namespace UnityEngine
         public int refreshRate { get; set; }
 
         public Resolution(int width, int height, int refreshRate) { this.width = width; this.height = height; this.refreshRate = refreshRate; }
-
-        public override string ToString() => $"{width} x {height} @ {refreshRate}Hz";
     }
 
     // Keeps the values set on it (back to defaults on EngineLoop.Reset). The host may set resolutions and currentResolution.
@@ -43,8 +41,6 @@ namespace UnityEngine
         }
 
         public static Resolution currentResolution { get; set; }
-        public static int width => currentResolution.width;
-        public static int height => currentResolution.height;
         public static FullScreenMode fullScreenMode { get; set; }
 
         public static bool fullScreen
@@ -57,12 +53,6 @@ namespace UnityEngine
         {
             currentResolution = new Resolution(width, height, preferredRefreshRate);
             fullScreenMode = fullscreenMode;
-        }
-
-        public static void SetResolution(int width, int height, bool fullscreen)
-        {
-            currentResolution = new Resolution(width, height, currentResolution.refreshRate);
-            fullScreen = fullscreen;
         }
     }
 

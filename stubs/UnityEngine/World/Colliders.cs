@@ -3,9 +3,6 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
-        [SerializeField] private bool m_IsTrigger;
-
-        public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
     }
 
     public sealed class BoxCollider2D : Collider2D

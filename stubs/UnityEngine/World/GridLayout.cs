@@ -1,27 +1,11 @@
-// Stand-in for Unity's UnityEngine.GridLayout and Grid (rectangle layout only), not the real engine.
+// Stand-in for Unity's UnityEngine.GridLayout (rectangle layout only), not the real engine.
 namespace UnityEngine
 {
     public class GridLayout : Behaviour
     {
         [SerializeField] private Vector3 m_CellSize = new Vector3(1f, 1f, 0f);
 
-        // A Grid above the object (Unity's layout grid) decides the cell size; else the object's own.
-        public Vector3 cellSize
-        {
-            get
-            {
-                if (this is Grid) return m_CellSize;
-                Transform t = transform;
-                while (t != null)
-                {
-                    Grid g = t.GetComponent<Grid>();
-                    if (g != null) return g.cellSize;
-                    t = t.parent;
-                }
-                return m_CellSize;
-            }
-            set => m_CellSize = value;
-        }
+        public Vector3 cellSize => m_CellSize;
 
         // Lower-left corner of the cell, offset by the object's world position.
         public Vector3 CellToWorld(Vector3Int cellPosition)
@@ -37,9 +21,5 @@ namespace UnityEngine
             int Cell(float v, float size) => size == 0f ? 0 : Mathf.FloorToInt(v / size);
             return new Vector3Int(Cell(local.x, s.x), Cell(local.y, s.y), Cell(local.z, s.z));
         }
-    }
-
-    public sealed class Grid : GridLayout
-    {
     }
 }
