@@ -9,12 +9,7 @@ public class ArmorRuntime
     public ArmorItemSO Data;
     public ItemRuntime SourceItem;
 
-    public ArmorRuntime(ArmorItemSO data)
-    {
-        Data = data;
-    }
-
-    public ArmorRuntime(ArmorItemSO data, ItemRuntime sourceItem)
+    public ArmorRuntime(ArmorItemSO data, ItemRuntime sourceItem = null)
     {
         Data = data;
         SourceItem = sourceItem;

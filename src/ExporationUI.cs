@@ -18,16 +18,12 @@ public class ExporationUI : Singleton<ExporationUI>
 
     private void OnEnable()
     {
-        if (GameEventsManager.Instance == null)
-            return;
         GameEventsManager.Instance.uiEvents.onChangeBlockMenuState += ChangeBlockMenuState;
         GameEventsManager.Instance.uiEvents.onCloseMenu += CloseMenu;
     }
 
     private void OnDisable()
     {
-        if (GameEventsManager.Instance == null)
-            return;
         GameEventsManager.Instance.uiEvents.onChangeBlockMenuState -= ChangeBlockMenuState;
         GameEventsManager.Instance.uiEvents.onCloseMenu -= CloseMenu;
     }
@@ -57,19 +53,15 @@ public class ExporationUI : Singleton<ExporationUI>
             return;
 
         menu.SetActive(true);
-        if (PlayerController.Instance != null)
-            PlayerController.Instance.AddBlock(MenuBlock);
-
-        if (GameEventsManager.Instance != null)
-            GameEventsManager.Instance.uiEvents.OpenMenu();
+        PlayerController.Instance.AddBlock(MenuBlock);
+        GameEventsManager.Instance.uiEvents.OpenMenu();
     }
 
     public void CloseMenu()
     {
         if (menu != null)
             menu.SetActive(false);
-        if (PlayerController.Instance != null)
-            PlayerController.Instance.RemoveBlock(MenuBlock);
+        PlayerController.Instance.RemoveBlock(MenuBlock);
     }
 
     // A blocked menu is shut and stays shut.

@@ -13,19 +13,14 @@ public class FogOfWarData
 
     public FogOfWarData(int width, int height)
     {
-        this.width = Math.Max(0, width);
-        this.height = Math.Max(0, height);
-        revealed = new bool[this.width * this.height];
+        this.width = width;
+        this.height = height;
+        revealed = new bool[width * height];
     }
 
     public bool IsRevealed(int x, int y)
     {
-        if (!IsInside(x, y))
-        {
-            return false;
-        }
-        EnsureCells();
-        return revealed[y * width + x];
+        return IsInside(x, y) && revealed[y * width + x];
     }
 
     /// <summary>
@@ -33,32 +28,16 @@ public class FogOfWarData
     /// </summary>
     public bool Reveal(int x, int y)
     {
-        if (!IsInside(x, y))
+        if (!IsInside(x, y) || revealed[y * width + x])
         {
             return false;
         }
-        EnsureCells();
-
-        int index = y * width + x;
-        if (revealed[index])
-        {
-            return false;
-        }
-        revealed[index] = true;
+        revealed[y * width + x] = true;
         return true;
     }
 
-    public bool IsInside(int x, int y)
+    private bool IsInside(int x, int y)
     {
         return x >= 0 && y >= 0 && x < width && y < height;
-    }
-
-    // A save written with another grid size (or none) starts covered again rather than throwing.
-    private void EnsureCells()
-    {
-        if (revealed == null || revealed.Length != width * height)
-        {
-            revealed = new bool[width * height];
-        }
     }
 }

@@ -16,15 +16,13 @@ public class GameEvent : ScriptableObject
         // Walked from the end, so a listener may unregister itself while it is called.
         for (int i = listeners.Count - 1; i >= 0; i--)
         {
-            if (i < listeners.Count)
-                listeners[i].OnEventRaised();
+            listeners[i].OnEventRaised();
         }
     }
 
     public void RegisterListener(GameEventListener listener)
     {
-        if (!listeners.Contains(listener))
-            listeners.Add(listener);
+        listeners.Add(listener);
     }
 
     public void UnregisterListener(GameEventListener listener)

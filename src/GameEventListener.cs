@@ -9,6 +9,7 @@ public class GameEventListener : MonoBehaviour
     public GameEvent Event;
     public UnityEvent Response = new UnityEvent();
 
+    // A listener without an event asset is only called directly (as BoolStateEvent does).
     private void OnEnable()
     {
         if (Event != null)
@@ -23,6 +24,6 @@ public class GameEventListener : MonoBehaviour
 
     public void OnEventRaised()
     {
-        Response?.Invoke();
+        Response.Invoke();
     }
 }

@@ -7,10 +7,10 @@ using System.Collections.Generic;
 [Serializable]
 public class GameMapData
 {
-    public List<SaveMapData> maps = new List<SaveMapData>();
+    public List<SaveMapData> maps;
 
     public GameMapData(List<SaveMapData> maps)
     {
-        this.maps = maps != null ? new List<SaveMapData>(maps) : new List<SaveMapData>();
+        this.maps = new List<SaveMapData>(maps);
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 
@@ -9,9 +10,6 @@ using UnityEngine.Tilemaps;
 /// </summary>
 public class GridManager : MonoBehaviour
 {
-    // Falls back to the scene's SceneMapData.
-    [SerializeField] private SceneMapData sceneMapData;
-
     private static readonly Vector3Int[] Directions =
     {
         new Vector3Int(1, 0, 0),
@@ -20,72 +18,21 @@ public class GridManager : MonoBehaviour
         new Vector3Int(0, -1, 0)
     };
 
+    private SceneMapData sceneMapData;
+
     public Vector3Int WorldToCell(Vector3 worldPosition)
     {
-        Tilemap grid = GetReferenceTilemap();
-        if (grid == null)
-        {
-            return new Vector3Int((int)System.Math.Floor(worldPosition.x), (int)System.Math.Floor(worldPosition.y), 0);
-        }
-        return grid.WorldToCell(worldPosition);
+        return GetReferenceTilemap().WorldToCell(worldPosition);
     }
 
-    /// <summary>
-    /// The world position of the centre of a cell.
-    /// </summary>
+    // The world position of the centre of a cell.
     public Vector3 CellToWorld(Vector3Int cell)
     {
         Tilemap grid = GetReferenceTilemap();
-        if (grid == null)
-        {
-            return new Vector3(cell.x + 0.5f, cell.y + 0.5f, 0f);
-        }
         return grid.CellToWorld(cell) + grid.cellSize / 2f;
     }
 
-    public bool IsWalkable(Vector3Int cell)
-    {
-        SceneMapData data = GetSceneMapData();
-        if (data == null)
-        {
-            return false;
-        }
-
-        Vector3 center = CellToWorld(cell);
-
-        bool hasGround = false;
-        if (data.groundTilemaps != null)
-        {
-            foreach (TilemapData ground in data.groundTilemaps)
-            {
-                if (HasTileAt(ground != null ? ground.GetComponent<Tilemap>() : null, center))
-                {
-                    hasGround = true;
-                    break;
-                }
-            }
-        }
-        if (!hasGround)
-        {
-            return false;
-        }
-
-        if (data.objectsTilemaps != null)
-        {
-            foreach (Tilemap objects in data.objectsTilemaps)
-            {
-                if (HasTileAt(objects, center))
-                {
-                    return false;
-                }
-            }
-        }
-        return true;
-    }
-
-    /// <summary>
-    /// A fresh node for the cell, with its walkable flag.
-    /// </summary>
+    // A fresh node for the cell, with its walkable flag.
     public Node GetNode(Vector3Int cell)
     {
         return new Node { position = cell, walkable = IsWalkable(cell) };
@@ -96,48 +43,28 @@ public class GridManager : MonoBehaviour
         return GetNode(WorldToCell(worldPosition));
     }
 
-    /// <summary>
-    /// The four cells next to a cell (no diagonals, as the player walks).
-    /// </summary>
-    public List<Vector3Int> GetNeighbourCells(Vector3Int cell)
+    // The four cells next to a cell (no diagonals, as the player walks).
+    public IEnumerable<Vector3Int> GetNeighbourCells(Vector3Int cell)
     {
-        List<Vector3Int> cells = new List<Vector3Int>(Directions.Length);
-        foreach (Vector3Int direction in Directions)
-        {
-            cells.Add(new Vector3Int(cell.x + direction.x, cell.y + direction.y, 0));
-        }
-        return cells;
+        return Directions.Select(direction => cell + direction);
     }
 
-    private bool HasTileAt(Tilemap tilemap, Vector3 worldPosition)
+    private bool IsWalkable(Vector3Int cell)
     {
-        if (tilemap == null)
-        {
-            return false;
-        }
+        Vector3 center = CellToWorld(cell);
+        SceneMapData data = GetSceneMapData();
+        return data.groundTilemaps.Any(ground => HasTileAt(ground.GetComponent<Tilemap>(), center))
+            && !data.objectsTilemaps.Any(objects => HasTileAt(objects, center));
+    }
+
+    private static bool HasTileAt(Tilemap tilemap, Vector3 worldPosition)
+    {
         return tilemap.HasTile(tilemap.WorldToCell(worldPosition));
     }
 
     private Tilemap GetReferenceTilemap()
     {
-        SceneMapData data = GetSceneMapData();
-        if (data == null || data.groundTilemaps == null)
-        {
-            return null;
-        }
-
-        foreach (TilemapData ground in data.groundTilemaps)
-        {
-            if (ground != null)
-            {
-                Tilemap tilemap = ground.GetComponent<Tilemap>();
-                if (tilemap != null)
-                {
-                    return tilemap;
-                }
-            }
-        }
-        return null;
+        return GetSceneMapData().groundTilemaps[0].GetComponent<Tilemap>();
     }
 
     private SceneMapData GetSceneMapData()

@@ -12,9 +12,6 @@ public class Inventory : Singleton<Inventory>
     [SerializeField] private ItemDatabase database;
     [SerializeField] private List<ItemRuntime> items = new List<ItemRuntime>();
 
-    // The item whose use has begun and waits for a target.
-    private ItemRuntime itemInUse;
-
     public ItemDatabase GetDatabase()
     {
         return database;
@@ -30,9 +27,6 @@ public class Inventory : Singleton<Inventory>
     /// </summary>
     public void AddItem(ItemData item, int count)
     {
-        if (item == null || count <= 0)
-            return;
-
         ItemRuntime runtime = FindItemRuntime(item.Id);
         if (runtime != null)
             runtime.Count += count;
@@ -44,12 +38,7 @@ public class Inventory : Singleton<Inventory>
 
     public ItemRuntime FindItemRuntime(int id)
     {
-        for (int i = 0; i < items.Count; i++)
-        {
-            if (items[i].Data != null && items[i].Data.Id == id)
-                return items[i];
-        }
-        return null;
+        return items.Find(item => item.Data.Id == id);
     }
 
     public int GetItemCount(int id)
@@ -66,7 +55,6 @@ public class Inventory : Singleton<Inventory>
     public void ClearInventory()
     {
         items.Clear();
-        itemInUse = null;
     }
 
     /// <summary>
@@ -75,8 +63,7 @@ public class Inventory : Singleton<Inventory>
     /// </summary>
     public void SetInventory(List<ItemRuntime> loadedItems)
     {
-        items = loadedItems != null ? new List<ItemRuntime>(loadedItems) : new List<ItemRuntime>();
-        itemInUse = null;
+        items = new List<ItemRuntime>(loadedItems);
     }
 
     /// <summary>
@@ -85,51 +72,29 @@ public class Inventory : Singleton<Inventory>
     /// </summary>
     public bool BeginItemUse(ItemRuntime item)
     {
-        if (!CanUse(item))
+        if (item == null || !item.Data.IsUsable)
             return false;
 
-        itemInUse = item;
         if (IsBattle())
             Singleton<GameEventsManager>.Instance.inventoryEvents.BeginItemUseInBattle();
         return true;
     }
 
     /// <summary>
-    /// Uses one of the item on the target (the player unit when null): its effect, one taken away,
-    /// onItemUse, and in a battle onItemUseInBattle. A use not begun yet is begun here first.
+    /// Uses one of an item whose use has begun on the target (null for items that choose their
+    /// own): its effect, one taken away (an emptied stack leaves), onItemUse, and in a battle
+    /// onItemUseInBattle.
     /// </summary>
-    public bool UseItem(ItemRuntime item, Unit target)
+    public void UseItem(ItemRuntime item, Unit target)
     {
-        if (!CanUse(item))
-            return false;
-        if (itemInUse != item)
-            BeginItemUse(item);
-        itemInUse = null;
+        item.Data.Use(target);
+        item.Count--;
+        if (item.Count == 0)
+            items.Remove(item);
 
-        if (target == null)
-            target = Singleton<Player>.Instance.AllyParty.PlayerUnit;
-
-        ItemData data = item.Data;
-        data.Use(target);
-        TakeItem(item, 1);
-
-        Singleton<GameEventsManager>.Instance.inventoryEvents.ItemUse(data);
+        Singleton<GameEventsManager>.Instance.inventoryEvents.ItemUse(item.Data);
         if (IsBattle())
             Singleton<GameEventsManager>.Instance.inventoryEvents.ItemUseInBattle();
-        return true;
-    }
-
-    private bool CanUse(ItemRuntime item)
-    {
-        return item != null && item.Data != null && item.Data.IsUsable && item.Count > 0 && items.Contains(item);
-    }
-
-    // An emptied stack leaves the inventory.
-    private void TakeItem(ItemRuntime item, int count)
-    {
-        item.Count -= count;
-        if (item.Count <= 0)
-            items.Remove(item);
     }
 
     private static bool IsBattle()

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Localization;
 using UnityEngine.Localization.Components;
 using UnityEngine.UI;
 
@@ -47,10 +48,6 @@ public class InventoryUI : MonoBehaviour
     /// </summary>
     public void ShowItems()
     {
-        // An object that only builds target panels (effect spells in battle) has no item grid.
-        if (Singleton<Inventory>.Instance == null || ItemCellParent == null)
-            return;
-
         DestroyChildren(ItemCellParent);
         List<ItemRuntime> items = Singleton<Inventory>.Instance.GetItemRuntimes();
         for (int i = 0; i < items.Count; i++)
@@ -64,12 +61,7 @@ public class InventoryUI : MonoBehaviour
 
     private void CreateItemCell(ItemRuntime item)
     {
-        GameObject cell = Instantiate(ItemCellPrefab, ItemCellParent);
-        BattleUICell cellUI = cell.GetComponent<BattleUICell>();
-        cellUI.Image.sprite = item.Data.Sprite;
-        cellUI.LocalString.StringReference = item.Data.NameLocalizedString;
-        cellUI.LocalString.RefreshString();
-
+        BattleUICell cellUI = CreateCell(ItemCellPrefab, ItemCellParent, item.Data.NameLocalizedString, item.Data.Sprite);
         cellUI.Button.onClick.AddListener(() => SelectItem(item));
         Singleton<GameEventsManager>.Instance.tutorialEvents.RaiseFinishButtonCreated(cellUI.Button);
     }
@@ -127,20 +119,10 @@ public class InventoryUI : MonoBehaviour
     /// </summary>
     public void CreateAllyInfoPanel(Unit unit, UnityAction onSelect, int id, Transform parent)
     {
-        GameObject panel;
-        if (unit.BattleUnit != null)
-        {
-            panel = BattleUI.CreateUnitInfoPanel(unit, AllyInfoPanelPrefab, parent);
-        }
-        else
-        {
-            // Outside a battle there is no battle unit, so the unit's own sprite is shown.
-            panel = Instantiate(AllyInfoPanelPrefab, parent);
-            BattleUICell cellUI = panel.GetComponent<BattleUICell>();
-            cellUI.LocalString.StringReference = unit.UnitNameString;
-            cellUI.LocalString.RefreshString();
-            cellUI.Image.sprite = unit.UnitSprite;
-        }
+        // Outside a battle there is no battle unit, so the unit's own sprite is shown.
+        GameObject panel = unit.BattleUnit != null
+            ? BattleUI.CreateUnitInfoPanel(unit, AllyInfoPanelPrefab, parent)
+            : CreateCell(AllyInfoPanelPrefab, parent, unit.UnitNameString, unit.UnitSprite).gameObject;
 
         SelectableButton b = panel.GetComponent<SelectableButton>();
         b.onClick.AddListener(onSelect);
@@ -158,6 +140,16 @@ public class InventoryUI : MonoBehaviour
 
         // Lets the tutorial react to each new target button.
         Singleton<GameEventsManager>.Instance.tutorialEvents.RaiseFinishButtonCreated(b);
+    }
+
+    // A cell showing a name and a sprite, as BattleUI.CreateUnitInfoPanel builds a unit's.
+    private static BattleUICell CreateCell(GameObject prefab, Transform parent, LocalizedString name, Sprite sprite)
+    {
+        BattleUICell cell = Instantiate(prefab, parent).GetComponent<BattleUICell>();
+        cell.LocalString.StringReference = name;
+        cell.LocalString.RefreshString();
+        cell.Image.sprite = sprite;
+        return cell;
     }
 
     /// <summary>

@@ -14,8 +14,7 @@ public class ItemDatabase : ScriptableObject
     {
         for (int i = 0; i < items.Count; i++)
         {
-            if (items[i] != null)
-                items[i].Id = i;
+            items[i].Id = i;
         }
     }
 }

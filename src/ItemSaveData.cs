@@ -9,10 +9,6 @@ public class ItemSaveData
     public int id;
     public int count;
 
-    public ItemSaveData()
-    {
-    }
-
     public ItemSaveData(ItemRuntime item)
     {
         id = item.Data.Id;

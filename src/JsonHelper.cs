@@ -8,15 +8,12 @@ public static class JsonHelper
 {
     public static string ToJson<T>(T[] array)
     {
-        Wrapper<T> wrapper = new Wrapper<T>();
-        wrapper.Items = array;
-        return JsonUtility.ToJson(wrapper);
+        return JsonUtility.ToJson(new Wrapper<T> { Items = array });
     }
 
     public static T[] FromJson<T>(string json)
     {
-        Wrapper<T> wrapper = JsonUtility.FromJson<Wrapper<T>>(json);
-        return wrapper == null ? null : wrapper.Items;
+        return JsonUtility.FromJson<Wrapper<T>>(json).Items;
     }
 
     [Serializable]

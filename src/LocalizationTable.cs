@@ -25,19 +25,10 @@ namespace NorderenLocalization
         public static string GetText(string key)
         {
             LocalizationTable table = Resources.Load<LocalizationTable>(ResourcePath);
-            if (table == null || table.entries == null)
+            Entry entry = table != null ? table.entries.Find(e => e.key == key) : null;
+            if (entry == null)
                 return key;
-
-            foreach (Entry entry in table.entries)
-            {
-                if (entry == null || entry.key != key || entry.texts == null || entry.texts.Length == 0)
-                    continue;
-
-                if (SelectedLanguage >= 0 && SelectedLanguage < entry.texts.Length)
-                    return entry.texts[SelectedLanguage];
-                return entry.texts[0];
-            }
-            return key;
+            return entry.texts[SelectedLanguage < entry.texts.Length ? SelectedLanguage : 0];
         }
 
         [Serializable]

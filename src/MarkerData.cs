@@ -25,10 +25,6 @@ public class MarkerData
     public string MarkerSpriteName = "";
     public string RuntimeDescription = "";
 
-    public MarkerData()
-    {
-    }
-
     /// <summary>
     /// Copies what a live marker shows: id, flags, position, runtime text, the name and description
     /// references (only for markers with info) and the icon's name in the marker sprite database.
@@ -44,28 +40,22 @@ public class MarkerData
         data.MarkerPositionX = position.x;
         data.MarkerPositionY = position.y;
 
-        data.RuntimeDescription = marker.RuntimeDescription ?? "";
+        data.RuntimeDescription = marker.RuntimeDescription;
 
         if (marker.HasInfo)
         {
-            if (marker.MarkerName != null)
-            {
-                data.MarkerNameTableId = marker.MarkerName.TableReference.TableCollectionName ?? "";
-                data.MarkerNameId = marker.MarkerName.TableEntryReference.KeyId;
-            }
-            if (marker.MarkerDescription != null)
-            {
-                data.MarkerDescriptionTableId = marker.MarkerDescription.TableReference.TableCollectionName ?? "";
-                data.MarkerDescriptionId = marker.MarkerDescription.TableEntryReference.KeyId;
-            }
+            data.MarkerNameTableId = marker.MarkerName.TableReference.TableCollectionName;
+            data.MarkerNameId = marker.MarkerName.TableEntryReference.KeyId;
+            data.MarkerDescriptionTableId = marker.MarkerDescription.TableReference.TableCollectionName;
+            data.MarkerDescriptionId = marker.MarkerDescription.TableEntryReference.KeyId;
         }
 
-        MarkerController controller = MarkerController.Instance;
-        if (controller != null && controller.SprtiteDatabasee != null)
+        // A controller without a sprite database leaves the name empty.
+        MarkerSpriteDatabase sprites = MarkerController.Instance.SprtiteDatabasee;
+        if (sprites != null)
         {
-            data.MarkerSpriteName = controller.SprtiteDatabasee.GetSpriteName(marker.MarkerIcon) ?? "";
+            data.MarkerSpriteName = sprites.GetSpriteName(marker.MarkerIcon);
         }
-
         return data;
     }
 }

@@ -10,11 +10,6 @@ public class NPCPathfinderMover : Mover
     public float Speed = 2f;
     public bool IsWait = true;
 
-    // Falls back to the scene's SceneMapData.gridManager, then to any GridManager.
-    [SerializeField] private GridManager gridManager;
-    // A search that visits more cells than this gives up (no path).
-    [SerializeField] private int maxSearchCells = 10000;
-
     private const int StepCost = 10;
 
     private readonly List<Vector3> waypoints = new List<Vector3>();
@@ -58,11 +53,6 @@ public class NPCPathfinderMover : Mover
     public List<Node> FindPath(Vector3 startPosition, Vector3 targetPosition)
     {
         GridManager grid = GetGrid();
-        if (grid == null)
-        {
-            return null;
-        }
-
         Node target = grid.GetNode(targetPosition);
         if (!target.walkable)
         {
@@ -79,10 +69,9 @@ public class NPCPathfinderMover : Mover
         nodes[Key(target)] = target;
 
         List<Node> open = new List<Node> { start };
-        HashSet<Node> openSet = new HashSet<Node> { start };
         HashSet<(int, int)> closed = new HashSet<(int, int)>();
 
-        while (open.Count > 0 && closed.Count < maxSearchCells)
+        while (open.Count > 0)
         {
             Node current = open[0];
             for (int i = 1; i < open.Count; i++)
@@ -95,11 +84,10 @@ public class NPCPathfinderMover : Mover
 
             if (Key(current) == Key(target))
             {
-                return Retrace(start, current);
+                return Retrace(current);
             }
 
             open.Remove(current);
-            openSet.Remove(current);
             closed.Add(Key(current));
 
             foreach (Vector3Int cell in grid.GetNeighbourCells(current.position))
@@ -121,7 +109,7 @@ public class NPCPathfinderMover : Mover
                 }
 
                 int cost = current.gCost + StepCost;
-                bool inOpen = openSet.Contains(neighbour);
+                bool inOpen = open.Contains(neighbour);
                 if (!inOpen || cost < neighbour.gCost)
                 {
                     neighbour.gCost = cost;
@@ -130,7 +118,6 @@ public class NPCPathfinderMover : Mover
                     if (!inOpen)
                     {
                         open.Add(neighbour);
-                        openSet.Add(neighbour);
                     }
                 }
             }
@@ -174,18 +161,13 @@ public class NPCPathfinderMover : Mover
         SetAnimation(new Vector2(0f, 0f), 0f);
     }
 
-    private List<Node> Retrace(Node start, Node end)
+    // The start node has no parent.
+    private List<Node> Retrace(Node end)
     {
         List<Node> path = new List<Node>();
-        Node node = end;
-        while (node != null)
+        for (Node node = end; node != null; node = node.parent)
         {
             path.Add(node);
-            if (node == start)
-            {
-                break;
-            }
-            node = node.parent;
         }
         path.Reverse();
         return path;
@@ -201,20 +183,10 @@ public class NPCPathfinderMover : Mover
         return (node.position.x, node.position.y);
     }
 
+    // The scene's grid; null in a scene without SceneMapData.
     private GridManager GetGrid()
     {
-        if (gridManager == null)
-        {
-            SceneMapData sceneMapData = FindObjectOfType<SceneMapData>();
-            if (sceneMapData != null && sceneMapData.gridManager != null)
-            {
-                gridManager = sceneMapData.gridManager;
-            }
-            else
-            {
-                gridManager = FindObjectOfType<GridManager>();
-            }
-        }
-        return gridManager;
+        SceneMapData sceneMapData = FindObjectOfType<SceneMapData>();
+        return sceneMapData != null ? sceneMapData.gridManager : null;
     }
 }

@@ -2,13 +2,10 @@ using Cinemachine;
 using UnityEngine;
 
 /// <summary>
-/// The virtual camera that follows the player in exploration.
+/// Puts the player's virtual camera (CutsceneCameraManager.playerCam) on the player in exploration.
 /// </summary>
 public class PlayerCamera : Singleton<PlayerCamera>
 {
-    // Falls back to a virtual camera on this object, then to the cutscene manager's player camera.
-    [SerializeField] private CinemachineVirtualCamera followCamera;
-
     private void Start()
     {
         OnSceneLoaded();
@@ -21,29 +18,15 @@ public class PlayerCamera : Singleton<PlayerCamera>
     public void OnSceneLoaded()
     {
         Player player = Player.Instance;
-        CinemachineVirtualCamera virtualCamera = GetFollowCamera();
-        if (player == null || virtualCamera == null)
+        CutsceneCameraManager cameras = CutsceneCameraManager.Instance;
+        if (player == null || cameras == null)
         {
             return;
         }
 
+        CinemachineVirtualCamera virtualCamera = cameras.playerCam;
         Transform target = player.transform;
         virtualCamera.Follow = target;
-
-        Vector3 cameraPosition = virtualCamera.transform.position;
-        virtualCamera.transform.position = new Vector3(target.position.x, target.position.y, cameraPosition.z);
-    }
-
-    private CinemachineVirtualCamera GetFollowCamera()
-    {
-        if (followCamera == null)
-        {
-            followCamera = GetComponent<CinemachineVirtualCamera>();
-        }
-        if (followCamera == null && CutsceneCameraManager.Instance != null)
-        {
-            return CutsceneCameraManager.Instance.playerCam;
-        }
-        return followCamera;
+        virtualCamera.transform.position = new Vector3(target.position.x, target.position.y, virtualCamera.transform.position.z);
     }
 }

@@ -68,10 +68,7 @@ public class PlayerController : Singleton<PlayerController>
         }
 
         // Set every frame, since a child move point is carried along by the walk.
-        if (MovePoint != null)
-        {
-            MovePoint.position = target;
-        }
+        MovePoint.position = target;
     }
 
     private void ReadInput()

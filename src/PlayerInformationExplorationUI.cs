@@ -11,41 +11,23 @@ public class PlayerInformationExplorationUI : Singleton<PlayerInformationExplora
     [SerializeField] private TextMeshProUGUI healthText;
     [SerializeField] private Slider healthSlider;
 
-    private bool subscribed;
-
     private void OnEnable()
     {
-        Subscribe();
+        GameEventsManager.Instance.playerEvents.onPlayerHealthChange += OnPlayerHealthChange;
+        GameEventsManager.Instance.playerEvents.onPlayerLevelChange += OnPlayerLevelChange;
         UpdateHUD();
     }
 
+    // The player's party may be built only after this object was enabled.
     private void Start()
     {
-        // GameEventsManager or the player may come up after this object was enabled.
-        Subscribe();
         UpdateHUD();
     }
 
     private void OnDisable()
     {
-        if (subscribed && GameEventsManager.Instance != null)
-        {
-            GameEventsManager.Instance.playerEvents.onPlayerHealthChange -= OnPlayerHealthChange;
-            GameEventsManager.Instance.playerEvents.onPlayerLevelChange -= OnPlayerLevelChange;
-        }
-        subscribed = false;
-    }
-
-    private void Subscribe()
-    {
-        if (subscribed || GameEventsManager.Instance == null)
-        {
-            return;
-        }
-
-        GameEventsManager.Instance.playerEvents.onPlayerHealthChange += OnPlayerHealthChange;
-        GameEventsManager.Instance.playerEvents.onPlayerLevelChange += OnPlayerLevelChange;
-        subscribed = true;
+        GameEventsManager.Instance.playerEvents.onPlayerHealthChange -= OnPlayerHealthChange;
+        GameEventsManager.Instance.playerEvents.onPlayerLevelChange -= OnPlayerLevelChange;
     }
 
     private void OnPlayerHealthChange(int health)
@@ -58,13 +40,11 @@ public class PlayerInformationExplorationUI : Singleton<PlayerInformationExplora
         UpdateHUD();
     }
 
-    /// <summary>
-    /// Shows the player unit's level and "HP:current/max"; does nothing while there is no player.
-    /// </summary>
+    // Shows the player unit's level and "HP:current/max"; nothing before the player's party exists.
     public void UpdateHUD()
     {
         Player player = Player.Instance;
-        if (player == null || player.AllyParty == null || player.AllyParty.AllUnits == null || player.AllyParty.AllUnits.Count == 0)
+        if (player == null || player.AllyParty.AllUnits.Count == 0)
         {
             return;
         }

@@ -1,35 +1,26 @@
 using UnityEngine;
 
 /// <summary>
-/// The name the player enters for a new game; the name input calls SetPlayerName.
+/// The name entry of a new game. The name saved is the one entered, else the loaded save's, else
+/// the default.
 /// </summary>
 public class PlayerNameEnter : Singleton<PlayerNameEnter>
 {
     [SerializeField] private string defaultName = "PlayerName";
 
-    private string playerName;
+    private string enteredName;
 
-    public void SetPlayerName(string enteredName)
+    // Called by the name field when the player confirms a name.
+    public void SetPlayerName(string playerName)
     {
-        playerName = enteredName;
+        enteredName = playerName;
     }
 
-    /// <summary>
-    /// The entered name; without one, the name of the loaded save, else the default.
-    /// </summary>
     public string GetPlayerName()
     {
-        if (!string.IsNullOrEmpty(playerName))
-        {
-            return playerName;
-        }
-
-        GameData data = SaveManager.Instance != null ? SaveManager.Instance.GetGameData() : null;
-        if (data != null && data.PlayerData != null && !string.IsNullOrEmpty(data.PlayerData.PlayerName))
-        {
-            return data.PlayerData.PlayerName;
-        }
-
-        return defaultName;
+        if (!string.IsNullOrEmpty(enteredName))
+            return enteredName;
+        GameData data = SaveManager.Instance.GetGameData();
+        return data != null ? data.PlayerData.PlayerName : defaultName;
     }
 }

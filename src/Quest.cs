@@ -21,32 +21,27 @@ public class Quest
     {
         info = questInfo;
         state = QuestState.REQUIREMENT_NOT_MET;
-        currentQuestStepIndex = 0;
-        questStepStates = CreateStepStates(null);
+        questStepStates = CreateStepStates();
     }
 
-    /// <summary>
-    /// Restores saved progress; a saved array of another length (changed prefabs) keeps what fits.
-    /// </summary>
+    // Restores saved progress.
     public Quest(QuestInfoSO questInfo, QuestState questState, int currentQuestStepIndex, QuestStepState[] questStepStates)
     {
         info = questInfo;
         state = questState;
         this.currentQuestStepIndex = currentQuestStepIndex;
-        if (questStepStates != null && questStepStates.Length != StepCount + FailStepCount)
-            Debug.LogWarning("Saved quest step states do not match the quest's steps: " + questInfo.id);
-        this.questStepStates = CreateStepStates(questStepStates);
+        this.questStepStates = questStepStates;
     }
 
-    private int StepCount => info.questStepPrefabs != null ? info.questStepPrefabs.Length : 0;
-    private int FailStepCount => info.failQuestStepPrefabs != null ? info.failQuestStepPrefabs.Length : 0;
+    private int StepCount => info.questStepPrefabs.Length;
+    private int FailStepCount => info.failQuestStepPrefabs.Length;
 
-    private QuestStepState[] CreateStepStates(QuestStepState[] saved)
+    private QuestStepState[] CreateStepStates()
     {
         QuestStepState[] states = new QuestStepState[StepCount + FailStepCount];
         for (int i = 0; i < states.Length; i++)
         {
-            states[i] = saved != null && i < saved.Length && saved[i] != null ? saved[i] : new QuestStepState();
+            states[i] = new QuestStepState();
         }
         return states;
     }
@@ -61,7 +56,7 @@ public class Quest
         if (state != QuestState.IN_PROGRESS)
         {
             currentQuestStepIndex = 0;
-            questStepStates = CreateStepStates(null);
+            questStepStates = CreateStepStates();
         }
         if (!CurrentStepExists())
             return;
@@ -108,7 +103,7 @@ public class Quest
 
     public bool CurrentStepExists()
     {
-        return currentQuestStepIndex >= 0 && currentQuestStepIndex < StepCount;
+        return currentQuestStepIndex < StepCount;
     }
 
     /// <summary>
@@ -146,12 +141,6 @@ public class Quest
     /// </summary>
     public void StoreQuestStepState(QuestStepState questStepState, int stepIndex, bool isFailStep)
     {
-        int count = isFailStep ? FailStepCount : StepCount;
-        if (stepIndex < 0 || stepIndex >= count)
-        {
-            Debug.LogWarning("Step index out of range for quest " + info.id + ": " + stepIndex);
-            return;
-        }
         questStepStates[isFailStep ? StepCount + stepIndex : stepIndex] = questStepState;
     }
 
@@ -186,10 +175,9 @@ public class Quest
     /// </summary>
     public void DisableTracked()
     {
-        bool wasTracked = isTracked;
-        isTracked = false;
-        if (wasTracked && currentQuestStep != null)
+        if (isTracked && currentQuestStep != null)
             currentQuestStep.TrackMarker(false);
+        isTracked = false;
     }
 
     public QuestData GetQuestData()

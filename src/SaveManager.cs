@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -8,15 +7,10 @@ using UnityEngine.SceneManagement;
 public class SaveManager : Singleton<SaveManager>
 {
     private GameData gameData;
-    private bool loaded;
 
     private void Start()
     {
-        // Skipped when Load was already called before this Start.
-        if (!loaded)
-        {
-            Load();
-        }
+        Load();
 
         // Subscribed here, after the OnEnable of the objects created with this one, so that
         // MapLoader has found the new scene's map before GameData.LoadData asks for it.
@@ -52,15 +46,9 @@ public class SaveManager : Singleton<SaveManager>
     public void Save()
     {
         // Markers of the current map go into its map data before the maps are copied.
-        MapData currentMap = MapLoader.Instance != null ? MapLoader.Instance.CurrentMap : null;
-        if (MarkerController.Instance != null && currentMap != null)
-        {
-            MarkerController.Instance.SaveMarkerData(currentMap);
-        }
+        MarkerController.Instance.SaveMarkerData(MapLoader.Instance.CurrentMap);
 
-        StateObject[] stateObjects = FindObjectsOfType<StateObject>();
-
-        GameData data = new GameData(Inventory.Instance, Player.Instance, stateObjects, SaveSystem.Load());
+        GameData data = new GameData(Inventory.Instance, Player.Instance, FindObjectsOfType<StateObject>(), SaveSystem.Load());
         SaveSystem.Save(data);
         gameData = data;
 
@@ -73,7 +61,6 @@ public class SaveManager : Singleton<SaveManager>
     /// </summary>
     public void Load()
     {
-        loaded = true;
         gameData = SaveSystem.Load();
         if (gameData == null)
         {
@@ -87,14 +74,7 @@ public class SaveManager : Singleton<SaveManager>
             return;
         }
 
-        try
-        {
-            gameData.LoadData();
-        }
-        catch (Exception e)
-        {
-            Debug.LogError("Save load error " + e);
-        }
+        gameData.LoadData();
 
         StateObjectsData states = gameData.StateObjectsData;
         if (states == null || states.GetStateByID == null)
@@ -104,18 +84,9 @@ public class SaveManager : Singleton<SaveManager>
 
         foreach (StateObject stateObject in FindObjectsOfType<StateObject>())
         {
-            if (!states.GetStateByID.ContainsKey(stateObject.ID))
-            {
-                continue;
-            }
-
-            try
+            if (states.GetStateByID.ContainsKey(stateObject.ID))
             {
                 stateObject.OnLoadState();
-            }
-            catch (Exception e)
-            {
-                Debug.LogError("State load error on " + stateObject.name + " (id " + stateObject.ID + "): " + e);
             }
         }
     }

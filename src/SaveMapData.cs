@@ -12,36 +12,18 @@ public class SaveMapData
     public FogOfWarData FogOfWar;
     public List<MarkerData> Markers = new List<MarkerData>();
 
-    public SaveMapData()
-    {
-    }
-
     /// <summary>
     /// Finds the saved marker with the given state object id.
     /// </summary>
     public bool GetMarkerData(int id, out MarkerData data)
     {
-        if (Markers != null)
-        {
-            foreach (MarkerData marker in Markers)
-            {
-                if (marker != null && marker.MarkerID == id)
-                {
-                    data = marker;
-                    return true;
-                }
-            }
-        }
-
-        data = null;
-        return false;
+        data = Markers.Find(marker => marker.MarkerID == id);
+        return data != null;
     }
 
-    /// <summary>
-    /// Replaces the saved markers; null leaves the map without markers.
-    /// </summary>
+    // Replaces the saved markers.
     public void SetMarkers(List<MarkerData> markers)
     {
-        Markers = markers != null ? new List<MarkerData>(markers) : new List<MarkerData>();
+        Markers = new List<MarkerData>(markers);
     }
 }

@@ -9,7 +9,7 @@ public static class SaveSystem
 {
     private const string FileName = "GameData.json";
 
-    public static string SavePath => Path.Combine(Application.persistentDataPath, FileName);
+    private static string SavePath => Path.Combine(Application.persistentDataPath, FileName);
 
     public static bool HasSave()
     {
@@ -18,13 +18,7 @@ public static class SaveSystem
 
     public static void Save(GameData data)
     {
-        if (data == null)
-        {
-            return;
-        }
-
-        string json = JsonUtility.ToJson(data);
-        File.WriteAllText(SavePath, json);
+        File.WriteAllText(SavePath, JsonUtility.ToJson(data));
     }
 
     /// <summary>

@@ -13,10 +13,6 @@ public class SceneData
     public string PlayerPosition;
     public int PlayerSortingLayer;
 
-    public SceneData()
-    {
-    }
-
     public SceneData(int sceneID)
     {
         SceneID = sceneID;

@@ -11,33 +11,15 @@ public class SceneListData
     public int LastSceneID;
     [SerializeField] private List<SceneData> scenes = new List<SceneData>();
 
-    public SceneListData()
-    {
-    }
-
     public bool IsSceneInList(int sceneID)
     {
         return GetSceneData(sceneID) != null;
     }
 
-    /// <summary>
-    /// Returns null for a scene that was never saved.
-    /// </summary>
+    // Null for a scene that was never saved.
     public SceneData GetSceneData(int sceneID)
     {
-        if (scenes == null)
-        {
-            return null;
-        }
-
-        foreach (SceneData scene in scenes)
-        {
-            if (scene != null && scene.SceneID == sceneID)
-            {
-                return scene;
-            }
-        }
-        return null;
+        return scenes.Find(scene => scene.SceneID == sceneID);
     }
 
     /// <summary>
@@ -46,11 +28,6 @@ public class SceneListData
     /// </summary>
     public void AddScene(int sceneID, ISaveStateObject[] stateObjects, PlayerController player)
     {
-        if (scenes == null)
-        {
-            scenes = new List<SceneData>();
-        }
-
         SceneData scene = GetSceneData(sceneID);
         if (scene == null)
         {
@@ -59,17 +36,7 @@ public class SceneListData
         }
 
         scene.ObjectActivateObjects = new StateObjectsData(stateObjects);
-
-        if (player != null)
-        {
-            Vector3 position = player.MovePoint != null ? player.MovePoint.transform.position : player.transform.position;
-            scene.PlayerPosition = JsonUtility.ToJson(position);
-
-            SpriteRenderer spriteRenderer = player.GetComponent<SpriteRenderer>();
-            if (spriteRenderer != null)
-            {
-                scene.PlayerSortingLayer = spriteRenderer.sortingLayerID;
-            }
-        }
+        scene.PlayerPosition = JsonUtility.ToJson(player.MovePoint.position);
+        scene.PlayerSortingLayer = player.GetComponent<SpriteRenderer>().sortingLayerID;
     }
 }

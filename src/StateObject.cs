@@ -7,7 +7,7 @@ using UnityEngine;
 public abstract class StateObject : MonoBehaviour, ISaveStateObject
 {
     // The save key; it must be unique among the state objects of one scene.
-    [SerializeField] public int id;
+    public int id;
 
     // Read by subclasses that keep their inspector state when saving is turned off.
     public bool SaveState = true;

@@ -12,28 +12,18 @@ public class StateObjectsData : ISerializationCallbackReceiver
     [SerializeField] private int[] ids;
     [SerializeField] private string[] states;
 
-    public Dictionary<int, string> GetStateByID = new Dictionary<int, string>();
+    public Dictionary<int, string> GetStateByID;
 
     public StateObjectsData(ISaveStateObject[] stateObjects)
     {
-        List<int> idList = new List<int>();
-        List<string> stateList = new List<string>();
-
-        if (stateObjects != null)
+        ids = new int[stateObjects.Length];
+        states = new string[stateObjects.Length];
+        for (int i = 0; i < stateObjects.Length; i++)
         {
-            foreach (ISaveStateObject stateObject in stateObjects)
-            {
-                // The id lives on StateObject; other implementers have no key and are skipped.
-                if (stateObject is StateObject saveable && saveable != null)
-                {
-                    idList.Add(saveable.ID);
-                    stateList.Add(saveable.GetState());
-                }
-            }
+            // Every ISaveStateObject is a StateObject, which holds the id.
+            ids[i] = ((StateObject)stateObjects[i]).ID;
+            states[i] = stateObjects[i].GetState();
         }
-
-        ids = idList.ToArray();
-        states = stateList.ToArray();
         RebuildLookup();
     }
 
@@ -49,13 +39,7 @@ public class StateObjectsData : ISerializationCallbackReceiver
     private void RebuildLookup()
     {
         GetStateByID = new Dictionary<int, string>();
-        if (ids == null || states == null)
-        {
-            return;
-        }
-
-        int count = Math.Min(ids.Length, states.Length);
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i < ids.Length; i++)
         {
             // A repeated id (every QuestMarker has 1000) keeps the last state instead of throwing.
             GetStateByID[ids[i]] = states[i];

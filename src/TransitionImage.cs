@@ -15,8 +15,6 @@ public class TransitionImage : Singleton<TransitionImage>
 
     public void StartAnimation(string trigger)
     {
-        if (animator == null)
-            animator = GetComponent<Animator>();
         animator.SetTrigger(trigger);
     }
 

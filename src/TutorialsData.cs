@@ -11,18 +11,9 @@ public class TutorialsData
 
     public TutorialsData(Tutorial[] tutorials)
     {
-        records = new List<TutorialData>();
-        if (tutorials == null)
-        {
-            return;
-        }
-
         foreach (Tutorial tutorial in tutorials)
         {
-            if (tutorial != null)
-            {
-                records.Add(tutorial.getData());
-            }
+            records.Add(tutorial.getData());
         }
     }
 
@@ -31,24 +22,11 @@ public class TutorialsData
     /// </summary>
     public void LoadData(Tutorial[] tutorials)
     {
-        if (tutorials == null || records == null)
-        {
-            return;
-        }
-
         foreach (Tutorial tutorial in tutorials)
         {
-            if (tutorial == null)
-            {
-                continue;
-            }
-
             foreach (TutorialData data in records)
             {
-                if (data != null)
-                {
-                    tutorial.LoadTutorialData(data);
-                }
+                tutorial.LoadTutorialData(data);
             }
         }
     }

@@ -12,11 +12,10 @@ public class UseItemData : ItemData
 
     public override void Use(Unit target)
     {
-        for (int i = 0; i < effects.Length; i++)
+        // Built for the target with no source, as UnitEffectActivateAction does.
+        foreach (BaseUnitEffectSO effect in effects)
         {
-            // Built for the target with no source, as UnitEffectActivateAction does.
-            if (effects[i] != null)
-                target.AddEffect(effects[i].GetEffect(null, target));
+            target.AddEffect(effect.GetEffect(null, target));
         }
     }
 }

@@ -14,12 +14,7 @@ public class WeaponRuntime
 
     [NonSerialized] private List<UnitEffect> equippedEffects;
 
-    public WeaponRuntime(WeaponSO data)
-    {
-        Data = data;
-    }
-
-    public WeaponRuntime(WeaponSO data, ItemRuntime sourceItem)
+    public WeaponRuntime(WeaponSO data, ItemRuntime sourceItem = null)
     {
         Data = data;
         SourceItem = sourceItem;
@@ -30,8 +25,7 @@ public class WeaponRuntime
     /// </summary>
     public int Attack(Unit attacker, Unit target)
     {
-        // A weapon without a formula deals its plain damage.
-        int damage = Data.DamageFormula != null ? Data.DamageFormula.CalculateDamage(attacker, target, Data) : Data.Damage;
+        int damage = Data.DamageFormula.CalculateDamage(attacker, target, Data);
         return target.TakeDamage(damage, Data.WeaponType, attacker);
     }
 
@@ -42,8 +36,7 @@ public class WeaponRuntime
 
     public int GetHitCount()
     {
-        // At least one hit, so an attack always resolves.
-        return Data.HitCount > 0 ? Data.HitCount : 1;
+        return Data.HitCount;
     }
 
     public float GetHitDelay()
@@ -53,20 +46,14 @@ public class WeaponRuntime
 
     public void Equip(Unit unit)
     {
-        if (Data == null || Data.Effects == null)
-            return;
         // Equipping twice does not stack the effects.
         if (equippedEffects != null && equippedEffects.Count > 0)
             return;
 
         equippedEffects = new List<UnitEffect>();
-        for (int i = 0; i < Data.Effects.Length; i++)
+        foreach (BaseUnitEffectSO effectData in Data.Effects)
         {
-            if (Data.Effects[i] == null)
-                continue;
-            UnitEffect effect = Data.Effects[i].GetEffect(null, unit);
-            if (effect == null)
-                continue;
+            UnitEffect effect = effectData.GetEffect(null, unit);
             unit.AddEffect(effect);
             equippedEffects.Add(effect);
         }
