@@ -7,7 +7,7 @@ public class BattleTests : GameTest
     [Fact]
     public void UnitsTakeTheirStationsAndTradeHits()
     {
-        BattleWorld w = BattleWorld.Build(BuildCore);
+        BattleWorld w = BattleWorld.Build();
         w.StartBattle(w.Party(false, new UnitData[] { w.Slime() }));
         BotUnit slime = (BotUnit)w.Enemy(0);
         Assert.Same(w.AllyStations[0], w.Hero.BattleUnit.transform.parent);
@@ -30,7 +30,7 @@ public class BattleTests : GameTest
     [InlineData(false)]
     public void EscapeOnlyWhereThePartyAllowsIt(bool canEscape)
     {
-        BattleWorld w = BattleWorld.Build(BuildCore);
+        BattleWorld w = BattleWorld.Build();
         w.StartBattle(w.Party(canEscape, new UnitData[] { w.Slime() }));
         w.Handler.OnEscapeButton();
         EngineLoop.RunSeconds(2);
@@ -44,7 +44,7 @@ public class BattleTests : GameTest
     [Fact]
     public void SkipPassesTheTurnToAlliesThenEnemies()
     {
-        BattleWorld w = BattleWorld.Build(BuildCore);
+        BattleWorld w = BattleWorld.Build();
         w.Player.AllyParty.AddUnitToParty(w.Bot("Wolf", 20, w.Claw));
         w.StartBattle(w.Party(false, new UnitData[] { w.Slime() }));
         var attackers = new List<string>();
@@ -59,7 +59,7 @@ public class BattleTests : GameTest
     [Fact]
     public void TooFewPointsShowsTheMessageAndGivesTheTurnBack()
     {
-        BattleWorld w = BattleWorld.Build(BuildCore, b => b.Unit<UnitData>("Hero", 30, 4, 1, b.Sword));
+        BattleWorld w = BattleWorld.Build(b => b.Unit<UnitData>("Hero", 30, 4, 1, b.Sword));
         w.StartBattle(w.Party(false, new UnitData[] { w.Slime() }));
         w.UI.OnAttackButton();
         BattleWorld.Click(w.EnemyPanels, 0);
@@ -73,7 +73,7 @@ public class BattleTests : GameTest
     [Fact]
     public void LosingCallsGameover()
     {
-        BattleWorld w = BattleWorld.Build(BuildCore);
+        BattleWorld w = BattleWorld.Build();
         w.StartBattle(w.Party(false, new UnitData[] { w.Bot("Ogre", 50, w.Weapon("Club", 100, 3)) }));
         w.Handler.OnSkipButton();
         w.RunUntil(BattleState.LOST);
@@ -85,7 +85,7 @@ public class BattleTests : GameTest
     [Fact]
     public void KilledEnemiesPayOutTheNextWaveComesAndTheLastWins()
     {
-        BattleWorld w = BattleWorld.Build(BuildCore);
+        BattleWorld w = BattleWorld.Build();
         WeaponSO loot = w.Weapon("Fang", 1, 1);
         UnitDrop[] drops = { new UnitDrop { item = loot, count = 2, Chance = 100 } };
         bool won = false;

@@ -1,12 +1,11 @@
 using System.Collections.Generic;
-using UnityEngine;
 using Xunit;
 
 public class BehaviourTests : GameTest
 {
     private readonly BattleWorld w;
 
-    public BehaviourTests() => w = BattleWorld.Build(BuildCore);
+    public BehaviourTests() => w = BattleWorld.Build();
 
     private T Action<T>(string field, UnitData unit) where T : ThresholdActionSpec => Set(Asset<T>(), field, unit);
 

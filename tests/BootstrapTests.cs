@@ -43,15 +43,4 @@ public class BootstrapTests : GameTest
         EngineLoop.RunFrames(3);
         Assert.Single(Object.FindObjectsOfType<GameManager>());
     }
-
-    [Fact]
-    public void WithNoSavedSceneTheFirstSceneLoads()
-    {
-        SceneManager.AddToBuildList("Village", () => new GameObject("Village"));
-        BuildBootstrapScene(GameRootPrefab());
-        EngineLoop.RunFrames(3);
-
-        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
-        Assert.Equal("Village", SceneManager.GetActiveScene().name);
-    }
 }

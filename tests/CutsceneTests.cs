@@ -3,8 +3,6 @@ using Cinemachine;
 using NorderenLocalization;
 using TMPro;
 using UnityEngine;
-using UnityEngine.Tilemaps;
-using UnityEngine.UI;
 using Xunit;
 
 public class CutsceneTests : GameTest
@@ -41,12 +39,7 @@ public class CutsceneTests : GameTest
             playerCam.Priority = 10;
             cams.camA = Add<CinemachineVirtualCamera>("CamA");
             cams.camB = camB = Add<CinemachineVirtualCamera>("CamB");
-            DialogueManager dm = Add<DialogueManager>("Dialogue");
-            Set(dm, "dialogueObject", box = new GameObject("Box"));
-            Set(dm, "SpeakerNameText", Add<TextMeshProUGUI>("Speaker"));
-            Set(dm, "DialogueLineText", line = Add<TextMeshProUGUI>("Line"));
-            Set(dm, "SpeakerImage", Add<Image>("Portrait"));
-            Set(dm, "AnswersParent", new GameObject("Answers").transform);
+            (box, _, line, _) = StoryWorld.AddDialogueUI(Add<Transform>("Dialogue"));
             npc = Obj("npc", 0f, 0f);
             npc.gameObject.AddComponent<NPCPathfinderMover>().animator = npc.gameObject.AddComponent<Animator>();
             Obj("a", 2f, 0f);
@@ -177,18 +170,9 @@ public class CutsceneTests : GameTest
     public void NpcWalksAroundBlockedCellsAndSkipsUnreachableTargets()
     {
         Build();
-        Tile tile = Asset<Tile>();
+        MapWorld.Grid();
         EngineLoop.Deferred(() =>
         {
-            Tilemap ground = Add<Tilemap>("Ground"), walls = Add<Tilemap>("Walls");
-            for (int i = 0; i < 15; i++)
-                ground.SetTile(new Vector3Int(i % 5, i / 5, 0), tile);
-            walls.SetTile(new Vector3Int(2, 0, 0), tile);
-            walls.SetTile(new Vector3Int(2, 1, 0), tile);
-            SceneMapData map = Add<SceneMapData>("Map");
-            map.groundTilemaps = new[] { ground.gameObject.AddComponent<TilemapData>() };
-            map.objectsTilemaps = new[] { walls };
-            map.gridManager = Add<GridManager>("Grid");
             Obj("goal", 4.5f, 0.5f);
             Obj("wall", 2.5f, 0.5f);
         });

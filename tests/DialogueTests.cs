@@ -19,7 +19,7 @@ public class DialogueTests : StoryWorld
     private static Dialogue Talk(DialogueStartNode start, params DialogueLine[] lines)
     {
         Dialogue d = Asset<Dialogue>();
-        Set(Set(d, "DialogueLines", lines), "startNode", start);
+        Set(d, "DialogueLines", lines, "startNode", start);
         d.speakers.Add(new SpeakerData { name = Text("npc") });
         return d;
     }
@@ -52,15 +52,10 @@ public class DialogueTests : StoryWorld
         EngineLoop.RunFrames(1);
     }
 
-    private static T Build<T>(params (string field, object value)[] fields) where T : Component
+    private static T Build<T>(params object[] fieldValues) where T : Component
     {
         T c = null;
-        EngineLoop.Deferred(() =>
-        {
-            c = new GameObject(typeof(T).Name).AddComponent<T>();
-            foreach (var (field, value) in fields)
-                Set(c, field, value);
-        });
+        EngineLoop.Deferred(() => c = Set(Add<T>(typeof(T).Name), fieldValues));
         return c;
     }
 
@@ -76,7 +71,7 @@ public class DialogueTests : StoryWorld
         GameEventsManager.Instance.dialogueEvents.onDialogueEventRaised += id => heard.Add("raised " + id);
         Inventory.Instance.AddItem(Herb, 1);
         GameFlags.Instance.SetFlag("brave");
-        NPCDialogue npc = Build<NPCDialogue>(("currentDialogue", dialogue));
+        NPCDialogue npc = Build<NPCDialogue>("currentDialogue", dialogue);
         EngineLoop.RunFrames(1);
         Vector3 start = Hero.transform.position;
 
@@ -123,8 +118,8 @@ public class DialogueTests : StoryWorld
             defaultNextLineID = 1,
             conditionalNextLines = new List<ConditionalNextLine> { new ConditionalNextLine { conditions = new List<Condition> { If(ConditionType.CustomFlag, "met") }, NextLineID = 2 } }
         };
-        var invoker = Build<DialogueInvokerWithEvent>(("dialogue", Talk(start, Line(1, "l1"), Line(2, "l2"))),
-            ("dialogueStartEvent", onStart), ("dialogueEndEvent", onEnd));
+        var invoker = Build<DialogueInvokerWithEvent>("dialogue", Talk(start, Line(1, "l1"), Line(2, "l2")),
+            "dialogueStartEvent", onStart, "dialogueEndEvent", onEnd);
         EngineLoop.RunFrames(1);
 
         invoker.StartDialogue();
@@ -142,7 +137,7 @@ public class DialogueTests : StoryWorld
     public void FlagStatesSwitchTheNpcDialogueWhenTheirFlagIsSet()
     {
         var first = new DialogueStartNode { defaultNextLineID = 1 };
-        NPCDialogue npc = Build<NPCDialogue>(("currentDialogue", Talk(first, Line(1, "l1"))));
+        NPCDialogue npc = Build<NPCDialogue>("currentDialogue", Talk(first, Line(1, "l1")));
         var states = npc.gameObject.AddComponent<NPCDialogueFlagStates>();
         states.conditions = new List<NPCDialogueFlagStates.NPCDialogueCondition>
         {

@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 using static UnitWorld;
 
@@ -7,7 +6,7 @@ public class EffectTests : GameTest
 {
     private readonly BattleWorld w;
 
-    public EffectTests() => w = BattleWorld.Build(BuildCore);
+    public EffectTests() => w = BattleWorld.Build();
 
     private Unit Slime => w.Enemy(0);
 

@@ -6,7 +6,7 @@ public class EncounterTests : GameTest
     private readonly BattleWorld w;
     private GameObject area;
 
-    public EncounterTests() => w = BattleWorld.Build(BuildCore);
+    public EncounterTests() => w = BattleWorld.Build();
 
     // The manager and an area trigger (one roll a second), entered before the first frame.
     private void Enter(int chance, params EnemyPartySO[] parties)

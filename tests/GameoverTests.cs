@@ -6,7 +6,6 @@ public class GameoverTests : GameTest
     [Fact]
     public void SetGameoverStopsTimeDeletesTheSaveAndShowsThePanel()
     {
-        BuildCore();
         var w = new SaveWorld();
         SaveManager.Instance.Save();
 

@@ -4,13 +4,9 @@ using Xunit;
 
 public class InventoryTests : GameTest
 {
-    private static void Click(Transform parent, int index) =>
-        parent.GetChild(index).GetComponent<SelectableButton>().onClick.Invoke();
-
     [Fact]
     public void ItemsAreCountedEquippedAndUsedWithTheirEvents()
     {
-        BuildCore();
         var w = new SaveWorld();
         var inv = Inventory.Instance;
         var events = GameEventsManager.Instance.inventoryEvents;
@@ -40,15 +36,15 @@ public class InventoryTests : GameTest
         // The potion goes to the ally picked on the target panels.
         w.Party.AddUnitToParty(w.Mate);
         EngineLoop.RunFrames(1);
-        Click(w.Cells, 2);
+        BattleWorld.Click(w.Cells, 2);
         w.Ui.OnUseButton();
-        Click(w.Targets, 1);
+        BattleWorld.Click(w.Targets, 1);
         Assert.Equal(1, inv.GetItemCount(w.Potion.Id));
         Assert.Equal(13, w.Party.AllUnits[1].PhysicalDefence);
 
         BattleHandler.Instance.IsBattle = true;
         EngineLoop.RunFrames(1);
-        Click(w.Cells, 3);
+        BattleWorld.Click(w.Cells, 3);
         w.Ui.OnUseButton();
         Assert.False(inv.HasItem(w.Scroll.Id, 1));
         Assert.Equal(new[] { w.Spell }, me.UnitSpells.Spells);
@@ -58,7 +54,6 @@ public class InventoryTests : GameTest
     [Fact]
     public void TheSameItemStacksAndHasItemNeedsTheWholeCount()
     {
-        BuildCore();
         var w = new SaveWorld();
         Inventory.Instance.AddItem(w.Potion, 2);
         Inventory.Instance.AddItem(w.Potion, 3);
@@ -74,7 +69,6 @@ public class InventoryTests : GameTest
     [InlineData(WeaponType.Magic, 14)]
     public void AttackDealsTheFormulaDamageThroughDefenceAndArmorIgnore(WeaponType type, int damage)
     {
-        BuildCore();
         var w = new SaveWorld();
         WeaponSO staff = w.Staff;
         (staff.WeaponType, staff.Damage, staff.ArmorIgnore, staff.ArmorIgnoreProcent) = (type, 20, 4, 25);

@@ -15,7 +15,7 @@ public class LevelTests : GameTest
     // The stats menu: equipment slots and a grid with upgrade buttons for max health and reaction.
     public LevelTests()
     {
-        w = BattleWorld.Build(BuildCore);
+        w = BattleWorld.Build();
         EngineLoop.Deferred(() =>
         {
             menu = new GameObject("UnitMenu").AddComponent<UnitMenuUI>();

@@ -35,8 +35,8 @@ public class MapBakeTests : GameTest
         EngineLoop.Deferred(() =>
         {
             TilemapData overlay = Layer("Overlay"), ground = Layer("Ground");
-            MapWorld.Fields(overlay, "tileDatas", new List<TileDatas> { Data(Color.white, floor) });
-            MapWorld.Fields(ground, "tileDatas", new List<TileDatas> { Data(meadow, grass) }, "floor", 2);
+            Set(overlay, "tileDatas", new List<TileDatas> { Data(Color.white, floor) });
+            Set(ground, "tileDatas", new List<TileDatas> { Data(meadow, grass) }, "floor", 2);
             for (int x = 0; x < 4; x++)
                 for (int y = 0; y < 3; y++)
                     overlay.GetComponent<Tilemap>().SetTile(new Vector3Int(x, y, 0), floor);
@@ -52,7 +52,7 @@ public class MapBakeTests : GameTest
             scene.objectsTilemaps = new[] { objects };
             scene.baseTileData = seaData;
             generator = Add<MapGenerator>("Generator");
-            MapWorld.Fields(generator, "mapDataAsset", map, "sceneMapData", scene);
+            Set(generator, "mapDataAsset", map, "sceneMapData", scene);
         });
 
         // The editor's working folder is the project; the PNG goes under its Assets/Resources/Maps.

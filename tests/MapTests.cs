@@ -32,21 +32,16 @@ public class MapTests : GameTest
         return map;
     }
 
-    private static RectTransform Node(Transform parent)
-    {
-        RectTransform rect = (RectTransform)new GameObject("UI", typeof(RectTransform)).transform;
-        rect.SetParent(parent);
-        return rect;
-    }
+    private static RectTransform Node(Transform parent) => Ui<RectTransform>(parent);
 
-    private static T Ui<T>(Transform parent) where T : Component => Node(parent).gameObject.AddComponent<T>();
+    private static T Ui<T>(Transform parent) where T : Component => Add<T>("UI", parent, typeof(RectTransform));
 
     // The game root's map part (kept across scenes), the player and the closed map screen.
     private void Build(params MapData[] maps)
     {
         MapDatabase database = Set(Asset<MapDatabase>(), "maps", maps);
         MarkerSpriteDatabase sprites = Asset<MarkerSpriteDatabase>();
-        MapWorld.Fields(sprites, "sprites", new[] { icon }, "spriteNames", new[] { "shop" });
+        Set(sprites, "sprites", new[] { icon }, "spriteNames", new[] { "shop" });
         GameObject markerPrefab = EngineLoop.Asset(() => new GameObject("Marker", typeof(Image)));
         GameObject cellPrefab = EngineLoop.Asset(() =>
         {
@@ -62,9 +57,6 @@ public class MapTests : GameTest
             GameObject root = new GameObject("GameRoot", typeof(RectTransform), typeof(FogOfWarController));
             UnityEngine.Object.DontDestroyOnLoad(root);
             UnityEngine.Object.DontDestroyOnLoad(player.gameObject);
-            minimap = Ui<RawImage>(root.transform);
-            MinimapFollower follower = Set(minimap.gameObject.AddComponent<MinimapFollower>(), "minimapImage", minimap);
-            MapWorld.Fields(root.AddComponent<MapLoader>(), "database", database, "minimapImage", minimap);
             panel = Node(root.transform).gameObject;
             panel.SetActive(false);
             MapUI mapUI = panel.AddComponent<MapUI>();
@@ -73,17 +65,17 @@ public class MapTests : GameTest
             Set(root.GetComponent<FogOfWarController>(), "fogImage", fog);
             mapImage.gameObject.AddComponent<MapSelectControl>();
             mapRect = Node(mapImage.transform);
+            minimap = MapWorld.AddMaps(root, database, mapRect, markerPrefab);
+            Set(root.GetComponent<MarkerController>(), "sprtiteDatabase", sprites);
             cells = Node(panel.transform);
             info = Node(panel.transform).gameObject;
             description = Ui<TextMeshProUGUI>(info.transform);
             track = Ui<Button>(info.transform);
             trackText = track.gameObject.AddComponent<LocalizeStringEvent>();
             track.onClick.AddListener(mapUI.TrackMark);
-            MapWorld.Fields(mapUI, "fillAreaImage", Ui<Image>(panel.transform), "mapImage", mapImage, "mapsParent", cells,
+            Set(mapUI, "fillAreaImage", Ui<Image>(panel.transform), "mapImage", mapImage, "mapsParent", cells,
                 "mapCellPrefab", cellPrefab, "markerInfoObj", info, "markerImage", Ui<Image>(info.transform), "trackButton", track,
                 "markerNameText", Ui<LocalizeStringEvent>(info.transform), "markerDescriptionText", description, "trackButtonText", trackText);
-            MapWorld.Fields(root.AddComponent<MarkerController>(), "mapRect", mapRect, "minimapRect", minimap.rectTransform,
-                "markerPrefab", markerPrefab, "minimapFollow", follower, "sprtiteDatabase", sprites);
         });
     }
 

@@ -3,7 +3,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Localization;
-using UnityEngine.Localization.Components;
 using UnityEngine.UI;
 using Xunit;
 
@@ -15,12 +14,7 @@ public class MinigameTests : GameTest
     private Sprite[] stages = Enumerable.Range(0, 4).Select(i => Sprite.Create(null, default, default)).ToArray();
     private int completed;
 
-    private static T UI<T>(string name, Transform parent = null) where T : Component
-    {
-        T c = new GameObject(name, typeof(RectTransform)).AddComponent<T>();
-        c.transform.SetParent(parent, false);
-        return c;
-    }
+    private static T UI<T>(string name, Transform parent = null) where T : Component => Add<T>(name, parent, typeof(RectTransform));
 
     private ThornCoreMinigameActivator Build()
     {
@@ -41,17 +35,11 @@ public class MinigameTests : GameTest
             Add<PlayerController>("Player");
             Add<GameFlags>("Flags");
             Add<ExporationUI>("HUD");
-            tutorial = Add<TutorialInfoManager>("Tutorial");
-            foreach (string f in new[] { "tutorialNameText", "tutorialDescriptionText", "tutorialButtonText" })
-                Set(tutorial, f, UI<LocalizeStringEvent>(f));
-            Set(tutorial, "tutorialImage", UI<Image>("Image"));
-            tutorial.TutorialPanelObject = new GameObject("Panel");
-            tutorial.TutorialPanelObject.SetActive(false);
+            tutorial = AddHelpPanel();
 
             game = UI<ThornCoreMinigame>("Minigame");
             game.MinigameName = "Thorn";
             game.UIObject = new GameObject("MinigameUI");
-            game.settings = new ThornCoreMinigame.ThornMinigameSettings();
             game.tapPlace = UI<ThornCoreTapPlace>("Tap");
             game.tapPlace.game = game;
             game.spawnArea = (RectTransform)UI<Image>("Spawn").transform;

@@ -1,5 +1,4 @@
 using System.Linq;
-using UnityEngine;
 using Xunit;
 
 public class PartyTests : GameTest
@@ -10,7 +9,7 @@ public class PartyTests : GameTest
     // A scene switcher that brings the wolf (claw 4 for 3 points).
     public PartyTests()
     {
-        w = BattleWorld.Build(BuildCore);
+        w = BattleWorld.Build();
         wolf = Set(Add<AllySwitcher>("WolfSwitch"), "AllyUnit", w.Bot("Wolf", 20, w.Claw));
     }
 

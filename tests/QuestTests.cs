@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using Xunit;
 using ULS = UnityEngine.Localization.LocalizedString;
@@ -34,14 +33,9 @@ public class QuestTests : StoryWorld
         {
             point = Set(new GameObject("Point").AddComponent<QuestPoint>(), "questInfoForPoint", info);
             UnityEngine.Object.DontDestroyOnLoad(point);
-            QuestIcon icon = new GameObject("Icon").AddComponent<QuestIcon>();
-            icon.transform.SetParent(point.transform);
+            QuestIcon icon = Add<QuestIcon>("Icon", point);
             foreach (string name in new[] { "Start", "Finish" })
-            {
-                GameObject shown = new GameObject(name);
-                shown.transform.SetParent(icon.transform);
-                Set(icon, "can" + name + "Icon", shown);
-            }
+                Set(icon, "can" + name + "Icon", Add<Transform>(name, icon).gameObject);
         });
         return point;
     }
@@ -57,8 +51,8 @@ public class QuestTests : StoryWorld
     {
         GameObject parts = Step<MultiplyedQuestStep>("none", s => Set(s, "QuestSteps", new[] { TalkStep("a", true), TalkStep("b", true) }));
         QuestInfoSO hunt = Quest("hunt", 2,
-            Step<KillQuest>("kill", s => Set(Set(s, "unit", Wolf), "UnitKillToComplete", 2)),
-            Step<TakeItemQuest>("take", s => Set(Set(s, "needItemData", Herb), "itemCollectedToComplete", 3)),
+            Step<KillQuest>("kill", s => Set(s, "unit", Wolf, "UnitKillToComplete", 2)),
+            Step<TakeItemQuest>("take", s => Set(s, "needItemData", Herb, "itemCollectedToComplete", 3)),
             TalkStep("elder"),
             Step<VisitPlaceQuestStep>("visit", s => { s.isSingleScene = true; s.onSceneNameActivate = "Forest"; }),
             parts);

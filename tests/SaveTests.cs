@@ -6,7 +6,6 @@ public class SaveTests : GameTest
     [Fact]
     public void ASavedGameComesBackWhenAFreshGameLoadsIt()
     {
-        BuildCore();
         var w = new SaveWorld();
         var inv = Inventory.Instance;
         inv.AddItem(w.Staff, 1);
@@ -38,7 +37,6 @@ public class SaveTests : GameTest
         SaveManager.Instance.Save();
 
         EngineLoop.Reset();
-        BuildCore();
         w = new SaveWorld();
         me = w.Me;
         inv = Inventory.Instance;
@@ -70,7 +68,6 @@ public class SaveTests : GameTest
     [Fact]
     public void ASceneNeverSavedKeepsItsDefaultsWhileOtherScenesAreCarried()
     {
-        BuildCore();
         var w = new SaveWorld();
         SaveWorld.Find<BoolState>().Activate();
         SaveManager.Instance.Save();
@@ -86,7 +83,6 @@ public class SaveTests : GameTest
     [Fact]
     public void DeleteDataRemovesTheSaveAndClearAllPlayerDataResetsTheGame()
     {
-        BuildCore();
         var w = new SaveWorld();
         Assert.Null(SaveManager.Instance.GetGameData());
         Inventory.Instance.AddItem(w.Potion, 2);

@@ -1,17 +1,15 @@
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.Localization;
-using UnityEngine.Localization.Components;
 using UnityEngine.Rendering.Universal;
 using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
-using UnityEngine.UI;
+using static GameTest;
 
 /// <summary>
-/// A saveable game as its assets and scene files hold it (call after BuildCore): the game root and
-/// player kept across scenes, scene 0 with one state object of each kind (ids 1-6) and scene 1 with
+/// A saveable game as its assets and scene files hold it: the core, game root and player kept
+/// across scenes, scene 0 with one state object of each kind (ids 1-6) and scene 1 with
 /// only a BoolState of id 1. Built again after EngineLoop.Reset it is a fresh game that loads the save.
 /// </summary>
 public class SaveWorld
@@ -39,117 +37,93 @@ public class SaveWorld
     public static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
     public static object Get(object o, string f) => o.GetType().GetField(f, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-    private static T A<T>() where T : ScriptableObject => EngineLoop.Asset(() => ScriptableObject.CreateInstance<T>());
-
-    private static T F<T>(T t, params object[] kv)
-    {
-        for (int i = 0; i < kv.Length; i += 2)
-            EngineLoop.SetField(t, (string)kv[i], kv[i + 1]);
-        return t;
-    }
-
     public SaveWorld()
     {
-        var guard = A<UnitEffectSO>();
-        guard.effect = JsonUtility.FromJson<UnitEffect>("{'EffectName':'Guard','Endless':true,'stat':[{'stat':7,'amountToChangeStat':3,'PassiveEffect':true}],'effectNameString':{},'effectDescriptionString':{}}");
-        var formula = A<BaseDamageFormulaSO>();
-        Sword = A<WeaponSO>();
+        BuildCore();
+        var guard = UnitWorld.Fx("Guard", "Endless:true,stat:[{stat:7,amountToChangeStat:3,PassiveEffect:true}]");
+        var formula = Asset<BaseDamageFormulaSO>();
+        Sword = Asset<WeaponSO>();
         Sword.DamageFormula = formula;
-        Staff = A<WeaponSO>();
+        Staff = Asset<WeaponSO>();
         Staff.DamageFormula = formula;
         Staff.Effects = new BaseUnitEffectSO[] { guard };
-        Hat = A<ArmorItemSO>();
+        Hat = Asset<ArmorItemSO>();
         Hat.Type = ArmorType.Hat;
         Hat.HP = 5;
         Hat.physicalDefence = 2;
-        Potion = A<UseItemData>();
+        Potion = Asset<UseItemData>();
         Potion.effects = new BaseUnitEffectSO[] { guard };
-        Spell = A<EffectSpellSO>();
-        Scroll = A<SpellActivateItemData>();
+        Spell = Asset<EffectSpellSO>();
+        Scroll = Asset<SpellActivateItemData>();
         Scroll.spell = Spell;
-        Items = A<ItemDatabase>();
+        Items = Asset<ItemDatabase>();
         Items.items.AddRange(new ItemData[] { Sword, Staff, Hat, Potion, Scroll });
         Items.RefreshIDs();
-        var spells = A<SpellDatabase>();
+        var spells = Asset<SpellDatabase>();
         spells.spells = new SpellSO[] { Spell };
         spells.OnAfterDeserialize();
         Hero = MakeUnit(0, new UnitStats(null) { maxHP = 30 });
         Mate = MakeUnit(1, new UnitStats(null) { maxHP = 40, physicalDefence = 10, physicalDefencePercent = 20, magicalDefence = 6, magicalDefencePercent = 50 });
-        var units = A<UnitsDatabase>();
+        var units = Asset<UnitsDatabase>();
         units.Units = new List<UnitData> { Hero, Mate };
         MapA = Map("A");
         MapB = Map("B");
-        var maps = F(A<MapDatabase>(), "maps", new[] { MapA, MapB });
-        var quest = A<QuestInfoSO>();
+        var maps = Set(Asset<MapDatabase>(), "maps", new[] { MapA, MapB });
+        var quest = Asset<QuestInfoSO>();
         quest.id = "q";
         Resources.Register("Quests/q", quest);
-        Talks = new[] { A<Dialogue>(), A<Dialogue>() };
-        var talks = A<DialogueDatabase>();
+        Talks = new[] { Asset<Dialogue>(), Asset<Dialogue>() };
+        var talks = Asset<DialogueDatabase>();
         talks.Dialogues = new List<Dialogue>(Talks);
         On = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero);
-        var tile = A<Tile>();
-        GameObject cell = EngineLoop.Asset(() =>
-        {
-            var c = new GameObject("Cell").AddComponent<BattleUICell>();
-            c.Button = c.gameObject.AddComponent<SelectableButton>();
-            c.Image = c.gameObject.AddComponent<Image>();
-            c.LocalString = c.gameObject.AddComponent<LocalizeStringEvent>();
-            return c.gameObject;
-        });
+        var tile = Asset<Tile>();
+        GameObject cell = CellPrefab();
 
         SceneManager.AddToBuildList("Village", () =>
         {
             Scene(MapA);
             var c = new GameObject("Crystal", typeof(Light2D));
-            var light = new LightTransition.LightState();
-            F(c.AddComponent<DarkCrystal>(), "id", 2, "SpriteRenderer", c.AddComponent<SpriteRenderer>(), "lightAnim", c.AddComponent<LightTransition>(),
-                "activedSprite", On, "normalLight", light, "disabledLight", light, "onActiveTilemap", new DarkCrystal.TilemapSwitcher[0]);
-            F(new GameObject("Npc").AddComponent<NPCDialogue>(), "id", 3, "currentDialogue", Talks[0]);
-            var m = F(new GameObject("Marker").AddComponent<MapMarker>(), "id", 4);
+            Set(c.AddComponent<DarkCrystal>(), "id", 2, "SpriteRenderer", c.AddComponent<SpriteRenderer>(), "lightAnim", c.AddComponent<LightTransition>(), "activedSprite", On);
+            Set(new GameObject("Npc").AddComponent<NPCDialogue>(), "id", 3, "currentDialogue", Talks[0]);
+            var m = Set(new GameObject("Marker").AddComponent<MapMarker>(), "id", 4);
             m.HasInfo = true;
             m.MarkerName = new LocalizedString("Markers", 42L);
             var from = new GameObject("From").AddComponent<Tilemap>();
             from.SetTile(Vector3Int.zero, tile);
             To = new GameObject("To").AddComponent<Tilemap>();
             var copier = new DarkCrystal.TilemapSwitcher { TilemapCopier = new TilemapCopier { templateMap = from, targetMap = To } };
-            F(from.gameObject.AddComponent<TilemapTileChanger>(), "id", 5, "OnActivateTilemap", new[] { copier });
+            Set(from.gameObject.AddComponent<TilemapTileChanger>(), "id", 5, "OnActivateTilemap", new[] { copier });
             var chest = new GameObject("Chest").AddComponent<InteractibleObject>();
-            F(chest.gameObject.AddComponent<InteractibleObjectSaveState>(), "id", 6, "interractObject", chest);
+            Set(chest.gameObject.AddComponent<InteractibleObjectSaveState>(), "id", 6, "interractObject", chest);
         });
         SceneManager.AddToBuildList("Forest", () => Scene(MapB));
 
         EngineLoop.Deferred(() =>
         {
-            var p = new GameObject("Player", typeof(SpriteRenderer));
-            Player = p.AddComponent<Player>();
+            Player = AddPlayer(Hero, typeof(SpriteRenderer));
             Player.spellDatabase = spells;
             Player.unitsDatabase = units;
-            Player.AllyParty = F(p.AddComponent<AllyParty>(), "playerUnitPrefab", Hero);
-            p.AddComponent<PlayerController>();
 
             var g = new GameObject("Game");
             Panel = new GameObject("GameoverPanel");
             Panel.transform.SetParent(g.transform);
             Panel.SetActive(false);
-            var minimap = new GameObject("Minimap").AddComponent<RawImage>();
-            var follower = F(minimap.gameObject.AddComponent<MinimapFollower>(), "minimapImage", minimap);
-            F(g.AddComponent<Inventory>(), "database", Items);
-            F(g.AddComponent<MapLoader>(), "database", maps, "minimapImage", minimap);
-            F(g.AddComponent<MarkerController>(), "mapRect", Rect(), "minimapRect", Rect(), "markerPrefab", cell, "minimapFollow", follower);
-            F(g.AddComponent<QuestManager>(), "loadQuestState", true);
+            Set(g.AddComponent<Inventory>(), "database", Items);
+            MapWorld.AddMaps(g, maps, Rect(), cell);
+            Set(g.AddComponent<QuestManager>(), "loadQuestState", true);
             g.AddComponent<DialogueManager>().database = talks;
-            F(g.AddComponent<BattleHandler>(), "UI", g.AddComponent<BattleUI>());
-            F(g.AddComponent<Gameover>(), "gameoverPanel", Panel);
-            F(g.AddComponent<ClearAllPlayerData>(), "playerData", Hero, "introMapdata", MapA);
+            Set(g.AddComponent<BattleHandler>(), "UI", g.AddComponent<BattleUI>());
+            Set(g.AddComponent<Gameover>(), "gameoverPanel", Panel);
+            Set(g.AddComponent<ClearAllPlayerData>(), "playerData", Hero, "introMapdata", MapA);
             foreach (var t in new[] { typeof(TimeCounter), typeof(PlayerNameEnter), typeof(GameFlags), typeof(SaveManager), typeof(PlayerCamera),
                 typeof(PlayerInformationExplorationUI), typeof(GameoverSetter) })
                 g.AddComponent(t);
-            Tutorial = F(new GameObject("Tutorial").AddComponent<Tutorial>(), "ID", 7);
-            F(g.AddComponent<TutorialManager>(), "tutorials", new[] { Tutorial });
+            Tutorial = Set(new GameObject("Tutorial").AddComponent<Tutorial>(), "ID", 7);
+            Set(g.AddComponent<TutorialManager>(), "tutorials", new[] { Tutorial });
 
             Cells = Rect();
             Targets = Rect();
-            Ui = F(new GameObject("InventoryUI").AddComponent<InventoryUI>(), "ItemCellPrefab", cell, "ItemCellParent", Cells,
+            Ui = Set(new GameObject("InventoryUI").AddComponent<InventoryUI>(), "ItemCellPrefab", cell, "ItemCellParent", Cells,
                 "AllyInfoPanelPrefab", cell, "AllyInfoPanelParent", Targets);
         });
         foreach (var t in Object.FindObjectsOfType<Transform>())
@@ -178,7 +152,7 @@ public class SaveWorld
 
     private static MapData Map(string name)
     {
-        var m = A<MapData>();
+        var m = Asset<MapData>();
         m.mapName = name;
         m.mapTexture = new Texture2D(8, 8);
         m.worldMax = new Vector2(10, 10);
@@ -187,13 +161,9 @@ public class SaveWorld
 
     private UnitData MakeUnit(int id, UnitStats stats)
     {
-        var d = A<UnitData>();
+        var d = Asset<UnitData>();
         d.UnitID = id;
-        d.unitEquipmentPreset = new UnitEquipmentPreset { BaseWeapon = Sword };
-        d.unitUpgrade = new UnitUpgrade();
-        foreach (FieldInfo f in typeof(UnitUpgrade).GetFields())
-            if (f.FieldType == typeof(UnitUpgrade.UnitUpgradeStat))
-                f.SetValue(d.unitUpgrade, JsonUtility.FromJson<UnitUpgrade.UnitUpgradeStat>("{}"));
-        return F(d, "unitStats", stats);
+        d.unitEquipmentPreset.BaseWeapon = Sword;
+        return Set(d, "unitStats", stats);
     }
 }

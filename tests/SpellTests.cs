@@ -14,7 +14,7 @@ public class SpellTests : GameTest
     // The hero (aura 10 in two slots of 5) knows fire and shield (5 mana each); the spell grid is open.
     public SpellTests()
     {
-        (w, fire, shield) = (BattleWorld.Build(BuildCore), Asset<AttackSpellSO>(), Asset<EffectSpellSO>());
+        (w, fire, shield) = (BattleWorld.Build(), Asset<AttackSpellSO>(), Asset<EffectSpellSO>());
         LocalizationSettings.AddStringTable("Spells", new Dictionary<string, string> { { "Burns", "Burns foes" } });
         LocalizationSettings.AddStringTable("Items", new Dictionary<string, string> { { "WeaponDescriptionKey", "Damage {damage}" } });
         (fire.SpellNameString, fire.SpellDescription, fire.ManaCost) = (new LocalizedString("Spells", "Fire"), new LocalizedString("Spells", "Burns"), 5);

@@ -38,8 +38,8 @@ public abstract class StoryWorld : GameTest
             ["kill"] = "{killed}/{killedToComplete} {unitName}", ["take"] = "{itemCollected}/{itemCollectedToComplete} {itemName}",
             ["wolf"] = "Wolf", ["herb"] = "Herb"
         });
-        UnitData me = Asset<UnitData>();
-        JsonUtility.FromJsonOverwrite("{'unitNameString':{},'unitLevel':1,'unitRequireExp':10,'unitStats':{},'unitEquipmentPreset':{},'unitUpgrade':{'MaxHP':{},'MaxStamina':{'Level':2},'Reaction':{},'MaxAura':{},'Discrisment':{},'PhysicalDefence':{},'MagicDefence':{},'PhysicalDefencePercent':{},'MagicDefencePercent':{}}}", me);
+        UnitData me = Set(Asset<UnitData>(), "unitLevel", 1, "unitRequireExp", 10);
+        me.unitUpgrade.MaxStamina.Level = 2;
         ItemDatabase items = Asset<ItemDatabase>();
         items.items.Add(Herb);
         UnitsDatabase units = Asset<UnitsDatabase>();
@@ -52,42 +52,34 @@ public abstract class StoryWorld : GameTest
         });
 
         BuildCore();
-        Object.DontDestroyOnLoad(GameEventsManager.Instance);
         EngineLoop.Deferred(() =>
         {
             GameObject world = new GameObject("World", typeof(SaveManager), typeof(GameFlags), typeof(QuestManager));
             Object.DontDestroyOnLoad(world);
             Set(world.AddComponent<TalkQuestFinder>(), "questsStepsParent", world.transform);
             Set(world.AddComponent<Inventory>(), "database", items);
-            Hero = Child(world, "Hero", typeof(BoxCollider2D), typeof(PlayerController));
-            Hero.tag = "Player";
-            Player player = Hero.AddComponent<Player>();
+            Player player = AddPlayer(me, typeof(BoxCollider2D));
             player.unitsDatabase = units;
-            player.AllyParty = Set(Hero.AddComponent<AllyParty>(), "playerUnitPrefab", me);
+            (Hero = player.gameObject).transform.SetParent(world.transform);
 
-            Set(world.AddComponent<ExporationUI>(), "hud", Hud = Child(world, "Hud"));
-            Tracker = Child(world, "Tracker");
-            TrackerText = Child(Tracker, "Text", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-            Set(Set(world.AddComponent<QuestLogTrackerUI>(), "trackerObject", Tracker), "questTrackerText", TrackerText);
-
-            GameObject ui = Child(world, "DialogueUI");
-            SpeakerText = Child(ui, "Speaker", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-            LineText = Child(ui, "Line", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>();
-            Answers = Child(ui, "Answers").transform;
-            DialogueManager dialogues = world.AddComponent<DialogueManager>();
-            foreach (var (field, value) in new (string, object)[] { ("dialogueObject", ui), ("SpeakerNameText", SpeakerText),
-                ("DialogueLineText", LineText), ("SpeakerImage", Child(ui, "Image", typeof(Image)).GetComponent<Image>()),
-                ("AnswersParent", Answers), ("AnswerPrefab", answer) })
-                Set(dialogues, field, value);
-            ui.SetActive(false);
+            Set(world.AddComponent<ExporationUI>(), "hud", Hud = Add<Transform>("Hud", world.transform).gameObject);
+            Tracker = Add<Transform>("Tracker", world.transform).gameObject;
+            TrackerText = Add<TextMeshProUGUI>("Text", Tracker.transform);
+            Set(world.AddComponent<QuestLogTrackerUI>(), "trackerObject", Tracker, "questTrackerText", TrackerText);
+            GameObject box;
+            (box, SpeakerText, LineText, Answers) = AddDialogueUI(world.transform, answer);
+            box.SetActive(false);
         });
     }
 
-    private static GameObject Child(GameObject parent, string name, params System.Type[] components)
+    /// <summary>The dialogue box (speaker, line, portrait and answers) and its manager on the parent.</summary>
+    internal static (GameObject box, TextMeshProUGUI speaker, TextMeshProUGUI line, Transform answers) AddDialogueUI(Transform parent, GameObject answerPrefab = null)
     {
-        GameObject go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform);
-        return go;
+        GameObject box = Add<Transform>("DialogueUI", parent).gameObject;
+        var ui = (box, Add<TextMeshProUGUI>("Speaker", box.transform), Add<TextMeshProUGUI>("Line", box.transform), Add<Transform>("Answers", box.transform));
+        Set(parent.gameObject.AddComponent<DialogueManager>(), "dialogueObject", box, "SpeakerNameText", ui.Item2, "DialogueLineText", ui.Item3,
+            "SpeakerImage", Add<Image>("Image", box.transform), "AnswersParent", ui.Item4, "AnswerPrefab", answerPrefab);
+        return ui;
     }
 
     protected static void AddTexts(params string[] keyText)

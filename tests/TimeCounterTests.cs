@@ -6,14 +6,12 @@ public class TimeCounterTests : GameTest
     [Fact]
     public void PlayTimeCountsWhileTheLoopRunsAndComesBackFromTheSave()
     {
-        BuildCore();
         new SaveWorld();
         EngineLoop.RunSeconds(3);
         Assert.Equal(3, TimeCounter.Instance.Seconds);
         SaveManager.Instance.Save();
 
         EngineLoop.Reset();
-        BuildCore();
         new SaveWorld();
         Assert.Equal(3, TimeCounter.Instance.Seconds);
         EngineLoop.RunSeconds(1);

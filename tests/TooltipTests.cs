@@ -15,7 +15,7 @@ public class TooltipTests : GameTest
     // Poison and guard, each with its own sprite and table text.
     public TooltipTests()
     {
-        w = BattleWorld.Build(BuildCore);
+        w = BattleWorld.Build();
         LocalizationSettings.AddStringTable("Effects", new Dictionary<string, string>
         {
             { "Poison", "Poison" }, { "PoisonInfo", "Loses {stat1} HP for {duration} turns" }, { "Guard", "Guard" }, { "GuardInfo", "+{stat1} defence" }

@@ -53,7 +53,7 @@ public class TutorialTests : GameTest
                 TutorialStepWithSubSteps step = go.AddComponent<TutorialStepWithSubSteps>();
                 UnityEvent start = new UnityEvent();
                 start.AddListener(step.ActivateSubSteps);
-                Set(Set(step, "tutorial", tutorial), "onStepStart", start);
+                Set(step, "tutorial", tutorial, "onStepStart", start);
                 List<TutorialStep> own = new List<TutorialStep>();
                 foreach (Type type in steps[i] as Type[] ?? new[] { (Type)steps[i] })
                 {
@@ -152,7 +152,7 @@ public class TutorialTests : GameTest
         BuildWorld();
         ItemTakeTutorial take = Tut<ItemTakeTutorial>(typeof(ItemTakeTutorialStep), typeof(GameMenuOpenTutorialStep), typeof(ItemUseTutorialStep));
         Tut<SpellActivateTutorial>(typeof(SpellItemUseTutorialStep), typeof(BattleStartTutorialStep));
-        Set(Set(Sub<ItemTakeTutorialStep>(), "NeedIdToTake", 5), "needCount", 3);
+        Set(Sub<ItemTakeTutorialStep>(), "NeedIdToTake", 5, "needCount", 3);
         Set(Sub<ItemUseTutorialStep>(), "itemId", 5);
         UseItemData potion = Item<UseItemData>(5);
         SpellActivateItemData scroll = Item<SpellActivateItemData>(6);
@@ -191,23 +191,14 @@ public class TutorialTests : GameTest
         TutorialInfo info = Asset<TutorialInfo>();
         info.TutorialName = new LocalizedString("T", "name");
         info.Pages = new[] { new TutorialInfo.InfoPage { PageDescription = new LocalizedString("T", "p0"), PageSprite = sprite }, new TutorialInfo.InfoPage { PageDescription = new LocalizedString("T", "p1") } };
-        TMP_Text[] texts = new TMP_Text[3];
+        TMP_Text[] texts = null;
         TutorialInfoManager manager = null;
-        Image image = null;
         TutorialInfoActivator activator = null;
         EngineLoop.Deferred(() =>
         {
-            manager = Add<TutorialInfoManager>("Help");
-            manager.TutorialPanelObject = new GameObject("Panel");
-            manager.TutorialPanelObject.SetActive(false);
-            string[] fields = { "tutorialNameText", "tutorialDescriptionText", "tutorialButtonText" };
-            for (int i = 0; i < 3; i++)
-            {
-                texts[i] = Add<TextMeshProUGUI>(fields[i]);
-                Set(manager, fields[i], texts[i].gameObject.AddComponent<LocalizeStringEvent>());
-            }
+            manager = AddHelpPanel();
+            texts = manager.GetComponentsInChildren<TMP_Text>(true);
             texts[2].GetComponent<LocalizeStringEvent>().StringReference = new LocalizedString("T", "btn");
-            Set(manager, "tutorialImage", image = Add<Image>("Image"));
             activator = Set(Add<TutorialInfoActivator>("Sign"), "tutorial", info);
         });
 
@@ -218,7 +209,7 @@ public class TutorialTests : GameTest
 
         manager.ToNextPage();
         Assert.Equal(new[] { "Help", "Second", "2/2" }, Array.ConvertAll(texts, t => t.text));
-        Assert.Same(sprite, image.sprite);
+        Assert.Same(sprite, manager.GetComponentInChildren<Image>(true).sprite);
 
         manager.ToNextPage();
         Assert.False(manager.TutorialPanelObject.activeSelf);

@@ -1,5 +1,5 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
+using static GameTest;
 
 /// <summary>Effect assets as their files hold them, and putting an effect on a unit as the game's callers do.</summary>
 public static class UnitWorld
@@ -9,10 +9,9 @@ public static class UnitWorld
     /// <summary>An asset whose `effect` field is read from JSON: name (also the "Effects" table keys name and name + "Info"), then fields.</summary>
     public static S Fx<S>(string name, string fields) where S : BaseUnitEffectSO
     {
-        S so = EngineLoop.Asset(() => ScriptableObject.CreateInstance<S>());
-        object e = RuntimeHelpers.GetUninitializedObject(typeof(S).GetField("effect").FieldType);
-        JsonUtility.FromJsonOverwrite($"{{EffectName:'{name}',effectNameString:{L(name)},effectDescriptionString:{L(name + "Info")},stat:[],{fields}}}", e);
-        return EngineLoop.SetField(so, "effect", e);
+        S so = Asset<S>();
+        JsonUtility.FromJsonOverwrite($"{{EffectName:'{name}',effectNameString:{L(name)},effectDescriptionString:{L(name + "Info")},{fields}}}", typeof(S).GetField("effect").GetValue(so));
+        return so;
     }
 
     public static UnitEffectSO Fx(string name, string fields) => Fx<UnitEffectSO>(name, fields);

@@ -40,13 +40,9 @@ public class WorldObjectTests : GameTest
             light = crystal.gameObject.AddComponent<Light2D>();
             light.intensity = 0f;
             light.lightType = Light2D.LightType.Global;
-            Set(crystal, "SpriteRenderer", crystal.gameObject.AddComponent<SpriteRenderer>());
-            Set(crystal, "lightAnim", crystal.gameObject.AddComponent<LightTransition>());
-            Set(crystal, "activedSprite", on);
-            Set(crystal, "disabledSprite", off);
-            Set(crystal, "normalLight", new LightState { intensity = 2f });
-            Set(crystal, "disabledLight", new LightState { intensity = 0f });
-            Set(crystal, "onActiveTilemap", Switch(Map("Template", 0), target, TilemapSwitcher.TilemapCopierState.Copy));
+            Set(crystal, "SpriteRenderer", crystal.gameObject.AddComponent<SpriteRenderer>(), "lightAnim", crystal.gameObject.AddComponent<LightTransition>(),
+                "activedSprite", on, "disabledSprite", off, "normalLight", new LightState { intensity = 2f }, "disabledLight", new LightState { intensity = 0f },
+                "onActiveTilemap", Switch(Map("Template", 0), target, TilemapSwitcher.TilemapCopierState.Copy));
         });
         SpriteRenderer sprite = crystal.GetComponent<SpriteRenderer>();
 
@@ -78,10 +74,9 @@ public class WorldObjectTests : GameTest
         Tilemap target = Map("Target", 0, 1);
         int raised = 0;
         var changer = Add<TilemapTileChanger>("Changer");
-        Set(changer, "OnActivateTilemap", Switch(Map("Template", 0), target, TilemapSwitcher.TilemapCopierState.Delete));
         var activated = new UnityEvent();
         activated.AddListener(() => raised++);
-        Set(changer, "OnActivateEvent", activated);
+        Set(changer, "OnActivateTilemap", Switch(Map("Template", 0), target, TilemapSwitcher.TilemapCopierState.Delete), "OnActivateEvent", activated);
 
         changer.OnActivate();
         EngineLoop.RunSeconds(0.3f);
@@ -179,7 +174,7 @@ public class WorldObjectTests : GameTest
             volume.profile = profile;
             Set(Add<CameraVolumeManager>("Camera"), "volume", volume);
         });
-        var changer = Set(Set(Add<CameraVignetteChanger>("Zone"), "smoothness", 1f), "duration", 1f);
+        var changer = Set(Add<CameraVignetteChanger>("Zone"), "smoothness", 1f, "duration", 1f);
         EngineLoop.Frame();
 
         changer.ChangeVignette();
