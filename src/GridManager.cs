@@ -20,7 +20,7 @@ public class GridManager : MonoBehaviour
 
     private SceneMapData sceneMapData;
 
-    public Vector3Int WorldToCell(Vector3 worldPosition)
+    private Vector3Int WorldToCell(Vector3 worldPosition)
     {
         return GetReferenceTilemap().WorldToCell(worldPosition);
     }

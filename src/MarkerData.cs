@@ -50,12 +50,7 @@ public class MarkerData
             data.MarkerDescriptionId = marker.MarkerDescription.TableEntryReference.KeyId;
         }
 
-        // A controller without a sprite database leaves the name empty.
-        MarkerSpriteDatabase sprites = MarkerController.Instance.SprtiteDatabasee;
-        if (sprites != null)
-        {
-            data.MarkerSpriteName = sprites.GetSpriteName(marker.MarkerIcon);
-        }
+        data.MarkerSpriteName = MarkerController.Instance.SprtiteDatabasee.GetSpriteName(marker.MarkerIcon);
         return data;
     }
 }

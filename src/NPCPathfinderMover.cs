@@ -17,29 +17,26 @@ public class NPCPathfinderMover : Mover
 
     /// <summary>
     /// Starts walking to position through the centres of the path's cells, ending exactly on
-    /// position. Without a grid it walks straight there; with no path it stays and IsWait stays true.
+    /// position. With no path it stays and IsWait stays true.
     /// </summary>
     public void GoTo(Vector3 position)
     {
         waypoints.Clear();
         waypointIndex = 0;
 
-        GridManager grid = GetGrid();
-        if (grid != null)
+        List<Node> path = FindPath(transform.position, position);
+        if (path == null)
         {
-            List<Node> path = FindPath(transform.position, position);
-            if (path == null)
-            {
-                Debug.LogWarning(name + ": no path to " + position);
-                Stop();
-                return;
-            }
+            Debug.LogWarning(name + ": no path to " + position);
+            Stop();
+            return;
+        }
 
-            // The first node is the cell the NPC stands in, the last one the target's cell.
-            for (int i = 1; i < path.Count - 1; i++)
-            {
-                waypoints.Add(grid.CellToWorld(path[i].position));
-            }
+        // The first node is the cell the NPC stands in, the last one the target's cell.
+        GridManager grid = GetGrid();
+        for (int i = 1; i < path.Count - 1; i++)
+        {
+            waypoints.Add(grid.CellToWorld(path[i].position));
         }
         waypoints.Add(position);
 
@@ -50,7 +47,7 @@ public class NPCPathfinderMover : Mover
     /// The A* path of nodes from the start cell to the target cell, both included; null when the
     /// target cell is not walkable or cannot be reached. Steps go to the four side cells.
     /// </summary>
-    public List<Node> FindPath(Vector3 startPosition, Vector3 targetPosition)
+    private List<Node> FindPath(Vector3 startPosition, Vector3 targetPosition)
     {
         GridManager grid = GetGrid();
         Node target = grid.GetNode(targetPosition);
@@ -183,10 +180,9 @@ public class NPCPathfinderMover : Mover
         return (node.position.x, node.position.y);
     }
 
-    // The scene's grid; null in a scene without SceneMapData.
+    // The scene's grid.
     private GridManager GetGrid()
     {
-        SceneMapData sceneMapData = FindObjectOfType<SceneMapData>();
-        return sceneMapData != null ? sceneMapData.gridManager : null;
+        return FindObjectOfType<SceneMapData>().gridManager;
     }
 }

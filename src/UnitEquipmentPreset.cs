@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// The equipment a unit made from a UnitData starts with: its base weapon, equipped.
@@ -12,12 +11,6 @@ public class UnitEquipmentPreset
     public UnitEquipment CreateEquipment(Unit unit)
     {
         UnitEquipment equipment = new UnitEquipment();
-        if (BaseWeapon == null)
-        {
-            Debug.LogWarning("Unit equipment preset has no base weapon: " + unit.UnitName);
-            return equipment;
-        }
-
         equipment.BaseWeapon = new WeaponRuntime(BaseWeapon);
         // The base weapon is also the equipped one, so unequipping falls back to this same runtime.
         equipment.EquipWeaponRuntime(equipment.BaseWeapon, unit);

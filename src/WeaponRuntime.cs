@@ -46,10 +46,6 @@ public class WeaponRuntime
 
     public void Equip(Unit unit)
     {
-        // Equipping twice does not stack the effects.
-        if (equippedEffects != null && equippedEffects.Count > 0)
-            return;
-
         equippedEffects = new List<UnitEffect>();
         foreach (BaseUnitEffectSO effectData in Data.Effects)
         {

@@ -28,6 +28,7 @@ public class CutsceneTests : GameTest
     {
         SceneObjectRegistry.Clear();
         BuildCore();
+        MapWorld.Grid();
         EngineLoop.Deferred(() =>
         {
             Add<CutsceneRunner>("Runner");
@@ -170,14 +171,14 @@ public class CutsceneTests : GameTest
     public void NpcWalksAroundBlockedCellsAndSkipsUnreachableTargets()
     {
         Build();
-        MapWorld.Grid();
         EngineLoop.Deferred(() =>
         {
             Obj("goal", 4.5f, 0.5f);
             Obj("wall", 2.5f, 0.5f);
+            Obj("closed", 4.5f, 3.5f);
         });
         npc.position = new Vector3(0.5f, 0.5f, 0f);
-        Play(new StepMoveNPCData { npcId = "npc", targetIds = new[] { "goal", "wall" }, npcSpeed = 5f }, new StepLockPlayerData { Lock = true });
+        Play(new StepMoveNPCData { npcId = "npc", targetIds = new[] { "goal", "wall", "closed" }, npcSpeed = 5f }, new StepLockPlayerData { Lock = true });
         float top = 0f;
         Assert.True(EngineLoop.RunUntil(() => { top = Mathf.Max(top, npc.position.y); return player.State == PlayerStates.BUSY; }));
         Assert.True(Vector3.Distance(new Vector3(4.5f, 0.5f, 0f), npc.position) < 1e-3f);

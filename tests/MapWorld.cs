@@ -19,7 +19,7 @@ public static class MapWorld
         RawImage minimap = Add<RawImage>("Minimap", root.transform);
         MinimapFollower follower = Set(minimap.gameObject.AddComponent<MinimapFollower>(), "minimapImage", minimap);
         Set(root.AddComponent<MapLoader>(), "database", maps, "minimapImage", minimap);
-        Set(root.AddComponent<MarkerController>(), "mapRect", mapRect, "minimapRect", minimap.rectTransform, "markerPrefab", markerPrefab, "minimapFollow", follower);
+        Set(root.AddComponent<MarkerController>(), "mapRect", mapRect, "minimapRect", minimap.rectTransform, "markerPrefab", markerPrefab, "minimapFollow", follower, "sprtiteDatabase", Asset<MarkerSpriteDatabase>());
         return minimap;
     }
 

@@ -40,6 +40,7 @@ public abstract class StoryWorld : GameTest
         });
         UnitData me = Set(Asset<UnitData>(), "unitLevel", 1, "unitRequireExp", 10);
         me.unitUpgrade.MaxStamina.Level = 2;
+        me.unitEquipmentPreset.BaseWeapon = Asset<WeaponSO>();
         ItemDatabase items = Asset<ItemDatabase>();
         items.items.Add(Herb);
         UnitsDatabase units = Asset<UnitsDatabase>();
