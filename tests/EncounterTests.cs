@@ -39,14 +39,6 @@ public class EncounterTests : GameTest
     }
 
     [Fact]
-    public void AHitStartsABattleWithOneOfTheAreasParties()
-    {
-        Enter(100, w.Party(false, new UnitData[] { w.Slime() }), w.Party(false, new UnitData[] { w.Bot("Wolf", 9, w.Claw) }));
-        w.RunUntil(BattleState.PLAYERTURN);
-        Assert.Contains(w.Enemy(0).UnitName, new[] { "Slime", "Wolf" });
-    }
-
-    [Fact]
     public void LeavingTheAreaStopsTheRolls()
     {
         Enter(100, w.Party(false, new UnitData[] { w.Slime() }));

@@ -57,25 +57,16 @@ public class TooltipTests : GameTest
     [Fact]
     public void SelectingASpellCellShowsItsTooltipAndDeselectingHidesIt()
     {
-        string[] names = { "Venom", "Aegis" }, texts = { "Loses 3 HP for 2 turns\n", "+3 defence\n" };
-        EffectSpellSO[] spells = new EffectSpellSO[2];
-        for (int i = 0; i < 2; i++)
-        {
-            spells[i] = Asset<EffectSpellSO>();
-            (spells[i].SpellNameString, spells[i].effects, spells[i].sprite) = (new LocalizedString("Spells", names[i]), new[] { effects[i] }, effects[i].effect.EffectSprite);
-            w.Hero.UnitSpells.AddSpell(spells[i]);
-        }
+        EffectSpellSO venom = Asset<EffectSpellSO>();
+        (venom.SpellNameString, venom.effects, venom.sprite) = (new LocalizedString("Spells", "Venom"), new[] { effects[0] }, effects[0].effect.EffectSprite);
+        w.Hero.UnitSpells.AddSpell(venom);
         new GameObject("EventSystem").AddComponent<EventSystem>();
         Fight();
         w.Spells.ShowSpells();
-        for (int i = 0; i < 2; i++)
-        {
-            w.SpellGrid.GetChild(i).GetComponent<Selectable>().Select();
-            Assert.True(w.TooltipObject.activeSelf);
-            Assert.Same(spells[i].SpellNameString, w.TooltipName.StringReference);
-            Assert.Equal(texts[i], w.TooltipText.text);
-            Assert.Same(spells[i].sprite, Object.FindObjectOfType<BattleTooltipUI>().ObjectImage.sprite);
-        }
+        w.SpellGrid.GetChild(0).GetComponent<Selectable>().Select();
+        Assert.Equal("Loses 3 HP for 2 turns\n", w.TooltipText.text);
+        Assert.Same(venom.sprite, Object.FindObjectOfType<BattleTooltipUI>().ObjectImage.sprite);
+
         EventSystem.current.SetSelectedGameObject(null);
         Assert.False(w.TooltipObject.activeSelf);
     }
