@@ -15,7 +15,7 @@ public class UIMapMarker : MonoBehaviour, IPointerDownHandler
     public string RuntimeDescription;
     public MapMarker worldMarker;
 
-    public MarkerData markerData;
+    [System.NonSerialized] public MarkerData markerData;
 
     public void OnPointerDown(PointerEventData eventData)
     {

@@ -107,7 +107,7 @@ public class MapTests : GameTest
         MapData home = Map("Home", 0, 0, 50), port = Map("Port", 0, 0, 50), far = Map("Far", 0, 0, 50);
         LocalizationSettings.AddStringTable("Markers", new Dictionary<string, string> { ["2"] = "Fish and nets" });
         Build(home, port, far);
-        Scene(home, () => Marker<MapMarker>(25, 50));
+        Scene(home, () => Marker<MapMarker>(25, 50).HasInfo = true);
         Scene(port, () =>
         {
             MapMarker shop = Marker<MapMarker>(25, 10);
@@ -148,7 +148,10 @@ public class MapTests : GameTest
         listed[0].button.onClick.Invoke();
         EngineLoop.RunFrames(1);
         Assert.True(Instance<MapMarker>().uiMapMarker.gameObject.activeSelf);
-        Assert.Empty(mapRect.GetComponentsInChildren<UIMapMarker>(true));
+        // Only the live marker's card is left; its button tracks the live marker.
+        Assert.Single(mapRect.GetComponentsInChildren<UIMapMarker>(true)).OnPointerDown(null);
+        track.onClick.Invoke();
+        Assert.True(Instance<MapMarker>().marker.Tracked);
     }
 
     [Fact]
