@@ -105,7 +105,10 @@ public class DarkCrystal : StateObject, ISaveStateObject
                     tilemapCopierGroup.TilemapCopier.CopyTiles();
                 
                 else if (tilemapCopierGroup.OnActiveState == TilemapSwitcher.TilemapCopierState.Delete)
+                {
+                    tilemapCopierGroup.TilemapCopier.CopyTiles();
                     tilemapCopierGroup.TilemapCopier.RemoveCopiedTiles();
+                }
 
             }
             else

@@ -31,7 +31,7 @@ public class WorldObjectTests : GameTest
     {
         BuildCore();
         Sprite on = Sprite.Create(null, default, default), off = Sprite.Create(null, default, default);
-        Tilemap target = Map("Target", 1);
+        Tilemap target = Map("Target", 1, 2);
         DarkCrystal crystal = null;
         Light2D light = null;
         EngineLoop.Deferred(() =>
@@ -42,7 +42,8 @@ public class WorldObjectTests : GameTest
             light.lightType = Light2D.LightType.Global;
             Set(crystal, "SpriteRenderer", crystal.gameObject.AddComponent<SpriteRenderer>(), "lightAnim", crystal.gameObject.AddComponent<LightTransition>(),
                 "activedSprite", on, "disabledSprite", off, "normalLight", new LightState { intensity = 2f }, "disabledLight", new LightState { intensity = 0f },
-                "onActiveTilemap", Switch(Map("Template", 0), target, TilemapSwitcher.TilemapCopierState.Copy));
+                "onActiveTilemap", new[] { Switch(Map("Template", 0), target, TilemapSwitcher.TilemapCopierState.Copy)[0],
+                    Switch(Map("Rocks", 2), target, TilemapSwitcher.TilemapCopierState.Delete)[0] });
         });
         SpriteRenderer sprite = crystal.GetComponent<SpriteRenderer>();
 
@@ -54,7 +55,7 @@ public class WorldObjectTests : GameTest
         Assert.False(Has(target, 0));
         EngineLoop.RunSeconds(0.3f);
         Assert.Same(on, sprite.sprite);
-        Assert.True(Has(target, 0));
+        Assert.True(Has(target, 0) && !Has(target, 2));
         EngineLoop.RunSeconds(0.5f);
         Assert.Equal(2f, light.intensity);
         Assert.Equal(Light2D.LightType.Point, light.lightType);
@@ -64,7 +65,7 @@ public class WorldObjectTests : GameTest
         Assert.Same(off, sprite.sprite);
         Assert.Equal(0f, light.intensity);
         Assert.False(Has(target, 0));
-        Assert.True(Has(target, 1));
+        Assert.True(Has(target, 1) && Has(target, 2));
     }
 
     [Fact]
