@@ -42,9 +42,7 @@ public class EnemyAI : MonoBehaviour
             Vector3 distance = transform.position - target.position;
 
             Debug.Log(distance);
-            // When |x| and |y| are equal, movePos is unchanged and the agent is sent to where it
-            // already is.
-            if (Mathf.Abs(distance.x) > Mathf.Abs(distance.y))
+            if (Mathf.Abs(distance.x) >= Mathf.Abs(distance.y))
             {
 
                 if (distance.x < 0)

@@ -205,16 +205,16 @@ public class WorldObjectTests : GameTest
     public void EnemyAIStepsCellByCellTowardItsTargetAndStaysOnArrival()
     {
         Transform target = new GameObject("Player").transform;
-        target.position = new Vector3(0f, 2f, 0f);
+        target.position = new Vector3(2f, 2f, 0f);
         Transform enemy = null;
         EngineLoop.Deferred(() => enemy = Set(Add<EnemyAI>("Enemy"), "target", target).transform);
         NavMeshAgent agent = enemy.gameObject.AddComponent<NavMeshAgent>();
 
         EngineLoop.RunSeconds(0.2f);
-        Assert.Equal(new Vector3(0f, 1f, 0f), agent.destination);
+        Assert.Equal(new Vector3(1f, 0f, 0f), agent.destination);
         Assert.True(EngineLoop.RunUntil(() => enemy.position == target.position, 100));
         target.position = new Vector3(3f, 2f, 0f);
         EngineLoop.RunSeconds(1f);
-        Assert.Equal(new Vector3(0f, 2f, 0f), enemy.position);
+        Assert.Equal(new Vector3(2f, 2f, 0f), enemy.position);
     }
 }
