@@ -76,9 +76,9 @@ public class HeightmapGenerator : MonoBehaviour
         heightmap = BlurTexture(heightmap);
         // Pass the height data to the material
         Vector2 worldPosition = OverlayTilemap.CellToWorld(bounds.min);
-        // This spans from the min corner to one cell past bounds.max. With unit cells at origin
-        // (0,0) and size (10,8), the vector is (11,9).
-        Vector2 mapSize = (Vector2)OverlayTilemap.CellToWorld(bounds.max + Vector3Int.one) - worldPosition;
+        // This spans from the min corner to bounds.max, the corner past the last cell. With unit
+        // cells at origin (0,0) and size (10,8), the vector is (10,8).
+        Vector2 mapSize = (Vector2)OverlayTilemap.CellToWorld(bounds.max) - worldPosition;
 
         waterMaterial.SetVector("_HeightMapOrigin", worldPosition);
         waterMaterial.SetVector("_HeightMapSize", mapSize);

@@ -128,7 +128,7 @@ public class MapGenerator : Singleton<MapGenerator>
         texture.Apply();
 
         Vector2 worldMin = overlayMap.CellToWorld(bounds.min);
-        Vector2 worldMax = overlayMap.CellToWorld(bounds.max + Vector3Int.one);
+        Vector2 worldMax = overlayMap.CellToWorld(bounds.max);
         
         // Save map data into data asset
         if (mapDataAsset!= null )

@@ -69,7 +69,7 @@ public class MapBakeTests : GameTest
         Near(Color.red, texture.GetPixel(2, 1));
         Near(texture.GetPixel(0, 0), texture.GetPixel(3, 1));
         Assert.Equal(Vector2.zero, map.worldMin);
-        Assert.Equal(new Vector2(5, 4), map.worldMax);
+        Assert.Equal(new Vector2(4, 3), map.worldMax);
         Assert.Equal(sea, map.BackGroundColor);
 
         byte[] png = File.ReadAllBytes(Path.Combine(project, "Assets/Resources/Maps/Isle.png"));
@@ -115,7 +115,7 @@ public class MapBakeTests : GameTest
         Assert.Equal(new[] { 0.54, 0.28, 0.15 }, new[] { 0, 2, 4 }.Select(x => System.Math.Round(baked.GetPixel(x, 0).r, 4)));
         Assert.Equal(TextureFormat.RGBAHalf, baked.format);
         Assert.Equal(new Vector4(10, 20, 0, 0), water.GetVector("_HeightMapOrigin"));
-        Assert.Equal(new Vector4(6, 2, 0, 0), water.GetVector("_HeightMapSize"));
+        Assert.Equal(new Vector4(5, 1, 0, 0), water.GetVector("_HeightMapSize"));
     }
 
     [Fact]
