@@ -73,6 +73,9 @@ public class EnemyParty : Party
 
     public void StartBattle()
     {
+        ResetParty();
+        ClearUnits();
+        Init();
         IsBattle = true;
     }
 

@@ -39,6 +39,12 @@ public class BattleTests : GameTest
         Assert.Equal(!canEscape, w.Handler.IsBattle);
         Assert.Equal(canEscape ? 0 : 1, w.EnemyStations[0].childCount);
         Assert.Equal(canEscape ? PlayerStates.NONE : PlayerStates.BUSY, PlayerController.Instance.State);
+        if (!canEscape)
+            return;
+        // The same scene party fought again starts afresh.
+        w.Starter.StartBattle();
+        w.RunUntil(BattleState.PLAYERTURN);
+        Assert.Same(w.EnemyStations[0], Assert.Single(w.Handler.EnemyParty.Units).BattleUnit.transform.parent);
     }
 
     [Fact]
