@@ -375,9 +375,9 @@ public class Unit
             );
 
             
-            // The next hit waits for the attack animation to report completion, then for the
-            // weapon's hit delay.
-            yield return new WaitUntil(() => hitFinished);
+            // The next hit waits for the attack animation to report completion (or the battle
+            // unit to be gone when the battle closes), then for the weapon's hit delay.
+            yield return new WaitUntil(() => hitFinished || BattleUnit == null);
 
             
             yield return new WaitForSeconds(delay);

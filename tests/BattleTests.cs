@@ -106,7 +106,11 @@ public class BattleTests : GameTest
         Assert.Same(w.EnemyStations[0], w.Enemy(0).BattleUnit.transform.parent);
         Assert.False(won);
 
+        int attacks = 0;
+        GameEventsManager.Instance.battleEvents.onPlayerAttackEnd += () => attacks++;
         w.Attack(0, BattleState.NONE);
+        EngineLoop.RunSeconds(3);
+        Assert.Equal((1, BattleState.NONE), (attacks, w.State));
         Assert.True(won);
         Assert.Equal(40, w.Hero.UnitExp);
     }
