@@ -10,7 +10,7 @@ public class RemoveEffect : UnitEffect
     {
         RemoveEffectName = EffectName;
         // Runs in the constructor, after the base has already run InitEffect.
-        DestroyEffects(UnitInEffect);
+        if (UnitInEffect != null) DestroyEffects(UnitInEffect);
     }
 
     private void DestroyEffects(Unit UnitInEffect)

@@ -37,6 +37,10 @@ public class SpellTests : GameTest
         Assert.True(w.TooltipObject.activeSelf);
         Assert.Same(fire.SpellNameString, w.TooltipName.StringReference);
         Assert.Equal("Burns foes\nDamage 7", w.TooltipText.text);
+
+        shield.effects = new[] { shield.effects[0], UnitWorld.Fx<RemoveEffectEffectSO>("Dispel", "OneTimeUse:true") };
+        w.SpellGrid.GetChild(1).GetComponent<Selectable>().Select();
+        Assert.Equal("ShieldInfo\nDispelInfo\n", w.TooltipText.text);
     }
 
     [Fact]
