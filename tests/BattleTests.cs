@@ -39,6 +39,12 @@ public class BattleTests : GameTest
         Assert.Equal(!canEscape, w.Handler.IsBattle);
         Assert.Equal(canEscape ? 0 : 1, w.EnemyStations[0].childCount);
         Assert.Equal(canEscape ? PlayerStates.NONE : PlayerStates.BUSY, PlayerController.Instance.State);
+        if (!canEscape)
+            return;
+        // The same scene party fought again starts afresh.
+        w.Starter.StartBattle();
+        w.RunUntil(BattleState.PLAYERTURN);
+        Assert.Same(w.EnemyStations[0], Assert.Single(w.Handler.EnemyParty.Units).BattleUnit.transform.parent);
     }
 
     [Fact]
@@ -100,7 +106,11 @@ public class BattleTests : GameTest
         Assert.Same(w.EnemyStations[0], w.Enemy(0).BattleUnit.transform.parent);
         Assert.False(won);
 
+        int attacks = 0;
+        GameEventsManager.Instance.battleEvents.onPlayerAttackEnd += () => attacks++;
         w.Attack(0, BattleState.NONE);
+        EngineLoop.RunSeconds(3);
+        Assert.Equal((1, BattleState.NONE), (attacks, w.State));
         Assert.True(won);
         Assert.Equal(40, w.Hero.UnitExp);
     }
