@@ -57,6 +57,7 @@ public class TalkQuestStep : QuestStep
         LocalizeString.GetLocalizedString();
 
         ChangeState(state);
+        onQuestStepStatusChange();
     }
 
     /// <summary>

@@ -15,7 +15,7 @@ public class QuestTests : StoryWorld
     });
 
     private static GameObject TalkStep(string id, bool part = false) =>
-        Step<TalkQuestStep>("talk", s => { s.talkID = id; s.isMultiplyedQuest = part; });
+        Step<TalkQuestStep>("talk", s => { s.talkID = id; s.isMultiplyedQuest = part; s.ObjectString = new ULS("Quests", id); });
 
     private static QuestInfoSO Quest(string id, int level, params GameObject[] steps)
     {
@@ -88,6 +88,7 @@ public class QuestTests : StoryWorld
 
         Inventory.Instance.AddItem(Herb, 2);
         EngineLoop.RunFrames(1);
+        Assert.Equal("Talk to elder", TrackerText.text);
         QuestManager.Instance.GetComponent<TalkQuestFinder>().FinishTalkQuest("elder");
         EngineLoop.RunFrames(1);
         VisitPlaceQuestStep visit = UnityEngine.Object.FindObjectOfType<VisitPlaceQuestStep>();

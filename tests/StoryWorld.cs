@@ -36,7 +36,7 @@ public abstract class StoryWorld : GameTest
         LocalizationSettings.AddStringTable("Quests", new Dictionary<string, string>
         {
             ["kill"] = "{killed}/{killedToComplete} {unitName}", ["take"] = "{itemCollected}/{itemCollectedToComplete} {itemName}",
-            ["wolf"] = "Wolf", ["herb"] = "Herb"
+            ["wolf"] = "Wolf", ["herb"] = "Herb", ["TalkQuestKey"] = "Talk to {objectToTalk}"
         });
         UnitData me = Set(Asset<UnitData>(), "unitLevel", 1, "unitRequireExp", 10);
         me.unitUpgrade.MaxStamina.Level = 2;
