@@ -57,10 +57,10 @@ public class MultiplyedQuestStep : QuestStep
         UpdateState();
     }
     /// <summary>
-    /// Always returns empty regardless of state.
+    /// The step's own description, whatever the state.
     /// </summary>
     public override string GetStatus(string state)
     {
-        return string.Empty;
+        return stepDescription.GetLocalizedString();
     }
 }
