@@ -5,21 +5,16 @@ public class TalkQuestFinder : MonoBehaviour
     [SerializeField] private Transform questsStepsParent;
 
     /// <summary>
-    /// Calls Talk on every direct child TalkQuestStep whose talkID matches, so duplicates all
-    /// advance.
+    /// Calls Talk on every TalkQuestStep below the parent (also the parts of multiplied steps)
+    /// whose talkID matches, so duplicates all advance.
     /// </summary>
     public void FinishTalkQuest(string talkID)
     {
-        for (int i = 0; i < questsStepsParent.childCount; i++)
+        foreach (TalkQuestStep stepData in questsStepsParent.GetComponentsInChildren<TalkQuestStep>())
         {
-            // Only direct children are searched, not deeper descendants.
-            if (questsStepsParent.GetChild(i).GetComponent<TalkQuestStep>())
+            if (stepData.talkID == talkID)
             {
-                TalkQuestStep stepData = questsStepsParent.GetChild(i).GetComponent<TalkQuestStep>();
-                if (stepData.talkID == talkID)
-                {
-                    stepData.Talk();
-                }
+                stepData.Talk();
             }
         }
     }

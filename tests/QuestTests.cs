@@ -101,7 +101,7 @@ public class QuestTests : StoryWorld
 
         TalkQuestStep[] talks = UnityEngine.Object.FindObjectsOfType<TalkQuestStep>();
         Assert.Equal(2, talks.Length);
-        Touch(talks[0]);
+        QuestManager.Instance.GetComponent<TalkQuestFinder>().FinishTalkQuest("a");
         Assert.Equal(QuestState.IN_PROGRESS, State("hunt"));
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<MultiplyedQuestStep>());
         Touch(talks[1]);
