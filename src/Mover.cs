@@ -1,24 +1,20 @@
 using UnityEngine;
 
 /// <summary>
-/// Moves a character and keeps its animator in step: "Horizontal" and "Vertical" hold the facing,
-/// "Magnitude" the movement (0 = idle).
+/// Keeps a character's animator in step with its movement: "Horizontal" and "Vertical" hold the
+/// facing, "Magnitude" the movement (0 = idle).
 /// </summary>
 public class Mover : MonoBehaviour
 {
     public Animator animator;
-    [SerializeField] private float moveSpeed = 2f;
 
     /// <summary>
-    /// Moves this frame along direction (units per second scaled by moveSpeed) and faces that way.
+    /// Faces direction and sets Magnitude to its length; the object itself does not move.
     /// A zero direction keeps the facing and sets Magnitude 0.
     /// </summary>
     public void UpdateMovement(Vector2 direction)
     {
         SetAnimation(direction, direction.magnitude);
-
-        Vector2 step = direction * (moveSpeed * Time.deltaTime);
-        transform.position = transform.position + new Vector3(step.x, step.y, 0f);
     }
 
     /// <summary>

@@ -105,7 +105,7 @@ public class CutsceneTests : GameTest
         Animator look = npc.GetComponent<Animator>();
         Assert.True(EngineLoop.RunUntil(() => look.GetFloat("Horizontal") < 0f));
         Assert.Equal(2f, npc.position.y);
-        Assert.Equal(2f, npc.position.x, 1);
+        Assert.Equal(2f, npc.position.x);
         Assert.True(door.GetCurrentAnimatorStateInfo(0).normalizedTime >= 1f);
         CinemachineBrain brain = GameCamera.Instance.MainGameCamera.GetComponent<CinemachineBrain>();
         Assert.Same(camB, brain.ActiveVirtualCamera);
