@@ -20,7 +20,7 @@ public class SpellActivateTutorial : Tutorial
         if (!actived)
             return;
 
-        if (item is SpellActivateItemData)
+        if (item is SpellActivateItemData && !TutorialManager.Instance.PlayerInTutorial)
         {
             PlayerController.Instance.SetState(PlayerControllerState.Wait);
             TutorialStart();

@@ -157,18 +157,10 @@ public class TutorialTests : GameTest
         UseItemData potion = Item<UseItemData>(5);
         SpellActivateItemData scroll = Item<SpellActivateItemData>(6);
 
-        Inventory.Instance.AddItem(scroll, 1);
-        Assert.Equal(-1, Step(take));
-        Assert.Equal(PlayerStates.BUSY, player.State);
-        Events.playerEvents.PlayerSpellActivate();
-        Events.battleEvents.BattleStart();
-        Assert.False(InTutorial);
-        Assert.Equal(PlayerStates.NONE, player.State);
-        Inventory.Instance.AddItem(scroll, 1);
-        Assert.False(InTutorial);
-
         Inventory.Instance.AddItem(Item<UseItemData>(4), 1);
         Assert.Equal(0, Step(take));
+        Inventory.Instance.AddItem(scroll, 1);
+        Assert.Equal(PlayerStates.NONE, player.State);
         Inventory.Instance.AddItem(potion, 2);
         Inventory.Instance.AddItem(potion, 2);
         Assert.Equal(1, Step(take));
@@ -179,6 +171,16 @@ public class TutorialTests : GameTest
         Events.inventoryEvents.ItemUse(potion);
         Assert.False(InTutorial);
         Inventory.Instance.AddItem(potion, 1);
+        Assert.False(InTutorial);
+
+        ui.CloseMenu();
+        Inventory.Instance.AddItem(scroll, 1);
+        Assert.Equal(PlayerStates.BUSY, player.State);
+        Events.playerEvents.PlayerSpellActivate();
+        Events.battleEvents.BattleStart();
+        Assert.False(InTutorial);
+        Assert.Equal(PlayerStates.NONE, player.State);
+        Inventory.Instance.AddItem(scroll, 1);
         Assert.False(InTutorial);
     }
 
