@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Localization.Settings;
 
 namespace NorderenLocalization
 {
     /// <summary>
-    /// The dialogue texts: one entry per key with its text in each language, in language order.
+    /// The dialogue texts: one entry per key with its text in each language, in the order of the
+    /// available locales.
     /// The asset is loaded from Resources at "Localization".
     /// </summary>
     [CreateAssetMenu(fileName = "Localization", menuName = "Localization/Table")]
@@ -13,14 +15,11 @@ namespace NorderenLocalization
     {
         public const string ResourcePath = "Localization";
 
-        // Index of the selected language in each entry's texts.
-        public static int SelectedLanguage;
-
         public List<Entry> entries = new List<Entry>();
 
         /// <summary>
-        /// The text for key in the selected language (the first language when that one is missing),
-        /// or the key when there is no table or entry.
+        /// The text for key in the selected locale's language (the first language when that one is
+        /// missing), or the key when there is no table or entry.
         /// </summary>
         public static string GetText(string key)
         {
@@ -28,7 +27,8 @@ namespace NorderenLocalization
             Entry entry = table != null ? table.entries.Find(e => e.key == key) : null;
             if (entry == null)
                 return key;
-            return entry.texts[SelectedLanguage < entry.texts.Length ? SelectedLanguage : 0];
+            int language = LocalizationSettings.AvailableLocales.Locales.IndexOf(LocalizationSettings.SelectedLocale);
+            return entry.texts[language > 0 && language < entry.texts.Length ? language : 0];
         }
 
         [Serializable]

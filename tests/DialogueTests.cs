@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.Localization;
+using UnityEngine.Localization.Settings;
 using UnityEngine.UI;
 using TMPro;
 using Xunit;
@@ -11,7 +13,7 @@ public class DialogueTests : StoryWorld
 
     public DialogueTests()
     {
-        AddTexts("npc", "Elder", "l1", "Hello there", "l2", "Will you help?", "l3", "Thanks", "herb", "Take herb", "quest", "Done",
+        AddTexts("npc", "Elder", "l1", "Hello there", "l2", "Will you help?", "l3", "Thanks|Danke", "herb", "Take herb", "quest", "Done",
             "flag", "Brave", "stat", "Strong");
         BuildWorld();
     }
@@ -149,7 +151,9 @@ public class DialogueTests : StoryWorld
         Press("Jump");
 
         GameFlags.Instance.SetFlag("saved");
+        LocalizationSettings.AvailableLocales.AddLocale(Locale.CreateLocale("en"));
+        LocalizationSettings.AvailableLocales.AddLocale(LocalizationSettings.SelectedLocale = Locale.CreateLocale("de"));
         npc.StartDialogue();
-        Assert.Equal("Thanks", LineText.text);
+        Assert.Equal("Danke", LineText.text);
     }
 }

@@ -86,7 +86,7 @@ public abstract class StoryWorld : GameTest
     {
         LocalizationTable table = Asset<LocalizationTable>();
         for (int i = 0; i < keyText.Length; i += 2)
-            table.entries.Add(new LocalizationTable.Entry { key = keyText[i], texts = new[] { keyText[i + 1] } });
+            table.entries.Add(new LocalizationTable.Entry { key = keyText[i], texts = keyText[i + 1].Split('|') });
         Resources.Register(LocalizationTable.ResourcePath, table);
     }
 
