@@ -108,9 +108,10 @@ public class Settings : MonoBehaviour
 
         if (PlayerPrefs.HasKey("Locale"))
         {
-            // Setting the value fires the dropdown's change event when it differs from the current
-            // one, which calls ChangeLocalization with the saved index.
+            // Setting the value fires the dropdown's change event only when it differs from the
+            // current one, so the saved index is also applied directly.
             LocalizationDropdown.value = PlayerPrefs.GetInt("Locale");
+            ChangeLocalization(LocalizationDropdown.value);
         }
     }
 

@@ -49,7 +49,8 @@ public class SettingsTests : GameTest
         PlayerPrefs.SetFloat("MusicVol", 0.5f);
         PlayerPrefs.SetFloat("SFXVol", 0.25f);
         PlayerPrefs.SetFloat("MasterVol", 0.5f);
-        PlayerPrefs.SetInt("Locale", 1);
+        PlayerPrefs.SetInt("Locale", 0);
+        LocalizationSettings.SelectedLocale = Locale.CreateLocale("ru"); // the startup locale
         Settings s = Build();
 
         Assert.Equal("2560 x 1440 @ 60Hz", s.resolutionDropdown.options[0].text);
@@ -59,22 +60,22 @@ public class SettingsTests : GameTest
         Assert.Equal(0.5f, s.musicSlider.value);
         Assert.Equal(-12.04f, Db(music, "Music Volume"), 2);
         Assert.Equal(-18.06f, Db(sfx, "SFXVolume"), 2);
-        Assert.Equal("ru", LocalizationSettings.SelectedLocale.name);
+        Assert.Equal("en", LocalizationSettings.SelectedLocale.name);
 
         s.resolutionDropdown.value = 0;
         s.vSyncToggle.isOn = true;
         s.musicSlider.value = 1f;
         s.SetMasterVolume(0f);
-        s.ChangeLocalization(0);
+        s.ChangeLocalization(1);
         s.OnFullScreenToggle();
 
         Assert.Equal(2560, Screen.currentResolution.width);
         Assert.Equal(1, QualitySettings.vSyncCount);
         Assert.Equal(-80f, Db(music, "Music Volume"), 2);
         Assert.Equal(-80f, Db(sfx, "SFXVolume"), 2);
-        Assert.Equal("en", LocalizationSettings.SelectedLocale.name);
+        Assert.Equal("ru", LocalizationSettings.SelectedLocale.name);
         Assert.False(Screen.fullScreen);
-        Assert.Equal(new object[] { 0, 1, 1f, 0f, 0 }, new object[] { PlayerPrefs.GetInt("ResolutionIndex"),
+        Assert.Equal(new object[] { 0, 1, 1f, 0f, 1 }, new object[] { PlayerPrefs.GetInt("ResolutionIndex"),
             PlayerPrefs.GetInt("VSync"), PlayerPrefs.GetFloat("MusicVol"), PlayerPrefs.GetFloat("MasterVol"), PlayerPrefs.GetInt("Locale") });
     }
 
