@@ -15,7 +15,7 @@ public class QuestTests : StoryWorld
     });
 
     private static GameObject TalkStep(string id, bool part = false) =>
-        Step<TalkQuestStep>("talk", s => { s.talkID = id; s.isMultiplyedQuest = part; });
+        Step<TalkQuestStep>("talk", s => { s.talkID = id; s.isMultiplyedQuest = part; s.ObjectString = new ULS("Quests", id); });
 
     private static QuestInfoSO Quest(string id, int level, params GameObject[] steps)
     {
@@ -49,7 +49,7 @@ public class QuestTests : StoryWorld
     [Fact]
     public void QuestPointStartsAQuestWhoseStepsAdvanceItToAPaidFinish()
     {
-        GameObject parts = Step<MultiplyedQuestStep>("none", s => Set(s, "QuestSteps", new[] { TalkStep("a", true), TalkStep("b", true) }));
+        GameObject parts = Step<MultiplyedQuestStep>("parts", s => Set(s, "QuestSteps", new[] { TalkStep("a", true), TalkStep("b", true) }));
         QuestInfoSO hunt = Quest("hunt", 2,
             Step<KillQuest>("kill", s => Set(s, "unit", Wolf, "UnitKillToComplete", 2)),
             Step<TakeItemQuest>("take", s => Set(s, "needItemData", Herb, "itemCollectedToComplete", 3)),
@@ -88,6 +88,7 @@ public class QuestTests : StoryWorld
 
         Inventory.Instance.AddItem(Herb, 2);
         EngineLoop.RunFrames(1);
+        Assert.Equal("Talk to elder", TrackerText.text);
         QuestManager.Instance.GetComponent<TalkQuestFinder>().FinishTalkQuest("elder");
         EngineLoop.RunFrames(1);
         VisitPlaceQuestStep visit = UnityEngine.Object.FindObjectOfType<VisitPlaceQuestStep>();
@@ -96,10 +97,11 @@ public class QuestTests : StoryWorld
         SceneManager.LoadScene("Forest");
         Touch(visit);
         EngineLoop.RunFrames(2);
+        Assert.Equal("parts", TrackerText.text);
 
         TalkQuestStep[] talks = UnityEngine.Object.FindObjectsOfType<TalkQuestStep>();
         Assert.Equal(2, talks.Length);
-        Touch(talks[0]);
+        QuestManager.Instance.GetComponent<TalkQuestFinder>().FinishTalkQuest("a");
         Assert.Equal(QuestState.IN_PROGRESS, State("hunt"));
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<MultiplyedQuestStep>());
         Touch(talks[1]);

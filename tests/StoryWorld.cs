@@ -36,7 +36,7 @@ public abstract class StoryWorld : GameTest
         LocalizationSettings.AddStringTable("Quests", new Dictionary<string, string>
         {
             ["kill"] = "{killed}/{killedToComplete} {unitName}", ["take"] = "{itemCollected}/{itemCollectedToComplete} {itemName}",
-            ["wolf"] = "Wolf", ["herb"] = "Herb"
+            ["wolf"] = "Wolf", ["herb"] = "Herb", ["TalkQuestKey"] = "Talk to {objectToTalk}"
         });
         UnitData me = Set(Asset<UnitData>(), "unitLevel", 1, "unitRequireExp", 10);
         me.unitUpgrade.MaxStamina.Level = 2;
@@ -87,7 +87,7 @@ public abstract class StoryWorld : GameTest
     {
         LocalizationTable table = Asset<LocalizationTable>();
         for (int i = 0; i < keyText.Length; i += 2)
-            table.entries.Add(new LocalizationTable.Entry { key = keyText[i], texts = new[] { keyText[i + 1] } });
+            table.entries.Add(new LocalizationTable.Entry { key = keyText[i], texts = keyText[i + 1].Split('|') });
         Resources.Register(LocalizationTable.ResourcePath, table);
     }
 
