@@ -129,8 +129,7 @@ public class UnitEquipment
 
         // новая броня
         runtime.Equip(unit);
-        // Notifies the party's player unit, whichever unit was passed in.
-        Singleton<Player>.Instance.AllyParty.PlayerUnit.OnArmorChange(runtime.Data, oldArmor?.Data);
+        unit.OnArmorChange(runtime.Data, oldArmor?.Data);
         // вернуть старую
         return oldArmor;
     }
@@ -166,7 +165,7 @@ public class UnitEquipment
         }
 
         selectedArmor.Unequip(unit);
-        Singleton<Player>.Instance.AllyParty.PlayerUnit.OnArmorChange(null, selectedArmor.Data);
+        unit.OnArmorChange(null, selectedArmor.Data);
         return selectedArmor;
     }
     /// <summary>

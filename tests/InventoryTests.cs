@@ -40,7 +40,12 @@ public class InventoryTests : GameTest
         w.Ui.OnUseButton();
         BattleWorld.Click(w.Targets, 1);
         Assert.Equal(1, inv.GetItemCount(w.Potion.Id));
-        Assert.Equal(13, w.Party.AllUnits[1].PhysicalDefence);
+        Unit mate = w.Party.AllUnits[1];
+        Assert.Equal(13, mate.PhysicalDefence);
+        mate.UnitEquipment.EquipArmor(w.Hat, null, mate);
+        Assert.Equal((45, 30), (mate.MaxHP, me.MaxHP));
+        mate.UnitEquipment.UnequipArmor(w.Hat, mate);
+        Assert.Equal((40, 30), (mate.MaxHP, me.MaxHP));
 
         BattleHandler.Instance.IsBattle = true;
         EngineLoop.RunFrames(1);
