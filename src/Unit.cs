@@ -752,8 +752,8 @@ public class Unit
     public void AddExp(int exp)
     {
         unitExp += exp;
-        // Only one level is gained per call, even if exp covers several.
-        if (unitExp >= unitRequiredExp)
+        // Levels up as many times as the exp covers.
+        while (unitExp >= unitRequiredExp)
         {
             UpLevel();
         }

@@ -60,6 +60,10 @@ public class LevelTests : GameTest
         Assert.Equal((0, 35), (w.Hero.unitUpgrade.UpgradePoints, w.Hero.MaxHP));
         Assert.Equal("30/35", Hp);
         Assert.False(hpButton.gameObject.activeSelf);
+
+        // 300 more at 10/85 reaches level 2 (225/122) and level 3 (103/161).
+        w.Hero.AddExp(300);
+        Assert.Equal((3, 103, 161, 2), (w.Hero.UnitLevel, w.Hero.UnitExp, w.Hero.UnitRequiredExp, w.Hero.unitUpgrade.UpgradePoints));
     }
 
     [Fact]
