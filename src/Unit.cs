@@ -273,6 +273,7 @@ public class Unit
         aura = data.Aura;
 
         unitExp = data.UnitExp;
+        unitRequiredExp = data.UnitRequiredExp;
 
         unitStats = data.unitStats;
 

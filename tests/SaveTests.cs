@@ -43,7 +43,7 @@ public class SaveTests : GameTest
         Assert.Equal(3, inv.GetItemCount(w.Potion.Id));
         Assert.Same(w.Staff, me.UnitEquipment.UnitWeapon.Data);
         Assert.Same(inv.FindItemRuntime(w.Hat.Id), me.UnitEquipment.UnitHat.SourceItem);
-        Assert.Equal((35, 35, 5, 1), (me.CurrentHP, me.MaxHP, me.PhysicalDefence, me.UnitLevel));
+        Assert.Equal((35, 35, 5, 1, 85), (me.CurrentHP, me.MaxHP, me.PhysicalDefence, me.UnitLevel, me.UnitRequiredExp));
         Assert.Equal(new[] { w.Spell }, me.UnitSpells.Spells);
         Unit mate = w.Party.AllUnits[1];
         Assert.Equal(1, mate.UnitID);
