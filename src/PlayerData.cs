@@ -79,11 +79,7 @@ public class PlayerData
 			if (activedParty.ActivedUnits != null && i < activedParty.ActivedUnits.Count)
 			{
 				
-				if (activedParty.ActivedUnits[i])
-				{
-					
-					bot.InPlayerParty = true;
-				}
+				bot.InPlayerParty = activedParty.ActivedUnits[i];
 				
 			}
 			

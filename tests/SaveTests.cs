@@ -17,6 +17,8 @@ public class SaveTests : GameTest
         me.UnitSpells.AddSpell(w.Spell);
         me.AddExp(60);
         w.Party.AddUnitToParty(w.Mate);
+        w.Party.AddUnitToParty(w.Mate);
+        w.Party.ActivateAllyUnit(w.Party.AllUnits[2]);
         w.Party.AllUnits[1].UnitSpells.AddSpell(w.Spell);
         GameEventsManager.Instance.questEvents.StartQuest("q");
         GameEventsManager.Instance.questEvents.FinishQuest("q");
