@@ -245,6 +245,8 @@ public class Unit
         unitStats = new UnitStats(data.UnitStats);
         currentHP = MaxHP;
 
+        foreach (ArmorRuntime armor in new[] { UnitEquipment.UnitHat, UnitEquipment.UnitClothes, UnitEquipment.UnitBoots, UnitEquipment.UnitAccessory })
+            OnArmorChange(null, armor.Data);
         UnitEquipment = data.unitEquipmentPreset.CreateEquipment(this);
 
         if (data.behaviors != null && data.behaviors.Count > 0)

@@ -89,6 +89,7 @@ public class SaveTests : GameTest
         Assert.Null(SaveManager.Instance.GetGameData());
         Inventory.Instance.AddItem(w.Potion, 2);
         w.Me.AddExp(60);
+        w.Me.UnitEquipment.EquipArmor(w.Hat, null, w.Me);
         SaveManager.Instance.Save();
         Assert.NotNull(SaveManager.Instance.GetGameData());
 
@@ -98,7 +99,7 @@ public class SaveTests : GameTest
 
         SaveWorld.Find<ClearAllPlayerData>().ClearData();
         Assert.Empty(Inventory.Instance.GetItemRuntimes());
-        Assert.Equal(0, w.Me.UnitLevel);
+        Assert.Equal((0, 30, 30, 0), (w.Me.UnitLevel, w.Me.CurrentHP, w.Me.MaxHP, w.Me.PhysicalDefence));
         Assert.False(MapLoader.Instance.GetDataFromMap(w.MapA).IsVisited);
     }
 }
