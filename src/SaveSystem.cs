@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 
@@ -22,7 +21,7 @@ public static class SaveSystem
     }
 
     /// <summary>
-    /// Returns null when there is no save or it cannot be read.
+    /// Returns null when there is no save.
     /// </summary>
     public static GameData Load()
     {
@@ -31,16 +30,8 @@ public static class SaveSystem
             return null;
         }
 
-        try
-        {
-            string json = File.ReadAllText(SavePath);
-            return JsonUtility.FromJson<GameData>(json);
-        }
-        catch (Exception e)
-        {
-            Debug.LogError("Save file could not be read: " + e);
-            return null;
-        }
+        string json = File.ReadAllText(SavePath);
+        return JsonUtility.FromJson<GameData>(json);
     }
 
     public static void DeleteData()

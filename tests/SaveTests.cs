@@ -101,5 +101,9 @@ public class SaveTests : GameTest
         Assert.Empty(Inventory.Instance.GetItemRuntimes());
         Assert.Equal((0, 30, 30, 0), (w.Me.UnitLevel, w.Me.CurrentHP, w.Me.MaxHP, w.Me.PhysicalDefence));
         Assert.False(MapLoader.Instance.GetDataFromMap(w.MapA).IsVisited);
+
+        // A damaged save throws rather than starting a fresh game.
+        System.IO.File.WriteAllText(Application.persistentDataPath + "/GameData.json", "{");
+        Assert.ThrowsAny<System.Exception>(SaveSystem.Load);
     }
 }
