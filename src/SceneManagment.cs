@@ -1,12 +1,16 @@
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Loads scenes by build index, behind the black transition when there is one.
+/// Loads scenes by build index, behind the black transition when there is one, saving the game
+/// scene that is left first, since the next scene's load applies the save.
 /// </summary>
 public class SceneManagment : Singleton<SceneManagment>
 {
     public void LoadScene(int index)
     {
+        if (FindObjectOfType<SceneMapData>() != null)
+            SaveManager.Instance.Save();
+
         TransitionImage transition = TransitionImage.Instance;
         if (transition == null)
         {

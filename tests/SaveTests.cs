@@ -80,6 +80,14 @@ public class SaveTests : GameTest
 
         w.Enter(0);
         Assert.True(SaveWorld.Find<BoolState>().Bool);
+
+        // Leaving a game scene saves it: what changed there comes along and is kept for a later visit.
+        Inventory.Instance.AddItem(w.Potion, 2);
+        SaveWorld.Find<BoolState>().Deactivate();
+        SceneManagment.Instance.LoadScene(1);
+        EngineLoop.RunSeconds(1);
+        w.Enter(0);
+        Assert.Equal((2, false), (Inventory.Instance.GetItemCount(w.Potion.Id), SaveWorld.Find<BoolState>().Bool));
     }
 
     [Fact]

@@ -116,7 +116,7 @@ public class SaveWorld
             Set(g.AddComponent<Gameover>(), "gameoverPanel", Panel);
             Set(g.AddComponent<ClearAllPlayerData>(), "playerData", Hero, "introMapdata", MapA);
             foreach (var t in new[] { typeof(TimeCounter), typeof(PlayerNameEnter), typeof(GameFlags), typeof(SaveManager), typeof(PlayerCamera),
-                typeof(PlayerInformationExplorationUI), typeof(GameoverSetter) })
+                typeof(PlayerInformationExplorationUI), typeof(GameoverSetter), typeof(SceneManagment) })
                 g.AddComponent(t);
             Tutorial = Set(new GameObject("Tutorial").AddComponent<Tutorial>(), "ID", 7);
             Set(g.AddComponent<TutorialManager>(), "tutorials", new[] { Tutorial });
