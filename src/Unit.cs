@@ -245,6 +245,8 @@ public class Unit
         unitStats = new UnitStats(data.UnitStats);
         currentHP = MaxHP;
 
+        foreach (ArmorRuntime armor in new[] { UnitEquipment.UnitHat, UnitEquipment.UnitClothes, UnitEquipment.UnitBoots, UnitEquipment.UnitAccessory })
+            OnArmorChange(null, armor.Data);
         UnitEquipment = data.unitEquipmentPreset.CreateEquipment(this);
 
         if (data.behaviors != null && data.behaviors.Count > 0)
@@ -273,6 +275,7 @@ public class Unit
         aura = data.Aura;
 
         unitExp = data.UnitExp;
+        unitRequiredExp = data.UnitRequiredExp;
 
         unitStats = data.unitStats;
 
@@ -752,8 +755,8 @@ public class Unit
     public void AddExp(int exp)
     {
         unitExp += exp;
-        // Only one level is gained per call, even if exp covers several.
-        if (unitExp >= unitRequiredExp)
+        // Levels up as many times as the exp covers.
+        while (unitExp >= unitRequiredExp)
         {
             UpLevel();
         }

@@ -17,6 +17,8 @@ public class SaveTests : GameTest
         me.UnitSpells.AddSpell(w.Spell);
         me.AddExp(60);
         w.Party.AddUnitToParty(w.Mate);
+        w.Party.AddUnitToParty(w.Mate);
+        w.Party.ActivateAllyUnit(w.Party.AllUnits[2]);
         w.Party.AllUnits[1].UnitSpells.AddSpell(w.Spell);
         GameEventsManager.Instance.questEvents.StartQuest("q");
         GameEventsManager.Instance.questEvents.FinishQuest("q");
@@ -43,7 +45,7 @@ public class SaveTests : GameTest
         Assert.Equal(3, inv.GetItemCount(w.Potion.Id));
         Assert.Same(w.Staff, me.UnitEquipment.UnitWeapon.Data);
         Assert.Same(inv.FindItemRuntime(w.Hat.Id), me.UnitEquipment.UnitHat.SourceItem);
-        Assert.Equal((35, 35, 5, 1), (me.CurrentHP, me.MaxHP, me.PhysicalDefence, me.UnitLevel));
+        Assert.Equal((35, 35, 5, 1, 85), (me.CurrentHP, me.MaxHP, me.PhysicalDefence, me.UnitLevel, me.UnitRequiredExp));
         Assert.Equal(new[] { w.Spell }, me.UnitSpells.Spells);
         Unit mate = w.Party.AllUnits[1];
         Assert.Equal(1, mate.UnitID);
@@ -78,6 +80,14 @@ public class SaveTests : GameTest
 
         w.Enter(0);
         Assert.True(SaveWorld.Find<BoolState>().Bool);
+
+        // Leaving a game scene saves it: what changed there comes along and is kept for a later visit.
+        Inventory.Instance.AddItem(w.Potion, 2);
+        SaveWorld.Find<BoolState>().Deactivate();
+        SceneManagment.Instance.LoadScene(1);
+        EngineLoop.RunSeconds(1);
+        w.Enter(0);
+        Assert.Equal((2, false), (Inventory.Instance.GetItemCount(w.Potion.Id), SaveWorld.Find<BoolState>().Bool));
     }
 
     [Fact]
@@ -87,6 +97,7 @@ public class SaveTests : GameTest
         Assert.Null(SaveManager.Instance.GetGameData());
         Inventory.Instance.AddItem(w.Potion, 2);
         w.Me.AddExp(60);
+        w.Me.UnitEquipment.EquipArmor(w.Hat, null, w.Me);
         SaveManager.Instance.Save();
         Assert.NotNull(SaveManager.Instance.GetGameData());
 
@@ -96,7 +107,11 @@ public class SaveTests : GameTest
 
         SaveWorld.Find<ClearAllPlayerData>().ClearData();
         Assert.Empty(Inventory.Instance.GetItemRuntimes());
-        Assert.Equal(0, w.Me.UnitLevel);
+        Assert.Equal((0, 30, 30, 0), (w.Me.UnitLevel, w.Me.CurrentHP, w.Me.MaxHP, w.Me.PhysicalDefence));
         Assert.False(MapLoader.Instance.GetDataFromMap(w.MapA).IsVisited);
+
+        // A damaged save throws rather than starting a fresh game.
+        System.IO.File.WriteAllText(Application.persistentDataPath + "/GameData.json", "{");
+        Assert.ThrowsAny<System.Exception>(SaveSystem.Load);
     }
 }
