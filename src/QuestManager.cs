@@ -21,8 +21,12 @@ public class QuestManager : Singleton<QuestManager>
     //Expose this to the Load Save Data as it requires to be Load on the  load data stage because ather wise Settings Stage is require it empty before Quest Are loded
     public void Init()
     {
-        // This replaces the whole map, so any in-memory quest progress not yet saved is discarded.
+        // This replaces the whole map, so any in-memory quest progress not yet saved is discarded;
+        // the old steps go and the loaded quests start theirs as in Start.
+        foreach (Quest quest in questMap.Values)
+            quest.ClearQuestSteps();
         questMap = CreateQuestMap();
+        Start();
     }
     public Dictionary<string,Quest> GetQuestMap()
     {

@@ -137,17 +137,4 @@ public class QuestTests : StoryWorld
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<TalkQuestStep>());
         Assert.Equal(0, PlayerUnit.UnitExp);
     }
-
-    [Fact]
-    public void AMultipliedStepRestoredWithASavedStateStartsItsPartsAgain()
-    {
-        QuestInfoSO errand = Quest("errand", 0, Step<MultiplyedQuestStep>("none", s => Set(s, "QuestSteps", new[] { TalkStep("a", true) })));
-        BuildWorld(errand);
-        EngineLoop.RunFrames(1);
-
-        new Quest(errand, QuestState.IN_PROGRESS, 0, new[] { new QuestStepState("1/2") }).InitializeQuest(QuestManager.Instance.transform);
-        EngineLoop.RunFrames(1);
-
-        Assert.NotNull(UnityEngine.Object.FindObjectOfType<TalkQuestStep>());
-    }
 }

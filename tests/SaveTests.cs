@@ -22,6 +22,7 @@ public class SaveTests : GameTest
         w.Party.AllUnits[1].UnitSpells.AddSpell(w.Spell);
         GameEventsManager.Instance.questEvents.StartQuest("q");
         GameEventsManager.Instance.questEvents.FinishQuest("q");
+        GameEventsManager.Instance.questEvents.StartQuest("m");
         w.Tutorial.TutorialEnd();
         MapLoader.Instance.GetDataFromMap(w.MapA).FogOfWar.Reveal(1, 1);
         GameFlags.Instance.SetFlag("door");
@@ -52,6 +53,8 @@ public class SaveTests : GameTest
         Assert.Equal(new[] { w.Spell }, mate.UnitSpells.Spells);
         Assert.Equal(2, w.Party.Units.Count);
         Assert.Equal(QuestState.FINISHED, QuestManager.Instance.GetQuestMap()["q"].state);
+        EngineLoop.RunFrames(1);
+        Assert.NotNull(SaveWorld.Find<TalkQuestStep>());
         Assert.False(w.Tutorial.GetActiveStatus());
         SaveMapData map = MapLoader.Instance.GetDataFromMap(w.MapA);
         Assert.True(map.FogOfWar.IsRevealed(1, 1));

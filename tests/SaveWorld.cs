@@ -72,6 +72,12 @@ public class SaveWorld
         var quest = Asset<QuestInfoSO>();
         quest.id = "q";
         Resources.Register("Quests/q", quest);
+        var errand = Asset<QuestInfoSO>();
+        errand.id = "m";
+        var talk = EngineLoop.Asset(() => new GameObject("Talk").AddComponent<TalkQuestStep>().gameObject);
+        talk.GetComponent<TalkQuestStep>().isMultiplyedQuest = true;
+        errand.questStepPrefabs = new[] { EngineLoop.Asset(() => Set(new GameObject("Parts").AddComponent<MultiplyedQuestStep>(), "QuestSteps", new[] { talk }).gameObject) };
+        Resources.Register("Quests/m", errand);
         Talks = new[] { Asset<Dialogue>(), Asset<Dialogue>() };
         var talks = Asset<DialogueDatabase>();
         talks.Dialogues = new List<Dialogue>(Talks);
