@@ -93,7 +93,7 @@ public class MapLoader : Singleton<MapLoader>
             WorldMax = data.worldMax;
         }
 
-        bool isCurrent = selectedMap == sceneMapData.mapData;
+        bool isCurrent = selectedMap == CurrentMap;
         onMapLoad?.Invoke(isCurrent);
     }
 

@@ -117,6 +117,7 @@ public class MapTests : GameTest
             shop.MarkerName = new LocalizedString("Markers", 1L);
             shop.MarkerDescription = new LocalizedString("Markers", 2L);
         });
+        SceneManager.AddToBuildList("Hall", () => { });
         Load(1);
         MarkerController.Instance.SaveMarkerData(port);
         Load(0);
@@ -152,6 +153,11 @@ public class MapTests : GameTest
         Assert.Single(mapRect.GetComponentsInChildren<UIMapMarker>(true)).OnPointerDown(null);
         track.onClick.Invoke();
         Assert.True(Instance<MapMarker>().marker.Tracked);
+
+        // A scene without a scene map still lets the player pick a map.
+        Load(2);
+        listed[1].button.onClick.Invoke();
+        Assert.Same(port.mapTexture, mapImage.texture);
     }
 
     [Fact]
