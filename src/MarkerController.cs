@@ -317,6 +317,7 @@ public class MarkerController : Singleton<MarkerController>
 		{
 			Destroy(marker);
 		}
+		notCurrentMarkersObjs.Clear();
 	}
 
 	public bool TrackMark(MapMarker marker)
