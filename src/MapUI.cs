@@ -52,7 +52,7 @@ public class MapUI : Singleton<MapUI>
 
     private void LoadMap(bool currentmap)
     {
-        fillAreaImage.color = Color.black;
+        fillAreaImage.color = MapLoader.Instance.BackgroundColor;
         mapImage.texture = MapLoader.Instance.currentMapTexture;
         mapImage.SetNativeSize();
     }
