@@ -73,7 +73,9 @@ public class HeightmapGenerator : MonoBehaviour
         }
 
         heightmap.Apply();
+        Texture2D unblurred = heightmap;
         heightmap = BlurTexture(heightmap);
+        Destroy(unblurred);
         // Pass the height data to the material
         Vector2 worldPosition = OverlayTilemap.CellToWorld(bounds.min);
         // This spans from the min corner to bounds.max, the corner past the last cell. With unit
