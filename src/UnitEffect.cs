@@ -117,14 +117,13 @@ public class UnitEffect
     }
 
     /// <summary>
-    /// Reverses every non-Health stat, including ones that were never applied because they were not
-    /// passive.
+    /// Reverses the passive non-Health stats that InitEffect applied.
     /// </summary>
     public virtual void OnEffectEnd(Unit UnitInEffect)
     {
         for (int i = 0; i < stat.Length; i++)
         {
-            if (stat[i].stat != StatToChange.Health)
+            if (stat[i].PassiveEffect && stat[i].stat != StatToChange.Health)
             {
                 UnitInEffect.ChangeEffectStats(stat[i].stat, false, stat[i].amountToChangeStat);
             }

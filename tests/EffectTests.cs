@@ -23,7 +23,8 @@ public class EffectTests : GameTest
     {
         Fight();
         Slime.Put(Fx("Poison", "Duratation:2,stat:[{stat:'Health',amountToChangeStat:-3}]"));
-        Slime.Put(Fx("Guard", "Duratation:2,stat:[{stat:'PhysicalDefence',amountToChangeStat:3,PassiveEffect:true}]"));
+        // Guard's magical entry is not passive: never applied, so never taken off.
+        Slime.Put(Fx("Guard", "Duratation:2,stat:[{stat:'PhysicalDefence',amountToChangeStat:3,PassiveEffect:true},{stat:'MagicalDefence',amountToChangeStat:5}]"));
         Slime.Put(Fx("Mark", "Endless:true,Duratation:1,stat:[{stat:'MagicalDefence',amountToChangeStat:1,PassiveEffect:true}]"));
         Assert.Equal(5, Slime.PhysicalDefence);
 
