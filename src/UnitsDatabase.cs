@@ -19,6 +19,8 @@ public class UnitsDatabase : ScriptableObject
             if (!Units.Contains(items[i]))
             {
                 items[i].UnitID = Units.Count;
+                // Skips the ids that units already hold, since removals leave gaps.
+                while (GetData(items[i].UnitID) != null) items[i].UnitID++;
                 Units.Add(items[i]);
             }
         }

@@ -21,7 +21,10 @@ public class DatabaseTests : GameTest
         UnitsDatabase db = Asset<UnitsDatabase>();
         db.Units = new List<UnitData> { hero };
 
+        // Hero's 1 leaves 0 free: new units take ids no unit holds; a repeated id is refreshed away.
         MapWorld.Menu(db, "AddNew");
+        Assert.Equal(new[] { 1, 2, 3 }, db.Units.Select(u => u.UnitID));
+        orc.UnitID = 1;
         MapWorld.Menu(db, "RefreshIDs");
         Assert.Equal(new[] { hero, goblin, orc }, db.Units);
         Assert.Equal(new[] { 1, 2, 3 }, db.Units.Select(u => u.UnitID));
