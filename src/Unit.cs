@@ -290,14 +290,14 @@ public class Unit
     /// </summary>
     public virtual int OnHealthChange(int value)
     {
+        bool wasDead = IsDead;
         currentHP += value;
         if (currentHP <= 0)
         {
             currentHP = 0;
 
-            // UnitDead runs on every call that leaves health at zero, including later ones on a
-            // unit that is already dead.
-            UnitDead();
+            // UnitDead runs only on the call that takes a living unit to zero, not on later ones.
+            if (!wasDead) UnitDead();
         }
         else if (currentHP > MaxHP)
             currentHP = MaxHP;

@@ -40,6 +40,17 @@ public class EffectTests : GameTest
     }
 
     [Fact]
+    public void TwoEffectsThatKillAtOnceKillTheUnitOnce()
+    {
+        Fight();
+        Slime.Put(Fx("Burn", "Duratation:2,stat:[{stat:'Health',amountToChangeStat:-5}]"));
+        Slime.Put(Fx("Poison", "Duratation:2,stat:[{stat:'Health',amountToChangeStat:-20}]"));
+        w.Handler.OnSkipButton();
+        w.RunUntil(BattleState.WON);
+        Assert.Equal(20, w.Hero.UnitExp);
+    }
+
+    [Fact]
     public void ARepeatedEffectKeepsTheLongestDurationAndDoesNotStack()
     {
         Fight();
