@@ -419,14 +419,13 @@ public class Unit
         return false;
     }
     /// <summary>
-    /// Unlike the overload above, health changes before OnDamageTaken runs, so a listener changing
-    /// damage alters only the return value.
+    /// As in the overload above, listeners may change damage through ref before health changes.
     /// </summary>
     public int TakeDamage(int damage, WeaponType weaponType, Unit unitDoingAttack)
     {
         Singleton<SoundsManager>.Instance.PlaySoundClip(hurtAudioClip);
-        currentHP = OnHealthChange(-damage, weaponType);
         if (OnDamageTaken != null && unitDoingAttack != null) OnDamageTaken(unitDoingAttack, this, ref damage);
+        currentHP = OnHealthChange(-damage, weaponType);
         return damage;
     }
     #endregion

@@ -51,6 +51,15 @@ public class EffectTests : GameTest
     }
 
     [Fact]
+    public void ADamageTakenListenerChangesTheDamageBeforeHealthDrops()
+    {
+        Fight();
+        w.Hero.OnDamageTaken += (Unit attacker, Unit target, ref int damage) => damage /= 2;
+        Skip();
+        Assert.Equal(28, w.Hero.CurrentHP);
+    }
+
+    [Fact]
     public void ARepeatedEffectKeepsTheLongestDurationAndDoesNotStack()
     {
         Fight();
