@@ -698,18 +698,17 @@ public class Unit
         int aura = Aura;
         int[] physicalPoints = UpdateAvaiablePoints(Reaction, MaxStamina, ref stamina);
         int[] magicalPoints = UpdateAvaiablePoints(Discernment, MaxAura, ref aura);
+        bool canPay = false;
         switch (UnitEquipment.UnitWeapon.Data.WeaponType)
         {
             case WeaponType.Physical:
-                SpendPoints(UnitEquipment.UnitWeapon.GetAttackCost(), ref physicalPoints, ref stamina);
+                canPay = SpendPoints(UnitEquipment.UnitWeapon.GetAttackCost(), ref physicalPoints, ref stamina);
                 break;
             case WeaponType.Magic:
-                SpendPoints(UnitEquipment.UnitWeapon.GetAttackCost(), ref magicalPoints, ref aura);
+                canPay = SpendPoints(UnitEquipment.UnitWeapon.GetAttackCost(), ref magicalPoints, ref aura);
                 break;
         }
-        // The result always checks the physical pool, after the switch may already have spent from
-        // it.
-        return SpendPoints(UnitEquipment.UnitWeapon.GetAttackCost(), ref physicalPoints, ref stamina);
+        return canPay;
     }
     #endregion
     #region Unit Events

@@ -114,4 +114,14 @@ public class BattleTests : GameTest
         Assert.True(won);
         Assert.Equal(40, w.Hero.UnitExp);
     }
+
+    [Theory]
+    [InlineData(WeaponType.Physical)]
+    [InlineData(WeaponType.Magic)]
+    public void AUnitWithJustTheCostOfItsWeaponInItsPoolCanAttack(WeaponType type)
+    {
+        int physical = type == WeaponType.Physical ? 5 : 0;
+        BattleWorld w = BattleWorld.Build(b => b.Unit<UnitData>("Hero", 30, physical, 1, b.Weapon("Staff", 4, 5, type), 5 - physical, 1));
+        Assert.True(w.Hero.CanAttack());
+    }
 }
