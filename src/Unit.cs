@@ -290,14 +290,14 @@ public class Unit
     /// </summary>
     public virtual int OnHealthChange(int value)
     {
+        bool wasDead = IsDead;
         currentHP += value;
         if (currentHP <= 0)
         {
             currentHP = 0;
 
-            // UnitDead runs on every call that leaves health at zero, including later ones on a
-            // unit that is already dead.
-            UnitDead();
+            // UnitDead runs only on the call that takes a living unit to zero, not on later ones.
+            if (!wasDead) UnitDead();
         }
         else if (currentHP > MaxHP)
             currentHP = MaxHP;
@@ -419,14 +419,13 @@ public class Unit
         return false;
     }
     /// <summary>
-    /// Unlike the overload above, health changes before OnDamageTaken runs, so a listener changing
-    /// damage alters only the return value.
+    /// As in the overload above, listeners may change damage through ref before health changes.
     /// </summary>
     public int TakeDamage(int damage, WeaponType weaponType, Unit unitDoingAttack)
     {
         Singleton<SoundsManager>.Instance.PlaySoundClip(hurtAudioClip);
-        currentHP = OnHealthChange(-damage, weaponType);
         if (OnDamageTaken != null && unitDoingAttack != null) OnDamageTaken(unitDoingAttack, this, ref damage);
+        currentHP = OnHealthChange(-damage, weaponType);
         return damage;
     }
     #endregion
@@ -699,18 +698,17 @@ public class Unit
         int aura = Aura;
         int[] physicalPoints = UpdateAvaiablePoints(Reaction, MaxStamina, ref stamina);
         int[] magicalPoints = UpdateAvaiablePoints(Discernment, MaxAura, ref aura);
+        bool canPay = false;
         switch (UnitEquipment.UnitWeapon.Data.WeaponType)
         {
             case WeaponType.Physical:
-                SpendPoints(UnitEquipment.UnitWeapon.GetAttackCost(), ref physicalPoints, ref stamina);
+                canPay = SpendPoints(UnitEquipment.UnitWeapon.GetAttackCost(), ref physicalPoints, ref stamina);
                 break;
             case WeaponType.Magic:
-                SpendPoints(UnitEquipment.UnitWeapon.GetAttackCost(), ref magicalPoints, ref aura);
+                canPay = SpendPoints(UnitEquipment.UnitWeapon.GetAttackCost(), ref magicalPoints, ref aura);
                 break;
         }
-        // The result always checks the physical pool, after the switch may already have spent from
-        // it.
-        return SpendPoints(UnitEquipment.UnitWeapon.GetAttackCost(), ref physicalPoints, ref stamina);
+        return canPay;
     }
     #endregion
     #region Unit Events

@@ -23,7 +23,8 @@ public class EffectTests : GameTest
     {
         Fight();
         Slime.Put(Fx("Poison", "Duratation:2,stat:[{stat:'Health',amountToChangeStat:-3}]"));
-        Slime.Put(Fx("Guard", "Duratation:2,stat:[{stat:'PhysicalDefence',amountToChangeStat:3,PassiveEffect:true}]"));
+        // Guard's magical entry is not passive: never applied, so never taken off.
+        Slime.Put(Fx("Guard", "Duratation:2,stat:[{stat:'PhysicalDefence',amountToChangeStat:3,PassiveEffect:true},{stat:'MagicalDefence',amountToChangeStat:5}]"));
         Slime.Put(Fx("Mark", "Endless:true,Duratation:1,stat:[{stat:'MagicalDefence',amountToChangeStat:1,PassiveEffect:true}]"));
         Assert.Equal(5, Slime.PhysicalDefence);
 
@@ -36,6 +37,26 @@ public class EffectTests : GameTest
         Assert.Equal(14, Slime.CurrentHP);
         Assert.Equal((2, 1), (Slime.PhysicalDefence, Slime.MagicalDefence));
         Assert.Equal("Mark", Assert.Single(Slime.UnitActivedEffects).EffectName);
+    }
+
+    [Fact]
+    public void TwoEffectsThatKillAtOnceKillTheUnitOnce()
+    {
+        Fight();
+        Slime.Put(Fx("Burn", "Duratation:2,stat:[{stat:'Health',amountToChangeStat:-5}]"));
+        Slime.Put(Fx("Poison", "Duratation:2,stat:[{stat:'Health',amountToChangeStat:-20}]"));
+        w.Handler.OnSkipButton();
+        w.RunUntil(BattleState.WON);
+        Assert.Equal(20, w.Hero.UnitExp);
+    }
+
+    [Fact]
+    public void ADamageTakenListenerChangesTheDamageBeforeHealthDrops()
+    {
+        Fight();
+        w.Hero.OnDamageTaken += (Unit attacker, Unit target, ref int damage) => damage /= 2;
+        Skip();
+        Assert.Equal(28, w.Hero.CurrentHP);
     }
 
     [Fact]
