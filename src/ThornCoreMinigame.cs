@@ -134,6 +134,9 @@ public class ThornCoreMinigame : Minigame
     // вызывается при нажатии на кнопку
     public void OnButtonClicked(Vector2 position)
     {
+        // Buttons left after the game stops must not advance stages or win it again.
+        if (!isPlaying)
+            return;
         bool nextStage = false;
         hitsInStage++;
         breakParticles.gameObject.transform.position = position;

@@ -149,12 +149,16 @@ public class MinigameTests : GameTest
         EngineLoop.Frame();
         Assert.Equal(before - 4.02f, game.timerSlider.value, 3);
         Assert.Same(stages[0], game.coreImage.sprite);
+        ThornCoreMinigameButton leftover = NextButton();
 
         game.tapPlace.OnPointerClick(null);
         game.tapPlace.OnPointerClick(null);
         EngineLoop.RunFrames(2);
         Assert.True(game.losePanel.activeSelf);
         Assert.True(Cursor.visible);
+        leftover.angle = game.CursorAngle;
+        leftover.OnPointerClick(null);
+        Assert.Same(stages[0], game.coreImage.sprite);
 
         game.RestartMinigame();
         EngineLoop.Frame();
