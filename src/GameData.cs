@@ -136,6 +136,8 @@ public class GameData
 		// Camera refresh and quest setup run last, after the position and flags have been applied.
 		Singleton<PlayerCamera>.Instance.OnSceneLoaded();
 		
-		Singleton<QuestManager>.Instance.Init();
+		// A scene without a QuestManager has no quests to set up, as in the constructor.
+		if (Singleton<QuestManager>.Instance != null)
+			Singleton<QuestManager>.Instance.Init();
 	}
 }

@@ -76,6 +76,7 @@ public class SaveTests : GameTest
         var w = new SaveWorld();
         SaveWorld.Find<BoolState>().Activate();
         SaveManager.Instance.Save();
+        Object.Destroy(QuestManager.Instance); // these scenes have no quest manager
 
         w.Enter(1);
         Assert.False(SaveWorld.Find<BoolState>().Bool);
