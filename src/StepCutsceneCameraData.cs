@@ -46,8 +46,9 @@ public class StepBindCameraExecutor : CutsceneStepExecutor<StepBindCameraData>
 
         if (blendOverridden && brain != null)
         {
-            // ждём, пока blend РЕАЛЬНО активируется
-            yield return new WaitUntil(() => brain.ActiveBlend != null);
+            // One frame: the brain takes the new camera and starts its blend with the override (a
+            // cut, a zero time or an already live camera starts none, so waiting for one could hang)
+            yield return null;
 
             // возвращаем прежний blend
             brain.m_DefaultBlend = prevBlend;

@@ -152,6 +152,17 @@ public class CutsceneTests : GameTest
     }
 
     [Fact]
+    public void ACutCameraBindEndsAndGivesTheDefaultBlendBack()
+    {
+        Build();
+        Play(new StepBindCameraData { targetId = "npc", overrideBlend = true, blendStyle = CinemachineBlendDefinition.Style.Cut },
+            new StepTeleportObjectData { objectId = "npc", targetId = "c" });
+        EngineLoop.RunFrames(2);
+        Assert.Equal(new Vector3(-3f, 1f, 0f), npc.position);
+        Assert.Equal(2f, GameCamera.Instance.MainGameCamera.GetComponent<CinemachineBrain>().m_DefaultBlend.BlendTime);
+    }
+
+    [Fact]
     public void StepsWithMissingObjectsOrNoExecutorAreSkipped()
     {
         Build();
