@@ -37,6 +37,9 @@ public class DialogueManager : Singleton<DialogueManager>
     bool isAnswering;
 
     bool pausedByCutscene;
+    // The frame of the last ReadNext: a press in it was already read, e.g. the Submit that clicked an
+    // answer before this Update ran.
+    int lastReadFrame = -1;
 
     protected override void Awake()
     {
@@ -49,7 +52,7 @@ public class DialogueManager : Singleton<DialogueManager>
         {
             if (Input.GetButtonDown("Jump") || Input.GetButtonDown("Submit"))
             {
-                if (isAnswering) return;
+                if (isAnswering || lastReadFrame == Time.frameCount) return;
                 ReadNext();
             }
         }
@@ -129,6 +132,7 @@ public class DialogueManager : Singleton<DialogueManager>
     public void ReadNext()
     {
         if (isAnswering) return;
+        lastReadFrame = Time.frameCount;
         // Fires on every advance, including the first line and the final one before ending.
         Singleton<GameEventsManager>.instance.dialogueEvents.DialogueAdvance();
 

@@ -48,6 +48,8 @@ public class DialogueTests : StoryWorld
         return e;
     }
 
+    private class ClickOnStart : MonoBehaviour { private void Start() => GetComponent<Button>().onClick.Invoke(); }
+
     private static void Press(string button)
     {
         Input.SetButtonDown(button);
@@ -98,8 +100,11 @@ public class DialogueTests : StoryWorld
         Press("Submit");
         Assert.Equal("Will you help?", LineText.text);
 
-        Answers.GetChild(1).GetComponent<Button>().onClick.Invoke();
+        Input.SetButtonDown("Submit"); // clicks the selected answer before the manager's Update reads it
+        Answers.GetChild(1).gameObject.AddComponent<ClickOnStart>();
+        EngineLoop.RunFrames(1);
         Assert.Equal("Thanks", LineText.text);
+        Assert.True(SpeakerText.gameObject.activeInHierarchy);
         Assert.Equal("chose", heard[2]);
         Press("Submit");
         Assert.False(SpeakerText.gameObject.activeInHierarchy);
