@@ -9,14 +9,14 @@ public class MultiplyedQuestStep : QuestStep
 
     private void Start()
     {
-        // Every listed sub-step starts unfinished, and a null entry is tracked but not spawned.
+        // Every listed sub-step starts unfinished, and a null entry is neither tracked nor spawned.
         QuestFinishState = new Dictionary<GameObject, bool>(QuestSteps.Length);
         foreach(var QuestStep in QuestSteps)
         {
-            QuestFinishState[QuestStep] = false;
             var PrefabQuestStep = QuestStep;
             if (PrefabQuestStep != null)
             {
+                QuestFinishState[PrefabQuestStep] = false;
                 var q = Instantiate(PrefabQuestStep, transform).GetComponent<QuestStep>();
                 q.InitializeQuestStep(questID, stepIndex, null);
                 q.onFinishEvent.AddListener(() => FinishStep(PrefabQuestStep));
@@ -35,7 +35,7 @@ public class MultiplyedQuestStep : QuestStep
         foreach (var currentState in QuestSteps)
         {
 
-            if (QuestFinishState[currentState] == false)
+            if (currentState != null && QuestFinishState[currentState] == false)
             {
                 return;
             }

@@ -49,7 +49,7 @@ public class QuestTests : StoryWorld
     [Fact]
     public void QuestPointStartsAQuestWhoseStepsAdvanceItToAPaidFinish()
     {
-        GameObject parts = Step<MultiplyedQuestStep>("parts", s => Set(s, "QuestSteps", new[] { TalkStep("a", true), TalkStep("b", true) }));
+        GameObject parts = Step<MultiplyedQuestStep>("parts", s => Set(s, "QuestSteps", new[] { TalkStep("a", true), null, TalkStep("b", true) }));
         QuestInfoSO hunt = Quest("hunt", 2,
             Step<KillQuest>("kill", s => Set(s, "unit", Wolf, "UnitKillToComplete", 2)),
             Step<TakeItemQuest>("take", s => Set(s, "needItemData", Herb, "itemCollectedToComplete", 3)),
