@@ -9,12 +9,12 @@ public class MultiplyedQuestStep : QuestStep
 
     private void Start()
     {
-        // Every listed sub-step starts unfinished, and a null entry is neither tracked nor spawned.
-        QuestFinishState = new Dictionary<GameObject, bool>(QuestSteps.Length);
+        // Every listed sub-step not finished in a restored state starts unfinished and is spawned,
+        // and a null entry is neither tracked nor spawned.
         foreach(var QuestStep in QuestSteps)
         {
             var PrefabQuestStep = QuestStep;
-            if (PrefabQuestStep != null)
+            if (PrefabQuestStep != null && !QuestFinishState.ContainsKey(PrefabQuestStep))
             {
                 QuestFinishState[PrefabQuestStep] = false;
                 var q = Instantiate(PrefabQuestStep, transform).GetComponent<QuestStep>();
@@ -23,15 +23,18 @@ public class MultiplyedQuestStep : QuestStep
 
             }
         }
+        UpdateState();
     }
     /// <summary>
-    /// Marks one sub-step done; the whole step finishes only once every listed entry is true.
+    /// Marks one sub-step done and records it; the whole step finishes only once every listed
+    /// (non-null) entry is true.
     /// </summary>
     public void FinishStep(GameObject step)
     {
 
         // The key must be an entry of QuestSteps, since the later check looks up every entry.
         QuestFinishState[step] = true;
+        UpdateState();
         foreach (var currentState in QuestSteps)
         {
 
@@ -46,7 +49,10 @@ public class MultiplyedQuestStep : QuestStep
     }
     private void UpdateState()
     {
-        string state = QuestFinishState.ToString();
+        // One character per entry of QuestSteps: '1' for a finished sub-step, else '0'.
+        string state = "";
+        foreach (var step in QuestSteps)
+            state += step != null && QuestFinishState.TryGetValue(step, out bool finished) && finished ? "1" : "0";
 
         Debug.Log(state);
 
@@ -54,6 +60,9 @@ public class MultiplyedQuestStep : QuestStep
     }
     protected override void SetQuestStepState(string state)
     {
+        // Sub-steps marked finished are not spawned again by Start.
+        for (int i = 0; i < QuestSteps.Length && i < state.Length; i++)
+            if (QuestSteps[i] != null && state[i] == '1') QuestFinishState[QuestSteps[i]] = true;
         UpdateState();
     }
     /// <summary>

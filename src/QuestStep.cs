@@ -70,6 +70,9 @@ public abstract class QuestStep : MonoBehaviour
 
     protected void ChangeState(string newState)
     {
+        // A part of a MultiplyedQuestStep shares its parent's state slot, where the parent keeps
+        // which parts are finished.
+        if (isMultiplyedQuest) return;
         GameEventsManager.Instance.questEvents.QuestStepStateChange(
             questID,
             stepIndex,

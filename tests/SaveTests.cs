@@ -35,6 +35,7 @@ public class SaveTests : GameTest
         SaveWorld.Find<InteractibleObject>().EventEnabled = false;
         SaveWorld.Find<DarkCrystal>().ChangeState();
         EngineLoop.RunSeconds(1);
+        System.Array.Find(Object.FindObjectsOfType<TalkQuestStep>(), t => t.talkID == "a").Talk();
         SaveWorld.Find<TilemapTileChanger>().OnActivate();
         EngineLoop.RunSeconds(1);
         SaveManager.Instance.Save();
@@ -54,7 +55,7 @@ public class SaveTests : GameTest
         Assert.Equal(2, w.Party.Units.Count);
         Assert.Equal(QuestState.FINISHED, QuestManager.Instance.GetQuestMap()["q"].state);
         EngineLoop.RunFrames(1);
-        Assert.NotNull(SaveWorld.Find<TalkQuestStep>());
+        Assert.Equal("b", Assert.Single(Object.FindObjectsOfType<TalkQuestStep>()).talkID);
         Assert.False(w.Tutorial.GetActiveStatus());
         SaveMapData map = MapLoader.Instance.GetDataFromMap(w.MapA);
         Assert.True(map.FogOfWar.IsRevealed(1, 1));

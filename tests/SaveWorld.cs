@@ -74,9 +74,8 @@ public class SaveWorld
         Resources.Register("Quests/q", quest);
         var errand = Asset<QuestInfoSO>();
         errand.id = "m";
-        var talk = EngineLoop.Asset(() => new GameObject("Talk").AddComponent<TalkQuestStep>().gameObject);
-        talk.GetComponent<TalkQuestStep>().isMultiplyedQuest = true;
-        errand.questStepPrefabs = new[] { EngineLoop.Asset(() => Set(new GameObject("Parts").AddComponent<MultiplyedQuestStep>(), "QuestSteps", new[] { talk }).gameObject) };
+        GameObject Talk(string id) => EngineLoop.Asset(() => Set(new GameObject("Talk").AddComponent<TalkQuestStep>(), "isMultiplyedQuest", true, "talkID", id).gameObject);
+        errand.questStepPrefabs = new[] { EngineLoop.Asset(() => Set(new GameObject("Parts").AddComponent<MultiplyedQuestStep>(), "QuestSteps", new[] { Talk("a"), Talk("b") }).gameObject) };
         Resources.Register("Quests/m", errand);
         Talks = new[] { Asset<Dialogue>(), Asset<Dialogue>() };
         var talks = Asset<DialogueDatabase>();
