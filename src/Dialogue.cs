@@ -42,7 +42,7 @@ public class Dialogue : ScriptableObject
         }
 
         // если нет StartNode — берём первую строку
-        return  DialogueLines.Length > 0 ? DialogueLines[0].ID : 0;
+        return  DialogueLines.Length > 0 ? 0 : -1;
     }
     public DialogueLine GetDialogueLine(int index)
     {

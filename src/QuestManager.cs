@@ -221,6 +221,8 @@ public class QuestManager : Singleton<QuestManager>
             if (idToQuestMap.ContainsKey(questInfo.id))
             {
                 Debug.LogWarning("Dublicate ID fount when creating quest map: " + questInfo.id);
+                // The first quest with the id is kept.
+                continue;
             }
             idToQuestMap.Add(questInfo.id, LoadQuest(questInfo));
         }

@@ -255,6 +255,7 @@ public class ThornCoreMinigame : Minigame
         cursorImage.gameObject.SetActive(false);
         UIObject.SetActive(true);
         currentStage = 0;
+        hitsInStage = 0;
         coreImage.sprite = coreStages[currentStage];
         timer = settings.totalTime;
 
