@@ -175,9 +175,9 @@ public class BattleHandler : Singleton<BattleHandler>
 
     void EndBattle()
     {
-        // Losing is checked first, so if both parties are gone the battle is lost. ESCAPE is set
-        // by the caller and stays when neither party is gone.
-        if (allyParty.IsAllUnitsLost())
+        // Losing is checked first, so if both parties are gone the battle is lost; the player's
+        // death loses it too. ESCAPE is set by the caller and stays when neither party is gone.
+        if (allyParty.PlayerUnit.IsDead || allyParty.IsAllUnitsLost())
         {
             state = BattleState.LOST;
         }
@@ -322,7 +322,8 @@ public class BattleHandler : Singleton<BattleHandler>
             yield break;
         }
 
-        // Picks any unit of the party, dead ones included.
+        // Picks any unit of the party's Units: the living ones, and the player, whose death ends
+        // the battle as lost.
         Unit target = attackedParty.Units[Random.Range(0, attackedParty.Units.Count)];
         ExecuteAttack(unit, target, unit.UnitEquipment.UnitWeapon, null, () =>
         {

@@ -76,10 +76,18 @@ public class BattleTests : GameTest
         Assert.Equal(20, w.Enemy(0).CurrentHP);
     }
 
-    [Fact]
-    public void LosingCallsGameover()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void LosingCallsGameover(bool benchedAlly)
     {
         BattleWorld w = BattleWorld.Build();
+        // The hero's death loses the battle even with a living (benched) ally.
+        if (benchedAlly)
+        {
+            w.Player.AllyParty.AddUnitToParty(w.Slime());
+            w.Player.AllyParty.ActivateAllyUnit(w.Player.AllyParty.AllUnits[1]);
+        }
         w.StartBattle(w.Party(false, new UnitData[] { w.Bot("Ogre", 50, w.Weapon("Club", 100, 3)) }));
         w.Handler.OnSkipButton();
         w.RunUntil(BattleState.LOST);
