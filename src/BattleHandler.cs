@@ -282,11 +282,11 @@ public class BattleHandler : Singleton<BattleHandler>
         state = BattleState.WAIT;
         ExecuteAttack(allyParty.PlayerUnit, enemyParty.AllUnits[enemyParty.SelectedUnit], allyParty.PlayerUnit.UnitEquipment.UnitWeapon, null, () =>
         {
-            // A killed target gives the turn back without reselecting, and only while the battle
+            // A killed target gives the turn back, selecting a living enemy, only while the battle
             // still waits for this attack (not after the kill ended it).
             if (enemyParty.AllUnits[enemyParty.SelectedUnit].IsDead)
             {
-                if (state == BattleState.WAIT) state = BattleState.PLAYERTURN;
+                if (state == BattleState.WAIT) PlayerTurn();
             }
             else
             {

@@ -122,4 +122,13 @@ public class BattleTests : GameTest
         Assert.True(won);
         Assert.Equal(40, w.Hero.UnitExp);
     }
+
+    [Fact]
+    public void AfterAKillTheNextAttackHitsALivingEnemy()
+    {
+        BattleWorld w = BattleWorld.Build();
+        w.StartBattle(w.Party(false, new UnitData[] { w.Slime(4), w.Slime(4) }));
+        w.Attack();
+        w.Attack(0, BattleState.NONE);
+    }
 }
