@@ -70,7 +70,7 @@ public class BotBattleUnit : BattleUnit
     {
         for (int i = 0; i < uiAttackList.Count; i++)
         {
-            if (!uiAttackList[i].activeInHierarchy)
+            if (!uiAttackList[i].activeSelf)
             {
                 uiAttackList[i].SetActive(true);
                 SetInformation(uiAttackList[i], attack, count);

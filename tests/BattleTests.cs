@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -121,6 +122,18 @@ public class BattleTests : GameTest
         Assert.Equal((1, BattleState.NONE), (attacks, w.State));
         Assert.True(won);
         Assert.Equal(40, w.Hero.UnitExp);
+    }
+
+    [Fact]
+    public void ABotsPlanShowsEveryRunWhileDeselected()
+    {
+        BattleWorld w = BattleWorld.Build();
+        GameObject row = EngineLoop.Asset(() => BattleWorld.Fill(Add<BotAttackUI>("Row")).gameObject);
+        BotBattleUnit bot = BattleWorld.Fill(Set(Add<BotBattleUnit>("Bot"), "attackUIPrefab", row));
+        bot.Deselect();
+        BotWeapon claw = new BotWeapon(w.Claw), sword = new BotWeapon(w.Sword);
+        bot.UpdateAttackList(new List<IBotUnitAction> { claw, claw, sword });
+        Assert.Equal(new[] { "2", "1" }, bot.GetComponentsInChildren<BotAttackUI>(true).Select(r => r.AttackCountText.text));
     }
 
     [Fact]
