@@ -247,6 +247,7 @@ public class BattleUnit : MonoBehaviour
 
     public virtual void Deselect()
     {
+        stopFade = false;
         spriteRenderer.color = new Color(spriteRenderer.color.r, spriteRenderer.color.g, spriteRenderer.color.b, 0.8f);
 
     }
@@ -281,7 +282,7 @@ public class BattleUnit : MonoBehaviour
 
     #region Coroutines
     /// <summary>
-    /// Fades over about one second to 0.8 alpha, or to 1 once selected; the last step sets the
+    /// Fades over about one second to 0.8 alpha, or to 1 while selected; the last step sets the
     /// exact value.
     /// </summary>
     IEnumerator FadeInCoroutine()
