@@ -175,9 +175,9 @@ public class BattleHandler : Singleton<BattleHandler>
 
     void EndBattle()
     {
-        // Losing is checked first, so if both parties are gone the battle is lost. ESCAPE is set
-        // by the caller and stays when neither party is gone.
-        if (allyParty.IsAllUnitsLost())
+        // Losing is checked first, so if both parties are gone the battle is lost; the player's
+        // death loses it too. ESCAPE is set by the caller and stays when neither party is gone.
+        if (allyParty.PlayerUnit.IsDead || allyParty.IsAllUnitsLost())
         {
             state = BattleState.LOST;
         }
@@ -282,11 +282,11 @@ public class BattleHandler : Singleton<BattleHandler>
         state = BattleState.WAIT;
         ExecuteAttack(allyParty.PlayerUnit, enemyParty.AllUnits[enemyParty.SelectedUnit], allyParty.PlayerUnit.UnitEquipment.UnitWeapon, null, () =>
         {
-            // A killed target gives the turn back without reselecting, and only while the battle
+            // A killed target gives the turn back, selecting a living enemy, only while the battle
             // still waits for this attack (not after the kill ended it).
             if (enemyParty.AllUnits[enemyParty.SelectedUnit].IsDead)
             {
-                if (state == BattleState.WAIT) state = BattleState.PLAYERTURN;
+                if (state == BattleState.WAIT) PlayerTurn();
             }
             else
             {
@@ -322,7 +322,8 @@ public class BattleHandler : Singleton<BattleHandler>
             yield break;
         }
 
-        // Picks any unit of the party, dead ones included.
+        // Picks any unit of the party's Units: the living ones, and the player, whose death ends
+        // the battle as lost.
         Unit target = attackedParty.Units[Random.Range(0, attackedParty.Units.Count)];
         ExecuteAttack(unit, target, unit.UnitEquipment.UnitWeapon, null, () =>
         {

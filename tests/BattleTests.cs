@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -76,10 +77,18 @@ public class BattleTests : GameTest
         Assert.Equal(20, w.Enemy(0).CurrentHP);
     }
 
-    [Fact]
-    public void LosingCallsGameover()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void LosingCallsGameover(bool benchedAlly)
     {
         BattleWorld w = BattleWorld.Build();
+        // The hero's death loses the battle even with a living (benched) ally.
+        if (benchedAlly)
+        {
+            w.Player.AllyParty.AddUnitToParty(w.Slime());
+            w.Player.AllyParty.ActivateAllyUnit(w.Player.AllyParty.AllUnits[1]);
+        }
         w.StartBattle(w.Party(false, new UnitData[] { w.Bot("Ogre", 50, w.Weapon("Club", 100, 3)) }));
         w.Handler.OnSkipButton();
         w.RunUntil(BattleState.LOST);
@@ -123,5 +132,26 @@ public class BattleTests : GameTest
         int physical = type == WeaponType.Physical ? 5 : 0;
         BattleWorld w = BattleWorld.Build(b => b.Unit<UnitData>("Hero", 30, physical, 1, b.Weapon("Staff", 4, 5, type), 5 - physical, 1));
         Assert.True(w.Hero.CanAttack());
+    }
+
+    [Fact]
+    public void ABotsPlanShowsEveryRunWhileDeselected()
+    {
+        BattleWorld w = BattleWorld.Build();
+        GameObject row = EngineLoop.Asset(() => BattleWorld.Fill(Add<BotAttackUI>("Row")).gameObject);
+        BotBattleUnit bot = BattleWorld.Fill(Set(Add<BotBattleUnit>("Bot"), "attackUIPrefab", row));
+        bot.Deselect();
+        BotWeapon claw = new BotWeapon(w.Claw), sword = new BotWeapon(w.Sword);
+        bot.UpdateAttackList(new List<IBotUnitAction> { claw, claw, sword });
+        Assert.Equal(new[] { "2", "1" }, bot.GetComponentsInChildren<BotAttackUI>(true).Select(r => r.AttackCountText.text));
+    }
+
+    [Fact]
+    public void AfterAKillTheNextAttackHitsALivingEnemy()
+    {
+        BattleWorld w = BattleWorld.Build();
+        w.StartBattle(w.Party(false, new UnitData[] { w.Slime(4), w.Slime(4) }));
+        w.Attack();
+        w.Attack(0, BattleState.NONE);
     }
 }
