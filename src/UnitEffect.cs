@@ -72,7 +72,7 @@ public class UnitEffect
             }
         }
 
-        // A null target yields a copy with no init; Сleansing uses this for its probe.
+        // A null target yields a copy with no init; Cleansing uses this for its probe.
         if(UnitInEffect != null)
             InitEffect(UnitInEffect);
     }

@@ -120,7 +120,7 @@ public class EffectTests : GameTest
         Assert.Equal(new[] { "Poison", "Weak", "Curse", "Slow", "Shield" }, Slime.UnitActivedEffects.Select(e => e.EffectName));
 
         // Cleansing takes off every negative effect of its level or lower, then each one added later.
-        Slime.Put(Fx<СleansingEffectSO>("Cleanse", "Duratation:5,PositiveEffect:true,EffectLVL:1"));
+        Slime.Put(Fx<CleansingEffectSO>("Cleanse", "Duratation:5,PositiveEffect:true,EffectLVL:1"));
         Assert.Equal(new[] { "Shield", "Cleanse" }, Slime.UnitActivedEffects.Select(e => e.EffectName));
         Assert.Equal(1, Slime.Reaction);
         Slime.Put(Fx("Blind", "Duratation:5"));

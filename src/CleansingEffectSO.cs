@@ -2,9 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public class СleansingEffect : UnitEffect
+public class CleansingEffect : UnitEffect
 {
-    public СleansingEffect(UnitEffect effect,Unit unit, Unit UnitInEffect) : base(effect,UnitInEffect)
+    public CleansingEffect(UnitEffect effect,Unit unit, Unit UnitInEffect) : base(effect,UnitInEffect)
     {
     }
     protected override void InitEffect(Unit unit)
@@ -40,12 +40,12 @@ public class СleansingEffect : UnitEffect
 }
 
 [CreateAssetMenu(fileName = "NewEffect", menuName = "Effects/Сleansing")]
-public class СleansingEffectSO : BaseUnitEffectSO
+public class CleansingEffectSO : BaseUnitEffectSO
 {
-    public СleansingEffect effect;
+    public CleansingEffect effect;
 
     public override UnitEffect GetEffect(Unit UnitAppliedEffect, Unit UnitInEffect)
     {
-        return new СleansingEffect(effect, UnitAppliedEffect, UnitInEffect);
+        return new CleansingEffect(effect, UnitAppliedEffect, UnitInEffect);
     }
 }
