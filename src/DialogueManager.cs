@@ -70,7 +70,7 @@ public class DialogueManager : Singleton<DialogueManager>
         DialogueLineText.text = "";
         
 
-        Singleton<PlayerController>.instance.SetState(PlayerControllerState.Dialogue);
+        Singleton<PlayerController>.Instance.SetState(PlayerControllerState.Dialogue);
         Singleton<ExporationUI>.Instance.AddBlock("Dialogue");
         PlayerController.Instance.AddBlock("Dialogue");
         Singleton<GameEventsManager>.Instance.dialogueEvents.DialogueStart();
@@ -85,7 +85,7 @@ public class DialogueManager : Singleton<DialogueManager>
         inDialogue = false;
         dialogueObject.SetActive(false);
 
-        Singleton<PlayerController>.instance.SetState(PlayerControllerState.Walk);
+        Singleton<PlayerController>.Instance.SetState(PlayerControllerState.Walk);
 
         Singleton<ExporationUI>.Instance.RemoveBlock("Dialogue");
         PlayerController.Instance.RemoveBlock("Dialogue");
@@ -134,7 +134,7 @@ public class DialogueManager : Singleton<DialogueManager>
         if (isAnswering) return;
         lastReadFrame = Time.frameCount;
         // Fires on every advance, including the first line and the final one before ending.
-        Singleton<GameEventsManager>.instance.dialogueEvents.DialogueAdvance();
+        Singleton<GameEventsManager>.Instance.dialogueEvents.DialogueAdvance();
 
         if (currentIndex == -1)
         {

@@ -148,7 +148,7 @@ public class MarkerController : Singleton<MarkerController>
 		});
 
 		// Visibility is applied at once so a new marker never shows on a map it doesn't belong to.
-		CheckMarkerVisibility(GetMarkerInstance(marker), MapLoader.Instance.SelectedMap, MapLoader.instance.CurrentMap);
+		CheckMarkerVisibility(GetMarkerInstance(marker), MapLoader.Instance.SelectedMap, MapLoader.Instance.CurrentMap);
 	}
 
 	public void DeleteMarker(MapMarker marker)

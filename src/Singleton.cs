@@ -22,9 +22,6 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
         }
     }
 
-    // The same object under its other name.
-    public static T instance => Instance;
-
     /// <summary>
     /// The first object registers; a second one neither replaces it nor is destroyed.
     /// </summary>
