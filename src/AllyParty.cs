@@ -26,13 +26,13 @@ public class AllyParty : Party
     {
         if (unit != null)
         {
-            BotUnit a = unit;
+            BotUnit ally = unit;
             // At most four units are active; extra units still join but stay inactive.
             if (Units.Count < 4)
             {
-                a.InPlayerParty = true;
+                ally.InPlayerParty = true;
             }
-            units.Add(a);
+            units.Add(ally);
         }
     }
 
@@ -41,15 +41,15 @@ public class AllyParty : Party
     /// </summary>
     public void AddUnitToParty(UnitData unit)
     {
-        BotUnit a = new BotUnit(unit, this);
-        units.Add(a);
-        GameEventsManager.Instance.playerEvents.UnitAddToParty(a);
+        BotUnit ally = new BotUnit(unit, this);
+        units.Add(ally);
+        GameEventsManager.Instance.playerEvents.UnitAddToParty(ally);
         if (Units.Count < 4)
         {
-            a.InPlayerParty = true;
+            ally.InPlayerParty = true;
             if (BattleHandler.Instance.IsBattle)
             {
-				BattleHandler.Instance.CreateBattleUnit(a, true);
+				BattleHandler.Instance.CreateBattleUnit(ally, true);
 			}
         }
     }
@@ -74,16 +74,16 @@ public class AllyParty : Party
 	/// </summary>
 	public void ActivateAllyUnit(Unit unit)
 	{
-        BotUnit a = unit as BotUnit;
-		if (a != null)
+        BotUnit ally = unit as BotUnit;
+		if (ally != null)
 		{
-			if (a.InPlayerParty)
+			if (ally.InPlayerParty)
 			{
-                a.InPlayerParty = false;
+                ally.InPlayerParty = false;
 			}
-			else if(!a.InPlayerParty && Units.Count < 4)
+			else if(!ally.InPlayerParty && Units.Count < 4)
 			{
-				a.InPlayerParty = true;
+				ally.InPlayerParty = true;
 			}
 		}
 	}

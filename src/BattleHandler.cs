@@ -49,10 +49,10 @@ public class BattleHandler : Singleton<BattleHandler>
     /// Locks player movement and exploration UI under the "Battle" key; setup runs when the screen
     /// transition fires its start event.
     /// </summary>
-    public void StartBattle(EnemyParty EnemyUnit)
+    public void StartBattle(EnemyParty party)
     {
         IsBattle = true;
-        enemyParty = EnemyUnit;
+        enemyParty = party;
         Singleton<PlayerController>.Instance.AddBlock("Battle");
         Singleton<ExporationUI>.Instance.AddBlock("Battle");
         UI.TransitionImageSetStartEvent(() => { StartCoroutine(SetupBattle()); Singleton<GameEventsManager>.Instance.battleEvents.PrepareStart(); });
@@ -495,14 +495,14 @@ public class BattleHandler : Singleton<BattleHandler>
 
     public Party GetUnitParty(Unit unit)
     {
-        foreach (Unit i in allyParty.AllUnits)
+        foreach (Unit partyUnit in allyParty.AllUnits)
         {
-            if (i == unit)
+            if (partyUnit == unit)
                 return allyParty;
         }
-        foreach (Unit i in enemyParty.AllUnits)
+        foreach (Unit partyUnit in enemyParty.AllUnits)
         {
-            if (i == unit)
+            if (partyUnit == unit)
                 return enemyParty;
         }
         return null;

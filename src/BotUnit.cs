@@ -60,9 +60,9 @@ public class BotUnit : Unit
         List<WeaponRuntime> tempEquipActions = new List<WeaponRuntime>();
         // Weapons are equipped only for the time it takes to build the list, and are unequipped at
         // the end so their effects do not stay on the unit.
-        foreach (WeaponSO WepUnique in AvailableWeapon)
+        foreach (WeaponSO weaponAsset in AvailableWeapon)
         {
-            BotWeapon newWeapon = new BotWeapon(WepUnique);
+            BotWeapon newWeapon = new BotWeapon(weaponAsset);
             newWeapon.runtime.Equip(this);
             tempEquipActions.Add(newWeapon.runtime);
             possibleActions.Add(newWeapon);
@@ -108,18 +108,18 @@ public class BotUnit : Unit
                 break;
 
             int randomIndex = Random.Range(0, choiceList.Count);
-            var (untActAttack, randCost) = choiceList[randomIndex];
-            attackList.Add(untActAttack);
+            var (pickedAction, randCost) = choiceList[randomIndex];
+            attackList.Add(pickedAction);
             // attackCost stays index-aligned with attackList; CanAttack reads both at
             // selectedAttackID.
             attackCost.Add(randCost);
-            switch (untActAttack.AttackType)
+            switch (pickedAction.AttackType)
             {
                 case WeaponType.Physical:
-                    SpendPoints(untActAttack.AttackCost, ref availableStam, ref maxStam);
+                    SpendPoints(pickedAction.AttackCost, ref availableStam, ref maxStam);
                     break;
                 case WeaponType.Magic:
-                    SpendPoints(untActAttack.AttackCost, ref availableAura, ref maxAura);
+                    SpendPoints(pickedAction.AttackCost, ref availableAura, ref maxAura);
                     break;
             }
         }
@@ -217,7 +217,7 @@ public class BotUnit : Unit
         {
             if (Random.Range(0,100) < dropItems[i].Chance)
             {
-                for (int guar = 0; guar < dropItems[i].count; guar++)
+                for (int j = 0; j < dropItems[i].count; j++)
                 {
                     Singleton<Inventory>.Instance.AddItem(dropItems[i].item,1);
                 }

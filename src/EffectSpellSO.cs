@@ -13,14 +13,14 @@ public class EffectSpellSO : SpellSO
         {
             // One localized line per effect, each followed by a newline; an empty effects array
             // gives an empty string.
-            string temp = "";
+            string description = "";
             foreach (BaseUnitEffectSO effect in effects)
             {
                 // Effects are built with no source and no target only to read their description
                 // text.
-                temp += effect.GetEffect(null, null).GetLocalizedDescription() + "\n";
+                description += effect.GetEffect(null, null).GetLocalizedDescription() + "\n";
             }
-            return temp;
+            return description;
         }
     }
     public override void CastSpell(Unit unitDoCast)

@@ -27,10 +27,10 @@ public class GameData
 	/// prevData carries the scene list forward so that states saved for earlier scenes are kept;
 	/// only the active scene's entry is added or refreshed.
 	/// </summary>
-	public GameData(Inventory inventory, Player playerUnit,ISaveStateObject[] StateObjects , GameData prevData)
+	public GameData(Inventory inventory, Player player,ISaveStateObject[] StateObjects , GameData prevData)
 	{
 		InventoryData = new InventoryData(inventory);
-		PlayerData    = new PlayerData(playerUnit);
+		PlayerData    = new PlayerData(player);
 
 		// With no QuestManager present, quest data is skipped and GameQuestsData stays null.
 		if (Singleton<QuestManager>.Instance != null)

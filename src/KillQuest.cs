@@ -28,11 +28,11 @@ public class KillQuest : QuestStep
         UpdateState();
     }
 
-    private void UnitKill(Unit data)
+    private void UnitKill(Unit killedUnit)
     {
         // Only kills of the configured unit raise the count, but the target check below runs on
         // every kill event.
-        if (data.UnitID == unit.UnitID)
+        if (killedUnit.UnitID == unit.UnitID)
         {
             UnitKilled++;
             UpdateState();

@@ -11,9 +11,8 @@ public class MultiplyedQuestStep : QuestStep
     {
         // Every listed sub-step not finished in a restored state starts unfinished and is spawned,
         // and a null entry is neither tracked nor spawned.
-        foreach(var QuestStep in QuestSteps)
+        foreach(var PrefabQuestStep in QuestSteps)
         {
-            var PrefabQuestStep = QuestStep;
             if (PrefabQuestStep != null && !QuestFinishState.ContainsKey(PrefabQuestStep))
             {
                 QuestFinishState[PrefabQuestStep] = false;
@@ -35,10 +34,10 @@ public class MultiplyedQuestStep : QuestStep
         // The key must be an entry of QuestSteps, since the later check looks up every entry.
         QuestFinishState[step] = true;
         UpdateState();
-        foreach (var currentState in QuestSteps)
+        foreach (var questStep in QuestSteps)
         {
 
-            if (currentState != null && QuestFinishState[currentState] == false)
+            if (questStep != null && QuestFinishState[questStep] == false)
             {
                 return;
             }

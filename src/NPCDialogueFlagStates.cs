@@ -43,14 +43,14 @@ public class NPCDialogueFlagStates : MonoBehaviour
     private void CheckFlagsMet(string flag)
     {
 
-        foreach (NPCDialogueCondition flagColletion in conditions)
+        foreach (NPCDialogueCondition condition in conditions)
         {
 
-            if (Singleton<GameFlags>.Instance.HasFlag(flagColletion.flagName))
+            if (Singleton<GameFlags>.Instance.HasFlag(condition.flagName))
             {
 
                 // Requires an NPCDialogue on the same GameObject.
-                GetComponent<NPCDialogue>().ChangeDialogue(flagColletion.dialogue);
+                GetComponent<NPCDialogue>().ChangeDialogue(condition.dialogue);
 
                 break;
                 

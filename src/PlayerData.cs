@@ -30,18 +30,18 @@ public class PlayerData
 	
 	
 	
-	public PlayerData(Player playerunit)
+	public PlayerData(Player player)
 	{
 		
-		PlayerUnitData = JsonUtility.ToJson(playerunit.AllyParty.PlayerUnit);
+		PlayerUnitData = JsonUtility.ToJson(player.AllyParty.PlayerUnit);
 		// Both arrays are built from the same AllUnits list, so index i refers to the same unit in
 		// each.
-		PlayerAllyEquipmentData = JsonHelper.ToJson(UnitSavedData.GetArray(playerunit.AllyParty.AllUnits));
-		PlayerAllyTeamData =  JsonHelper.ToJson(playerunit.AllyParty.AllUnits.ToArray());
-		PlayerSpells = JsonUtility.ToJson(new UnitSpellData(playerunit.AllyParty.PlayerUnit.UnitSpells.Spells, playerunit.spellDatabase));
-		ActivedParty = JsonUtility.ToJson(new ActivedPartyData(playerunit.AllyParty.AllUnits));
+		PlayerAllyEquipmentData = JsonHelper.ToJson(UnitSavedData.GetArray(player.AllyParty.AllUnits));
+		PlayerAllyTeamData =  JsonHelper.ToJson(player.AllyParty.AllUnits.ToArray());
+		PlayerSpells = JsonUtility.ToJson(new UnitSpellData(player.AllyParty.PlayerUnit.UnitSpells.Spells, player.spellDatabase));
+		ActivedParty = JsonUtility.ToJson(new ActivedPartyData(player.AllyParty.AllUnits));
 		
-		PlayerLVL = playerunit.AllyParty.PlayerUnit.UnitLevel;
+		PlayerLVL = player.AllyParty.PlayerUnit.UnitLevel;
 		SecondsPlayed = Singleton<TimeCounter>.Instance.Seconds;
 		PlayerName = Singleton<PlayerNameEnter>.Instance.GetPlayerName();
 		

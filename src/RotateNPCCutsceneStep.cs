@@ -19,11 +19,11 @@ public class StepRotateNPCExecutor: CutsceneStepExecutor<StepRotateNPCData>
 {
     protected override IEnumerator ExecuteStep(StepRotateNPCData data)
     {
-        Transform obj = SceneObjectRegistry.Get(data.npcId);
-        if (obj == null)
+        Transform npcTransform = SceneObjectRegistry.Get(data.npcId);
+        if (npcTransform == null)
             yield break;
 
-        Mover npc = obj.GetComponent<Mover>();
+        Mover npc = npcTransform.GetComponent<Mover>();
         if (npc == null)
             yield break;
 

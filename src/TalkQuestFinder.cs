@@ -10,11 +10,11 @@ public class TalkQuestFinder : MonoBehaviour
     /// </summary>
     public void FinishTalkQuest(string talkID)
     {
-        foreach (TalkQuestStep stepData in questsStepsParent.GetComponentsInChildren<TalkQuestStep>())
+        foreach (TalkQuestStep talkStep in questsStepsParent.GetComponentsInChildren<TalkQuestStep>())
         {
-            if (stepData.talkID == talkID)
+            if (talkStep.talkID == talkID)
             {
-                stepData.Talk();
+                talkStep.Talk();
             }
         }
     }

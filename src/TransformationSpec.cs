@@ -29,8 +29,8 @@ public class TransformationSpecRuntime : IThresholdActionRuntime
             Object.Destroy(unit.BattleUnit);
             // Ally side is worked out from the party the unit belongs to, so the new visual faces
             // the same way.
-            bool flag = BattleHandler.Instance.GetUnitParty(unit) is AllyParty;
-            BattleHandler.Instance.CreateBattleUnit(unit, lastParent, flag);
+            bool isAlly = BattleHandler.Instance.GetUnitParty(unit) is AllyParty;
+            BattleHandler.Instance.CreateBattleUnit(unit, lastParent, isAlly);
         }
     }
 }

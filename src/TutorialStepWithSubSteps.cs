@@ -16,9 +16,9 @@ public class TutorialStepWithSubSteps : TutorialStep
 
     public void ActivateSubSteps()
     {
-        foreach (TutorialStep eventTask in subSteps)
+        foreach (TutorialStep subStep in subSteps)
         {
-            eventTask.gameObject.SetActive(true);
+            subStep.gameObject.SetActive(true);
         }
     }
 

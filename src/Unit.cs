@@ -398,16 +398,16 @@ public class Unit
         {
             // Armor ignore reduces flat defence, never below zero. Example: defence 5, ignore 8,
             // damage 20 gives 20 before the percent step.
-            int temp = PhysicalDefence - ArmorIgnore;
-            if (temp < 0) temp = 0;
-            finalDamage = (int)((damage - temp) * (1 - PhysicalDefencePercent / 100f));
+            int effectiveDefence = PhysicalDefence - ArmorIgnore;
+            if (effectiveDefence < 0) effectiveDefence = 0;
+            finalDamage = (int)((damage - effectiveDefence) * (1 - PhysicalDefencePercent / 100f));
         }
 
         else if (weaponType == WeaponType.Magic)
         {
-            int temp = MagicalDefence - ArmorIgnore;
-            if (temp < 0) temp = 0;
-            finalDamage = (int)((damage  - temp) * (1 - MagicalDefencePercent / 100f));
+            int effectiveDefence = MagicalDefence - ArmorIgnore;
+            if (effectiveDefence < 0) effectiveDefence = 0;
+            finalDamage = (int)((damage  - effectiveDefence) * (1 - MagicalDefencePercent / 100f));
         }
         if (finalDamage < 0)
             finalDamage = 0;
@@ -452,11 +452,11 @@ public class Unit
         {
             if (IsEffectOnUnit(effect))
             {
-                foreach (UnitEffect temp in UnitActivedEffects)
+                foreach (UnitEffect activeEffect in UnitActivedEffects)
                 {
-                    if (temp.EffectName == effect.EffectName && temp.Duratation < effect.Duratation)
+                    if (activeEffect.EffectName == effect.EffectName && activeEffect.Duratation < effect.Duratation)
                     {
-                        temp.Duratation = effect.Duratation;
+                        activeEffect.Duratation = effect.Duratation;
                     }
                 }
             }
