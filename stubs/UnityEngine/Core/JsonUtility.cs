@@ -61,7 +61,7 @@ namespace UnityEngine
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         bool byRef = f.IsDefined(typeof(SerializeReference));
-                        if (!Cloner.IsSerialized(f) || !(byRef ? !Unity(f.FieldType) : CanWrite(f.FieldType, true)) || !names.Add(f.Name))
+                        if (!Cloner.IsSerialized(f) || !(byRef ? !IsUnityObject(f.FieldType) : CanWrite(f.FieldType, true)) || !names.Add(f.Name))
                             continue;
                         JsonProperty p = CreateProperty(f, memberSerialization);
                         p.Readable = p.Writable = true;
@@ -72,7 +72,7 @@ namespace UnityEngine
                 return props;
             }
 
-            private static bool Unity(Type t) => typeof(Object).IsAssignableFrom(t);
+            private static bool IsUnityObject(Type t) => typeof(Object).IsAssignableFrom(t);
             private static bool IsList(Type t) => t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>);
 
             private static bool CanWrite(Type t, bool allowList)
@@ -80,7 +80,7 @@ namespace UnityEngine
                 if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;
                 if (t.IsArray || IsList(t))
                     return allowList && CanWrite(t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0], false);
-                return !Unity(t) && !t.IsAbstract && !t.IsInterface && Cloner.IsSerializableType(t);
+                return !IsUnityObject(t) && !t.IsAbstract && !t.IsInterface && Cloner.IsSerializableType(t);
             }
         }
     }
