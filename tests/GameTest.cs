@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Base of every test: a fresh engine world and save folder, and the host's ways to build the
-/// scene objects a job needs (fields set as a scene file sets them, before Awake). The builders
+/// scene objects a test needs (fields set as a scene file sets them, before Awake). The builders
 /// (BattleWorld, SaveWorld, ...) use these helpers too.
 /// </summary>
 public abstract class GameTest : IDisposable

@@ -171,7 +171,7 @@ public class MapTests : GameTest
 
         MarkerController.MarkerInstance plain = Instance<MapMarker>(), quest = Instance<QuestMarker>();
         Assert.Equal(new Rect(0.25f, 0.375f, 0.5f, 0.25f), minimap.uvRect);
-        // Issue 9 mend 3: the span is max - min; the sum of absolute bounds put it at (60, 120).
+        // The span is max - min; the sum of absolute bounds would put it at (60, 120).
         Assert.Equal(new Vector2(10, 20), plain.uiMapMarker.anchoredPosition);
         Assert.Equal(new Vector2(0, -50), plain.uiMinimapMarker.anchoredPosition);
         Assert.False(quest.uiMapMarker.gameObject.activeSelf || quest.uiMinimapMarker.gameObject.activeSelf);
