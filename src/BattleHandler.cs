@@ -176,8 +176,9 @@ public class BattleHandler : Singleton<BattleHandler>
     void EndBattle()
     {
         // Losing is checked first, so if both parties are gone the battle is lost; the player's
-        // death loses it too. ESCAPE is set by the caller and stays when neither party is gone.
-        if (allyParty.PlayerUnit.IsDead || allyParty.IsAllUnitsLost())
+        // death alone loses it (the party's first unit, so a lost party has lost it too). ESCAPE is
+        // set by the caller and stays when neither side is gone.
+        if (allyParty.PlayerUnit.IsDead)
         {
             state = BattleState.LOST;
         }
